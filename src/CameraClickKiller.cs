@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class CameraClickKiller : MonoBehaviour
+{
+    public float killForce = 1000f;
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            var ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+
+            RaycastHit hit;
+            // Hits beyond 100 units are ignored.
+            if (Physics.Raycast(ray, out hit, 100f))
+            {
+                // Only colliders carrying AS_BulletHiter count; damage goes to the CharacterDamage
+                // on it or a parent.
+                var hider = hit.collider.GetComponent<AS_BulletHiter>();
+                if (hider != null)
+                {
+                    // Force points along the click ray, scaled by killForce.
+                    hider.GetComponentInParent<CharacterDamage>().ApplyDamage((int)999, ray.direction * killForce, hit.transform.position, 1);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using NPC;
+
+namespace Game.Missions
+{
+    /// <summary>
+    /// Declares no behaviour of its own; everything comes from the base Mission.
+    /// </summary>
+    public class Tutorial : Mission
+    {
+        public Tutorial(MissionCard card, MonoBehaviour mb, NPCSpawner npcSpawner)
+            : base(card, mb, npcSpawner)
+        { }
+    }
+
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace UI.Locationselect
+{
+    /// <summary>
+    /// The scroll index counts from zero, so adding one turns element 0 into location 1.
+    /// </summary>
+    public class LocationSelectEventSender : ScrollRectEventSender
+    {
+        public override void SendEvent(int gamemodeId)
+        {
+            EventManager.SendMenuLocationselectSelect(gamemodeId + 1);
+        }
+    }
+}

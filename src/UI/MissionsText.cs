@@ -1,0 +1,8 @@
+namespace UI {
+
+    public class MissionsText : BaseText {
+        protected override void SetText() {
+            _text.text = Words.missions;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace UI {
+
+    public class OfferGetFreeButClick : ButtonClick {
+        public OfferType offerType;
+
+        public override void OnClick() {
+        }
+    }
+}

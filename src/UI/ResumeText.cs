@@ -1,0 +1,8 @@
+namespace UI {
+
+    public class ResumeText : BaseText {
+        protected override void SetText() {
+            _text.text = Words.resume;
+        }
+    }
+}

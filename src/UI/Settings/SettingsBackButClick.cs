@@ -1,0 +1,13 @@
+namespace UI.Settings
+{
+    /// <summary>
+    /// Raises the settings back event only.
+    /// </summary>
+    public class SettingsBackButClick : ButtonClick
+    {
+        public override void OnClick()
+        {
+            EventManager.SendMenuSettingsBackButtonClick();
+        }
+    }
+}
