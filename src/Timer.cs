@@ -82,6 +82,7 @@ public class Timer
                 _currentTime = 0;
                 _ended = true;
             }
+            _ended |= _currentTime == _endTime;
 
             SendCurrentTimeEvent( _currentTime );
 

@@ -78,9 +78,32 @@ namespace GrandSniperZombieShow
                 ThreadPool.QueueUserWorkItem(async o =>
                 {
                     // Flags and properties are written from a thread-pool thread and read on the
-                    // main thread with no locking.
-                    IsDownloading = false;
+                    // main thread with no locking. Each address is tried in turn; Error is set
+                    // only when all of them fail.
+                    string error = "No download URL";
+                    Directory.CreateDirectory(Path.GetDirectoryName(LocalFileName));
+                    foreach (var url in Config.URL)
+                    {
+                        using (var wc = new WebClient())
+                        {
+                            wc.DownloadProgressChanged += DownloadProgressChanged;
+                            try
+                            {
+                                await wc.DownloadFileTaskAsync(url, LocalFileName);
+                                error = null;
+                                break;
+                            }
+                            catch (Exception e)
+                            {
+                                error = $"{url} download error: {e.Message}";
+                            }
+                        }
+                    }
+                    Error = error;
+                    // Init runs before IsDownloading clears, so polling never restarts a finished
+                    // download.
                     Init();
+                    IsDownloading = false;
                 });
             }
 

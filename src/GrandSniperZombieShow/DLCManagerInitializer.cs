@@ -33,6 +33,10 @@ namespace GrandSniperZombieShow
             }
             while (Config == null);
             dlcManager.Init(Config);
+            // Every location's packs start downloading at once, so a location is ready when chosen.
+            foreach (var chapter in MapsConfig.Instanse ? MapsConfig.Instanse.Chapters : new MapsConfig.Chapter[0])
+                foreach (var location in chapter.Locations)
+                    MapsConfig.Instanse.AddDownloadInQueue(location.Scene);
             DontDestroyOnLoad(gameObject);
         }
     }

@@ -64,12 +64,34 @@ namespace UI.Achievement
         private void OnEnable()
         {
             Game.EventManager.achievementShowingComplete += ShowingComplete;
+            Game.EventManager.achievementProgress += AchievementProgress;
         }
 
 
         private void OnDisable()
         {
             Game.EventManager.achievementShowingComplete -= ShowingComplete;
+            Game.EventManager.achievementProgress -= AchievementProgress;
+        }
+
+        /// <summary>
+        /// AppData measures the targets itself, so the new value only says when to look: each card
+        /// whose targets are all reached and that the user has not seen is shown.
+        /// </summary>
+        private void AchievementProgress(AchievementTargetParam param, int value)
+        {
+            foreach (var card in Resources.LoadAll<AchievementCard>("Achievements"))
+            {
+                bool reached = true;
+                foreach (var target in card.targets)
+                {
+                    reached &= AppData.GetAchievementValue(card.type, target.param) >= target.value;
+                }
+                if (reached && !AppData.IsAchievementShowedToUser(card.type))
+                {
+                    ShowAchievement(card);
+                }
+            }
         }
 
         public override void Show()

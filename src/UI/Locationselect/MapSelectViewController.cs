@@ -11,7 +11,7 @@ namespace UI.Locationselect
         public Camera mapCamera;
         
         // Animation
-        public Animation animation;
+        public UnityEngine.Animation animation;
         public MapMarkersController mapMarkersController;
 
         private bool _pinSelected = false;

@@ -1,0 +1,21 @@
+namespace DLC
+{
+    public delegate void StringEvent(string value);
+
+    /// <summary>
+    /// The kinds of downloadable content a DLCController serves.
+    /// </summary>
+    public enum DLCType
+    {
+        ASSETS
+    }
+
+    public static class DLCEvents
+    {
+        public static void Send(StringEvent stringEvent, string value)
+        {
+            if (stringEvent != null)
+                stringEvent(value);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace GrandSniperZombieShow
+{
+    /// <summary>
+    /// A window that shows a message while something loads; Dispose closes it.
+    /// </summary>
+    public interface ILoadingWindow : IDisposable
+    {
+        string Message { get; set; }
+        string LocalizationKey { set; }
+    }
+}

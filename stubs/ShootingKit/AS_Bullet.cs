@@ -1,0 +1,42 @@
+// Stands in for the third-party sniper-shooting kit's bullet.
+using UnityEngine;
+
+/// <summary>
+/// The player's bullet: flies along its forward from pointShoot as a ray, hands the first hit
+/// zone it meets to OnHit and runs the kill-cam on a kill shot.
+/// </summary>
+public class AS_Bullet : MonoBehaviour
+{
+    public Vector3 pointShoot;
+    public float Damage = 50f;
+    public float HitForce = 100f;
+    public float Range = 1000f;
+
+    /// <summary>
+    /// Casts the ray from the bullet's position and removes the bullet; returns true when a hit
+    /// zone was struck.
+    /// </summary>
+    public bool Fire()
+    {
+        pointShoot = transform.position;
+        bool onTarget = false;
+        RaycastHit hit;
+        if (Physics.Raycast(new Ray(pointShoot, transform.forward), out hit, Range))
+        {
+            var hiter = hit.collider.GetComponent<AS_BulletHiter>();
+            if (hiter != null)
+            {
+                onTarget = true;
+                bool killShot;
+                hiter.OnHit(hit, this, out killShot);
+                Game.EventManager.SendPlayerShotOnTarget();
+                if (killShot && ActionCamera.instance != null)
+                {
+                    ActionCamera.instance.SetTarget(hit.transform);
+                }
+            }
+        }
+        Destroy(gameObject);
+        return onTarget;
+    }
+}

@@ -1,0 +1,58 @@
+// Stands in for the Unity engine: UnityEngine.AI. The navigation mesh is the open ground: an agent walks straight
+// toward its destination at its speed each frame and stops within its stopping distance.
+using System;
+
+namespace UnityEngine.AI
+{
+    public class NavMeshAgent : Behaviour, ITicking
+    {
+        Vector3 m_destination;
+        bool m_hasPath;
+        public float speed { get; set; } = 3.5f;
+        public float angularSpeed { get; set; } = 120;
+        public float stoppingDistance { get; set; }
+        public bool updatePosition { get; set; } = true;
+        public bool updateRotation { get; set; } = true;
+        public int avoidancePriority { get; set; } = 50;
+        public bool isStopped { get; set; }
+        public bool isOnNavMesh => isActiveAndEnabled;
+        public bool pathPending => false;
+        public bool hasPath => m_hasPath;
+        // Set by the game (e.g. from root motion); the agent's own walk does not read it.
+        public Vector3 velocity { get; set; }
+        public Vector3 desiredVelocity => m_hasPath && !isStopped && remainingDistance > stoppingDistance ? (m_destination - transform.position).normalized * speed : Vector3.zero;
+        public Vector3 steeringTarget => m_hasPath ? m_destination : transform.position;
+        public Vector3 nextPosition { get => transform.position; set { if (updatePosition) transform.position = value; } }
+        public float remainingDistance => m_hasPath ? Vector3.Distance(transform.position, m_destination) : 0;
+
+        public Vector3 destination
+        {
+            get => m_hasPath ? m_destination : transform.position;
+            set => SetDestination(value);
+        }
+        public bool SetDestination(Vector3 target)
+        {
+            if (!isActiveAndEnabled) { Debug.LogError("\"SetDestination\" can only be called on an active agent that has been placed on a NavMesh."); return false; }
+            m_destination = target;
+            m_hasPath = true;
+            return true;
+        }
+        public void ResetPath() => m_hasPath = false;
+        public bool Warp(Vector3 newPosition) { transform.position = newPosition; m_hasPath = false; return true; }
+
+        internal override void OnLive(bool live) { if (!live) m_hasPath = false; }
+
+        void ITicking.Tick()
+        {
+            if (!m_live || !m_hasPath || isStopped || !updatePosition) return;
+            var to = m_destination - transform.position;
+            float dist = to.magnitude;
+            if (dist <= Math.Max(stoppingDistance, 1e-4f)) return;
+            var dir = to / dist;
+            transform.position += dir * Math.Min(speed * Time.deltaTime, dist);
+            var flat = new Vector3(dir.x, 0, dir.z);
+            if (updateRotation && flat.sqrMagnitude > 1e-8f)
+                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * Time.deltaTime);
+        }
+    }
+}
