@@ -101,7 +101,7 @@ public static class AppUtilities
     }
 
     public static LTDescr AnimateAlpha(this CanvasGroup canvasGroup, float from, float to, float time, float delay = 0f,
-        LeanTweenType ease = LeanTweenType.linear, bool ignoreTimeScale = false)
+        LeanTweenType ease = LeanTweenType.linear, bool ignoreTimeScale = true)
     {
         return LeanTween.value(canvasGroup.gameObject, a => canvasGroup.alpha = a, from, to, time)
             .setDelay(delay).setEase(ease).setIgnoreTimeScale(ignoreTimeScale);
@@ -111,7 +111,7 @@ public static class AppUtilities
     /// Tweens the alpha of a Text or Image colour, keeping its RGB.
     /// </summary>
     public static LTDescr AnimateAlpha(this Graphic graphic, float from, float to, float time, float delay = 0f,
-        LeanTweenType ease = LeanTweenType.linear, bool ignoreTimeScale = false)
+        LeanTweenType ease = LeanTweenType.linear, bool ignoreTimeScale = true)
     {
         return LeanTween.value(graphic.gameObject, a =>
             {
@@ -126,7 +126,7 @@ public static class AppUtilities
     /// Tweens a uniform local scale.
     /// </summary>
     public static LTDescr AnimateScale(this GameObject gameObject, float from, float to, float time, float delay,
-        LeanTweenType ease, bool ignoreTimeScale = false)
+        LeanTweenType ease, bool ignoreTimeScale = true)
     {
         return LeanTween.value(gameObject, s => gameObject.transform.localScale = Vector3.one * s, from, to, time)
             .setDelay(delay).setEase(ease).setIgnoreTimeScale(ignoreTimeScale);

@@ -67,6 +67,10 @@ public class Unit : MonoBehaviour
 
     public void DeactivateUnit()
     {
+        // The health view that listened is destroyed with it; a reused unit gets a new one.
+        var damage = GetComponent<CharacterDamage>();
+        damage.currentHealth.RemoveAllListeners();
+        damage.currentDamage.RemoveAllListeners();
         gameObject.SetActive(false);
     }
 

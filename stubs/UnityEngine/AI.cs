@@ -23,7 +23,9 @@ namespace UnityEngine.AI
         public Vector3 desiredVelocity => m_hasPath && !isStopped && remainingDistance > stoppingDistance ? (m_destination - transform.position).normalized * speed : Vector3.zero;
         public Vector3 steeringTarget => m_hasPath ? m_destination : transform.position;
         public Vector3 nextPosition { get => transform.position; set { if (updatePosition) transform.position = value; } }
-        public float remainingDistance => m_hasPath ? Vector3.Distance(transform.position, m_destination) : 0;
+        public float remainingDistance => m_hasPath ? Flat(m_destination - transform.position).magnitude : 0;
+        // The agent walks on flat ground: a destination's height is ignored.
+        static Vector3 Flat(Vector3 v) => new Vector3(v.x, 0, v.z);
 
         public Vector3 destination
         {
@@ -45,7 +47,7 @@ namespace UnityEngine.AI
         void ITicking.Tick()
         {
             if (!m_live || !m_hasPath || isStopped || !updatePosition) return;
-            var to = m_destination - transform.position;
+            var to = Flat(m_destination - transform.position);
             float dist = to.magnitude;
             if (dist <= Math.Max(stoppingDistance, 1e-4f)) return;
             var dir = to / dist;

@@ -64,7 +64,14 @@ namespace UnityEngine
         public static Object FindObjectOfType(Type type, bool includeInactive) => Engine.FindObjects(type, includeInactive).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T), false).Cast<T>().ToArray();
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => Engine.FindObjects(typeof(T), includeInactive).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type) => Engine.FindObjects(type, false).ToArray();
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            // Typed like Unity's, so callers may cast it to the requested type's array.
+            var found = Engine.FindObjects(type, false).ToArray();
+            var result = Array.CreateInstance(type, found.Length);
+            Array.Copy(found, result, found.Length);
+            return (Object[])result;
+        }
     }
 
     public sealed class GameObject : Object

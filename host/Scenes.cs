@@ -1,0 +1,130 @@
+using System.Collections.Generic;
+using GrandSniperZombieShow;
+using UI.AppLoader;
+using UnityEngine;
+using UnityEngine.UI;
+using static Host.Inspector;
+
+namespace Host
+{
+    /// <summary>
+    /// The game's scenes, built as their scene files would hold them: one builder per scene,
+    /// registered in build order.
+    /// </summary>
+    public static partial class Scenes
+    {
+        /// <summary>
+        /// The config server's address, put into HTTPConfigsController.ConfigsUrls.
+        /// </summary>
+        public static string ConfigsUrl;
+
+        /// <summary>
+        /// Registers the scenes in build order (AppLoader is build index 0, which
+        /// AsyncSceneLoader returns to) and the prefabs loaded from Resources.
+        /// </summary>
+        public static void RegisterAll(string configsUrl)
+        {
+            ConfigsUrl = configsUrl;
+            Engine.RegisterScene("AppLoader", AppLoader);
+            Engine.RegisterScene("Menu", Menu);
+            Engine.RegisterScene(AppData.LoadingSceneName, Loading);
+            Engine.RegisterScene("Tutorial", Tutorial);
+            for (int i = 1; i <= 5; i++)
+            {
+                int n = i;
+                Engine.RegisterScene("Location" + n, () => Location(n));
+            }
+            Engine.RegisterPrefab("OneButtonDialog", OneButtonDialogPrefab);
+            RegisterUnitPrefabs();
+            foreach (var type in (WeaponType[])System.Enum.GetValues(typeof(WeaponType)))
+            {
+                string name = type.ToString();
+                Engine.RegisterPrefab("WeaponModels/" + name, () => new GameObject(name, typeof(MeshRenderer)));
+            }
+        }
+
+        /// <summary>
+        /// The splash, and the objects that live from the start: config client, DLC manager with
+        /// the maps config, localization and ads.
+        /// </summary>
+        public static void AppLoader()
+        {
+            var cam = Camera("Main Camera", null);
+            var canvas = Canvas(cam);
+            var loader = canvas.gameObject.AddComponent<AppLoaderViewController>();
+            loader.backImage = Obj("BackImage", canvas.transform, typeof(Image)).GetComponent<Image>();
+            loader.fxPro = cam.gameObject.AddComponent<FxPro>();
+            Label<PleaseWaitText>(canvas.transform);
+
+            new GameObject("Configs").AddComponent<HTTPConfigsController>().ConfigsUrls = new[] { ConfigsUrl };
+            new GameObject("Localization").AddComponent<Localization>();
+            new GameObject("Ads").AddComponent<Ads.UnityAdsManager>();
+
+            var dlc = new GameObject("DLC");
+            dlc.AddComponent<DLCManager>();
+            dlc.AddComponent<DLCManagerInitializer>();
+            dlc.AddComponent<DLCManagerSingleton>();
+            var maps = dlc.AddComponent<MapsConfig>();
+            maps.Chapters = new[]
+            {
+                new MapsConfig.Chapter
+                {
+                    Name = "city",
+                    Locations = new[]
+                    {
+                        new MapsConfig.Location { Name = "night_city", Scene = "Location1", Released = true },
+                        new MapsConfig.Location { Name = "street", Scene = "Location2", Released = true },
+                        new MapsConfig.Location { Name = "skyscrapers", Scene = "Location3", Released = true },
+                        new MapsConfig.Location { Name = "destroyed_quarter", Scene = "Location4", Released = true, DLCList = new List<string> { "zombies" } },
+                        new MapsConfig.Location { Name = "day_city", Scene = "Location5", Released = true, DLCList = new List<string> { "zombies", "day_city" } },
+                    },
+                },
+            };
+            maps.SystemScenes.Location_1 = "Location1";
+            maps.SystemScenes.Location_2 = "Location2";
+            maps.SystemScenes.Location_3 = "Location3";
+            maps.SystemScenes.Location_4 = "Location4";
+            maps.SystemScenes.Location_5 = "Location5";
+            FillScene();
+        }
+
+        /// <summary>
+        /// The dialog AbstractUIManager shows: header, message, a button and a close button.
+        /// </summary>
+        static GameObject OneButtonDialogPrefab()
+        {
+            var go = Panel("OneButtonDialog", null, typeof(Canvas), typeof(OneButtonDialog));
+            var dialog = go.GetComponent<OneButtonDialog>();
+            var button = Obj("DialogButton", go.transform, typeof(Image), typeof(Button));
+            Set(dialog, "Button", button.GetComponent<Button>());
+            Set(dialog, "ButtonText", Obj("ButtonText", button.transform, typeof(Text)).GetComponent<Text>());
+            Set(dialog, "CloseButton", Obj("DialogCloseButton", go.transform, typeof(Image), typeof(Button)).GetComponent<Button>());
+            return FillPrefab(go);
+        }
+
+        /// <summary>
+        /// Sets a private serialized field, as the Inspector does.
+        /// </summary>
+        static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                .SetValue(target, value);
+        }
+
+        static Camera Camera(string name, Transform parent, bool main = true)
+        {
+            var go = new GameObject(name, typeof(Camera), typeof(AudioListener));
+            if (main)
+                go.tag = "MainCamera";
+            go.transform.SetParent(parent, false);
+            return go.GetComponent<Camera>();
+        }
+
+        static Canvas Canvas(Camera cam, string name = "Canvas")
+        {
+            var canvas = Obj(name, null, typeof(Canvas)).GetComponent<Canvas>();
+            canvas.worldCamera = cam;
+            return canvas;
+        }
+    }
+}
