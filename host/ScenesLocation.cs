@@ -118,7 +118,7 @@ namespace Host
         {
             var city = new GameObject("Location" + n, typeof(XRayRootObject));
             for (int i = 0; i < 3; i++)
-                Obj3("Building" + i, city.transform, new Vector3(10 * i - 10, 5, 40), typeof(MeshRenderer));
+                Obj3("Building" + i, city.transform, new Vector3(10 * i - 10, 5, 40), typeof(MeshRenderer)).GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
         }
 
         /// <summary>
@@ -282,6 +282,7 @@ namespace Host
                 {
                     var skin = new GameObject(name + "Skin", typeof(UnitSkin), typeof(RagdollController), typeof(Animator));
                     skin.GetComponent<UnitSkin>().skinName = name;
+                    skin.GetComponent<UnitSkin>().skinMaterials.Add(new Material(Shader.Find("Standard")) { name = name + "Skin" });
                     skin.GetComponent<RagdollController>().ragdollPrefab = Resources.Load<GameObject>("Units/" + name + "Ragdoll");
                     Bones(skin.transform);
                     return FillPrefab(skin);

@@ -60,7 +60,6 @@ namespace Host
             ui.survivalCard = Resources.Load<MissionCard>("Missions/Survival");
             canvas.gameObject.AddComponent<PopupWindowsViewController>();
 
-            MainScreen(canvas);
             var top = View<CurrencyTopBarViewController>(canvas, "CurrencyTopBar");
             Add<GoldViewController>(top.transform, "Gold");
             Add<MoneyViewController>(top.transform, "Money");
@@ -82,6 +81,8 @@ namespace Host
             board.root = Obj("Items", dash.transform).transform;
 
             Popups(canvas);
+            // After the popups: the stats panel's OnEnable may send the level-up window's event.
+            MainScreen(canvas);
             FillScene();
         }
 
@@ -194,11 +195,11 @@ namespace Host
             But<SettingsBackButClick>(settings, null, typeof(BackText));
             settings.gameObject.AddComponent<GraphicsQualityManager>();
             Label<GraphicsQualityText>(settings);
-            But<LowQualityButClick>(settings, null, typeof(LowText)).gameObject.AddComponent<LowQualityButtonImage>();
-            But<MidQualityButClick>(settings, null, typeof(MediumText)).gameObject.AddComponent<MidQualityButtonImage>();
-            But<HighQualityButClick>(settings, null, typeof(HighText)).gameObject.AddComponent<HighQualityButtonImage>();
-            But<SoundButClick>(settings).gameObject.AddComponent<SoundButtonImage>();
-            But<MusicButClick>(settings, null, typeof(MusicText)).gameObject.AddComponent<MusicButtonImage>();
+            Icons<LowQualityButtonImage>(But<LowQualityButClick>(settings, null, typeof(LowText)));
+            Icons<MidQualityButtonImage>(But<MidQualityButClick>(settings, null, typeof(MediumText)));
+            Icons<HighQualityButtonImage>(But<HighQualityButClick>(settings, null, typeof(HighText)));
+            Icons<SoundButtonImage>(But<SoundButClick>(settings));
+            Icons<MusicButtonImage>(But<MusicButClick>(settings, null, typeof(MusicText)));
             var sensitivity = settings.gameObject.AddComponent<SensitivityManager>();
             sensitivity.slider = Obj("SensitivitySlider", settings, typeof(Slider)).GetComponent<Slider>();
             sensitivity.slider.minValue = 0.1f;
@@ -211,6 +212,17 @@ namespace Host
             language.langViewController = Add<LanguageViewController>(settings, "Language");
             But<PrevLangButClick>(settings);
             But<NextLangButClick>(settings);
+        }
+
+        /// <summary>
+        /// A settings button's image with its on and off icons.
+        /// </summary>
+        static void Icons<T>(Component button) where T : ButtonImage
+        {
+            var icons = button.gameObject.AddComponent<T>();
+            icons.image = button.GetComponent<Image>();
+            icons.enabledSprite = Resources.Load<Sprite>("Icons/" + button.name + "On");
+            icons.disabledSprite = Resources.Load<Sprite>("Icons/" + button.name + "Off");
         }
 
         static void GameModes(Transform canvas)
@@ -277,6 +289,11 @@ namespace Host
             // The 3D map: one part per location with marker points, and one marker per mission card.
             var map = new GameObject("Map").AddComponent<MapMarkersController>();
             view.mapMarkersController = map;
+            map.enabledPartMaterial = new Material(Shader.Find("Standard")) { name = "Unlocked" };
+            map.disabledPartMaterial = new Material(Shader.Find("Standard")) { name = "Locked" };
+            // The ground that the drag's raycasts hit.
+            Obj3("MapGround", map.transform, Vector3.zero, typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(400, 1, 400);
+            scroller.raycastMask = ~0;
             map.mapParts = new List<MapMarkersController.MapPart>();
             for (int i = 1; i <= 5; i++)
             {

@@ -27,9 +27,10 @@ public class AS_Bullet : MonoBehaviour
             if (hiter != null)
             {
                 onTarget = true;
+                // Before OnHit: a kill there may end the mission, which stops counting hits.
+                Game.EventManager.SendPlayerShotOnTarget();
                 bool killShot;
                 hiter.OnHit(hit, this, out killShot);
-                Game.EventManager.SendPlayerShotOnTarget();
                 if (killShot && ActionCamera.instance != null)
                 {
                     ActionCamera.instance.SetTarget(hit.transform);

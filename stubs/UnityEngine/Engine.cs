@@ -61,6 +61,10 @@ namespace UnityEngine
             ResumeCoroutines(Phase.Normal);
             s_context.Drain();
             Broadcast(snap, "LateUpdate");
+            // Each enabled camera renders; the scripts on its object hear of it.
+            var rendering = snap.Where(mb => mb.m_live && mb.GetComponent<Camera>() is Camera cam && cam.enabled).ToArray();
+            Broadcast(rendering, "OnPreRender");
+            Broadcast(rendering, "OnPostRender");
             ResumeCoroutines(Phase.EndOfFrame);
             ProcessDestroys();
             ProcessSceneLoads();
@@ -138,7 +142,8 @@ namespace UnityEngine
             s_objects.Clear(); s_behaviours.Clear(); s_coroutines.Clear(); s_tickers.Clear();
             s_pendingDestroy.Clear(); s_pendingLoads.Clear(); s_asyncOps.Clear(); s_scenes.Clear();
             s_activeScene = -1;
-            s_context.Clear();
+            // Awaits of the old run keep the old context, so they neither run nor count in the new one.
+            s_context = new FrameContext(); EnsureContext();
             ResourceStore.Reset();
             PlayerPrefs.Forget();
             Time.Reset();
@@ -484,9 +489,8 @@ namespace UnityEngine
                     try { w.Item1(w.Item2); } catch (Exception e) { Debug.LogException(e); }
             }
             internal void WaitForWork() { if (m_pendingVoids > 0 && m_queue.IsEmpty) m_signal.Wait(1); }
-            internal void Clear() { while (m_queue.TryDequeue(out _)) { } m_pendingVoids = 0; }
         }
-        static readonly FrameContext s_context = new FrameContext();
+        static FrameContext s_context = new FrameContext();
 
         internal static void EnsureContext()
         {

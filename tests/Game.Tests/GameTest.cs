@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
 using Host;
 using UnityEngine;
@@ -19,6 +21,8 @@ namespace Game.Tests
     {
         public const string ConfigsUrl = "http://127.0.0.1:8000/configs/";
         static Process server;
+        static readonly TextWriter console = Console.Out;
+        readonly List<Process> servers = new List<Process>();
 
         protected readonly string DataPath;
 
@@ -66,29 +70,101 @@ namespace Game.Tests
             return Engine.RunUntil(condition, maxSeconds);
         }
 
+        /// <summary>
+        /// As WaitFor, giving background work (downloads) a millisecond of real time each frame.
+        /// </summary>
+        protected static bool WaitForDownload(Func<bool> condition, float maxSeconds = 30f)
+        {
+            return Engine.RunUntil(() => { System.Threading.Thread.Sleep(1); return condition(); }, maxSeconds);
+        }
+
+        /// <summary>
+        /// From now until the test ends, what the game prints (Debug.Log, Metrica, Application.OpenURL)
+        /// goes into the returned writer instead of the console.
+        /// </summary>
+        protected static StringWriter CaptureLog()
+        {
+            var log = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(log));
+            return log;
+        }
+
+        /// <summary>
+        /// A 127.0.0.1 port nothing listens on.
+        /// </summary>
+        protected static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// Serves a copy of stubs/configs, whose file (a path under configs/) change has rewritten,
+        /// from a second server on port (a free one by default) until the test ends; returns its
+        /// configs URL.
+        /// </summary>
+        protected string ServeConfigs(string file = null, Func<string, string> change = null, int port = 0)
+        {
+            string root = Path.Combine(DataPath, "server");
+            foreach (var from in Directory.GetFiles(Path.Combine(StubsFolder(), "configs"), "*", SearchOption.AllDirectories))
+            {
+                string to = Path.Combine(root, Path.GetRelativePath(StubsFolder(), from));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(from, to, true);
+            }
+            if (file != null)
+            {
+                string path = Path.Combine(root, "configs", file);
+                File.WriteAllText(path, change(File.ReadAllText(path)));
+            }
+            port = port == 0 ? FreePort() : port;
+            servers.Add(Serve(root, port));
+            return $"http://127.0.0.1:{port}/configs/";
+        }
+
         public void Dispose()
         {
+            Console.SetOut(console);
+            foreach (var s in servers)
+                s.Kill();
             Engine.Reset();
             try { Directory.Delete(DataPath, true); } catch (IOException) { }
         }
 
         static void StartConfigServer()
         {
-            if (server != null || Answers())
+            if (server != null || Answers(8000))
                 return;
+            server = Serve(StubsFolder(), 8000);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Kill();
+        }
+
+        static string StubsFolder()
+        {
             string root = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "stubs", "configs")))
                 root = Path.GetDirectoryName(root);
-            server = Process.Start(new ProcessStartInfo("python3", "-m http.server 8000 --bind 127.0.0.1 --directory stubs")
-                { WorkingDirectory = root, RedirectStandardError = true, RedirectStandardOutput = true });
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Kill();
-            for (int i = 0; i < 100 && !Answers(); i++)
-                System.Threading.Thread.Sleep(50);
+            return Path.Combine(root, "stubs");
         }
 
-        static bool Answers()
+        static Process Serve(string folder, int port)
         {
-            try { using (new TcpClient("127.0.0.1", 8000)) return true; }
+            var process = Process.Start(new ProcessStartInfo("python3", $"-m http.server {port} --bind 127.0.0.1 --directory \"{folder}\"")
+                { RedirectStandardError = true, RedirectStandardOutput = true });
+            // Its request log is read and dropped, so a full pipe never stalls it.
+            process.BeginErrorReadLine();
+            process.BeginOutputReadLine();
+            for (int i = 0; i < 100 && !Answers(port); i++)
+                System.Threading.Thread.Sleep(50);
+            return process;
+        }
+
+        static bool Answers(int port)
+        {
+            try { using (new TcpClient("127.0.0.1", port)) return true; }
             catch (SocketException) { return false; }
         }
     }

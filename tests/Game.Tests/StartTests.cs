@@ -1,3 +1,6 @@
+using System.Linq;
+using GrandSniperZombieShow;
+using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -9,14 +12,107 @@ namespace Game.Tests
     /// </summary>
     public class StartTests : GameTest
     {
-        [Fact]
-        public void FirstRunSavesDefaultsAndOpensTheTutorialThroughTheLoadingScreen()
+        static bool Opened(string scene)
         {
+            return WaitFor(() => SceneManager.GetActiveScene().name == scene);
+        }
+
+        [Theory]
+        [InlineData(false, "Tutorial")]
+        [InlineData(true, "Menu")]
+        public void AppStartOpensTheTutorialOrTheMenuThroughTheLoadingScreen(bool tutorialCompleted, string scene)
+        {
+            if (tutorialCompleted)
+                AppData.SetTutorialCompleted();
+            var log = CaptureLog();
             StartGame();
 
-            Assert.True(WaitFor(() => SceneManager.GetActiveScene().name == "Tutorial"));
-            Assert.False(AppData.IsTutorialCompleted());
-            Assert.True(PlayerPrefs.HasKey("app_language") || AppData.GetGoldCount() >= 0);
+            Assert.True(Opened(AppData.LoadingSceneName));
+            Assert.True(Opened(scene));
+            Assert.Equal(tutorialCompleted ? 0 : AppData.settings.playerSettings.startGoldCount, AppData.GetGoldCount());
+            Assert.Equal(!tutorialCompleted, log.ToString().Contains("Metrica: Tutorial {StepId: 1}"));
+        }
+
+        [Fact]
+        public void TheFirstConfigAndTheLanguageFilesComeFromTheConfigServer()
+        {
+            PlayerPrefs.SetString("Language", "Russian");
+            StartGame();
+
+            Assert.True(WaitForDownload(() => HTTPConfigsController.Instanse.IsReady));
+            Assert.Equal("Локация не готова", Localization.Instanse["DlcActivatingError.Header"]);
+        }
+
+        [Fact]
+        public void ALocationsPacksAreDownloadedCheckedAndLoadedBeforeItOpens()
+        {
+            AppData.SetTutorialCompleted();
+            StartGame();
+            Assert.True(Opened("Menu"));
+            Assert.True(WaitForDownload(() => DLCManagerSingleton.Instanse.GetDownloadedProgressDLC(new[] { "zombies", "day_city" }, false, false) == 100));
+
+            AppData.LoadSceneAsyncBullet(SceneType.Location5);
+            Assert.True(WaitForScreen(Words.tap_screen_to_continue));
+            Assert.Equal(new[] { "Barricade", "BurnedBus", "ZombieRunner", "ZombieWalker" },
+                DLCManagerSingleton.Instanse.LoadAllAssetsFromActiveDLC<GameObject>().Select(a => a.name).OrderBy(n => n));
+            Do("tap ProceedBut");
+            Assert.True(Opened("Location5"));
+        }
+
+        [Fact]
+        public void APackThatFailsItsCheckShowsDlcActivatingErrorAndReturnsToTheStart()
+        {
+            AppData.SetTutorialCompleted();
+            StartGame(ServeConfigs("GrandSniper/1.0/1/DLCList[Android].json", s => s.Replace("D149AF8A39B3F89568E87BC21B7E93D0", "0")));
+            Assert.True(Opened("Menu"));
+
+            AppData.LoadSceneAsyncBullet(SceneType.Location4);
+            Assert.True(WaitForScreen("Location not ready"));
+            Assert.NotEqual("Location4", SceneManager.GetActiveScene().name);
+            Do("tap DialogButton");
+            Assert.True(Opened("AppLoader"));
+        }
+
+        [Fact]
+        public void TheLoadingScreenRevealsTheMissionThenTheProceedTapOpensIt()
+        {
+            AppData.SetTutorialCompleted();
+            StartGame();
+            Assert.True(Opened("Menu"));
+            AppData.SetCurrentMissionCard(Resources.Load<MissionCard>("Missions/XKillsInMinimumTime"));
+
+            AppData.LoadSceneAsyncBullet(SceneType.Location1);
+            Assert.True(WaitForScreen(Words.tap_screen_to_continue));
+            Assert.True(WaitForScreen("02:00", 5));
+            string screen = Screen();
+            foreach (var text in new[] { Words.mission + " 1", string.Format(Words.Get("mission_XKillsInMinimumTime"), 10), ": 10", "01:00", "01:30", "[fill 100%]" })
+                Assert.Contains(text, screen);
+            Assert.Equal(AppData.LoadingSceneName, SceneManager.GetActiveScene().name);
+
+            Do("tap ProceedBut");
+            Assert.True(Opened("Location1"));
+            AppData.SetCurrentMissionCard(null);
+        }
+
+        [Fact]
+        public void TheOneButtonDialogShowsItsKeysTextsAndCompletesWhenClosed()
+        {
+            StartGame();
+            bool pressed = false;
+            var shown = AbstractUIManager.OneButtonDialog(new DialogLocalization("NeedUpdate"), () => pressed = true);
+            Assert.True(shown.IsCompleted);
+            Assert.Contains("Update available", Screen());
+            Assert.Contains("A new version of the game is available.", Screen());
+            Do("tap DialogButton");
+            Assert.True(pressed);
+            Assert.Null(Program.Find("OneButtonDialog"));
+
+            var closed = AbstractUIManager.OneButtonDialog(new DialogLocalization("ForceUpdate"));
+            Assert.Contains("Update required", Screen());
+            Assert.False(closed.IsCompleted);
+            Do("tap DialogCloseButton");
+            Assert.True(closed.IsCompleted);
+            Assert.Null(Program.Find("OneButtonDialog"));
         }
     }
 }

@@ -105,8 +105,7 @@ namespace Game.Effects
         }
 
 		/// <summary>
-		/// currentState is never reset here, so a second call plays the same "off" sound again and
-		/// sends None again.
+		/// currentState goes back to None, so units enabled afterwards take the normal look.
 		/// </summary>
 		public void DisableBooster()
 		{
@@ -128,6 +127,7 @@ namespace Game.Effects
                     break;
             }
 
+            currentState = BoosterType.None;
 			// None goes out for every booster, DoubleBonus included, so FX listeners always clear
 			// their display.
 			EventManager.SendBoosterFXNone();

@@ -48,8 +48,8 @@ namespace UI.Menu
 
             if(playerLevel > savedPlayerLevel)
             {
-                EventManager.SendShowNewLevelWindow();
                 AppData.SetSavedPlayerLevel(playerLevel);
+                EventManager.SendShowNewLevelWindow();
                 global::Game.EventManager.SendAchievementProgress(AchievementTargetParam.PlayerLevel, playerLevel);
             }
 

@@ -1,0 +1,316 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Host;
+using UI;
+using UI.Menu;
+using UI.Settings;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The menu as a player finds it after the tutorial (skipped through AppData): start values
+    /// saved, the tutorial's achievement seen and, unless asked, the first level's award taken.
+    /// </summary>
+    public abstract class MenuTest : GameTest, IDisposable
+    {
+        protected void OpenMenu(int xp = 0, Action saved = null, bool firstAward = true)
+        {
+            FreshStart();
+            AppData.SetApplicationDefaultValues();
+            AppData.SetTutorialCompleted();
+            AppData.SetAchievementShowedToUser(AchievementType.WellTrained);
+            if (firstAward)
+                AppData.SetFirstPlayerLevelAward();
+            AppData.AddPlayerExperience(xp);
+            AppData.SetSavedPlayerLevel(AppData.GetCurrentPlayerLevel(out _, out _));
+            saved?.Invoke();
+            StartGame();
+            Assert.True(WaitFor(() => SceneManager.GetActiveScene().name == "Menu"));
+            Do("wait 1");
+        }
+
+        /// <summary>
+        /// Taps each object in turn, letting the panels fade.
+        /// </summary>
+        protected void Tap(params string[] names)
+        {
+            foreach (var name in names)
+            {
+                Assert.Equal("", Do("tap " + name));
+                Do("wait 1");
+            }
+        }
+
+        /// <summary>
+        /// Whether the screen has every line (a panel, "Name: text", or a tappable name).
+        /// </summary>
+        protected static bool Shows(params string[] lines)
+        {
+            var screen = Screen().Split('\n').Select(l => l.Trim()).ToList();
+            return lines.All(s => screen.Any(l => l == s || l.StartsWith(s + " ") || l.StartsWith(s + ":")));
+        }
+
+        protected static (int, int) Currency() => (AppData.GetGoldCount(), AppData.GetMoneyCount());
+
+        protected static T Find<T>(string name) where T : Component => Program.Find(name).GetComponent<T>();
+
+        /// <summary>
+        /// The game's static state (the menu's remembered screen, the chosen mission) as a new
+        /// run of the app has it.
+        /// </summary>
+        static void FreshStart()
+        {
+            typeof(UIStateManager).GetField("_autoOpenState", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, UIState.MainMenu);
+            AppData.SetCurrentMissionCard(null);
+        }
+
+        public new void Dispose()
+        {
+            FreshStart();
+            base.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// Jobs 6-11, 15, 16, 18, 19: menu screens, stats, game mode, locations, map, settings,
+    /// achievements, offers, player name, labels.
+    /// </summary>
+    public class MenuTests : MenuTest
+    {
+        [Fact]
+        public void EachButtonShowsOnlyItsScreenAndCameraAndAPopupHidesTheMenu()
+        {
+            OpenMenu(firstAward: false);
+            Assert.True(WaitForScreen("NewLevelOkBut"));
+            Assert.False(Shows("MainScreen"));
+            Tap("NewLevelOkBut");
+            Assert.True(Shows("MainScreen", "CurrencyTopBar"));
+
+            var room = Find<Camera>("MenuRoomCamera");
+            var gun = Find<Camera>("GunShopCamera");
+            var map = Find<Camera>("MissionsMapCamera");
+            foreach (var (button, panel, back, cam) in new[]
+            {
+                ("ShopBut", "WeaponsShop", "ShopBackBut", gun),
+                ("SettingsBut", "Settings", "SettingsBackBut", room),
+                ("AchievementsDashboardBut", "AchievementsDashboard", "AchievementsDashboardBackBut", room),
+                ("PlayBut", "GameMode", "GameModeBackBut", room),
+            })
+            {
+                Tap(button);
+                Assert.True(Shows(panel) && !Shows("MainScreen") && cam.enabled && !map.enabled, panel);
+                Tap(back);
+                Assert.True(Shows("MainScreen") && !Shows(panel) && room.enabled && !gun.enabled, panel);
+            }
+            Tap("PlayBut", "GameModeSelectButMissions");
+            Assert.True(Shows("MapSelect") && map.enabled && !room.enabled);
+            Tap("MapBackBut");
+            Assert.True(Shows("GameMode") && !Shows("MapSelect") && room.enabled && !map.enabled);
+        }
+
+        [Fact]
+        public void StatsShowAndANewLevelPopupPaysItsAward()
+        {
+            OpenMenu(saved: () =>
+            {
+                AppData.AddPlayerExperience(200);
+                AppData.AddTotalZombieKillsCount(12);
+                AppData.AddTotalShotsCount(40);
+                AppData.AddTotalShotsOnTargetCount(30);
+                AppData.AddTotalMissionsCompleted();
+            });
+            Assert.True(WaitForScreen("NewLevelOkBut"));
+            Assert.True(Shows("NewLevelText: 2", "GoldText: 10", "SilverText: 200"));
+            Tap("NewLevelOkBut");
+            Assert.Equal((30, 700), Currency());
+            Assert.True(Shows("PlayerLevelText: 2", "PlayerLevelLine [fill 25%]", "ZombieKillsValue: 12",
+                "ShotsValue: 40", "ShotsAccuracyValue: 75%", "MissionsCompletedValue: 1"));
+        }
+
+        [Fact]
+        public void LockedGameModesShowTheirLevelAndStayShut()
+        {
+            OpenMenu();
+            Tap("PlayBut", "GameModeSelectButSurvival", "GameModeSelectButStory");
+            Assert.True(Shows("GameMode", "GameModeLockText: Required level 3", "GameModeLockText: Required level 50"));
+            Tap("GameModeSelectButMissions");
+            Assert.True(Shows("MapSelect") && !Shows("GameMode"));
+        }
+
+        [Fact]
+        public void SurvivalLocationIsSavedAndLoadsThroughTheLoadingScreen()
+        {
+            OpenMenu(xp: 350);
+            Tap("PlayBut", "GameModeSelectButSurvival");
+            Assert.True(Shows("LocationSelect", "LocationLocktext: Required level 4"));
+            Assert.Equal(MissionType.SurvivalMode, AppData.GetCurrentMissionCard().type);
+            Tap("LocationSelectBut3");
+            Assert.False(Shows("LocationSelectNextBut"));
+            Tap("LocationSelectBut2");
+            Assert.True(Shows("LocationSelectNextBut"));
+            Tap("LocationSelectNextBut");
+            Assert.Equal(LocationType.Location2, AppData.GetLocation());
+            Assert.Equal(SceneType.Location2, AppData.GetSceneToLoad());
+            Assert.True(WaitForScreen("LoadingUI") && SceneManager.GetActiveScene().name == "Loading");
+        }
+
+        [Fact]
+        public void MapFliesToTheMissionAndItsCardStartsIt()
+        {
+            OpenMenu();
+            Tap("PlayBut", "GameModeSelectButMissions");
+            Assert.True(Shows("MissionCard", "Description: Clear the area: kill 8 zombies", "CoinAwardValue: 5", "MoneyAwardValue: 300"));
+            Assert.StartsWith("Unlocked", Find<Renderer>("Part1").sharedMaterial.name);
+            Assert.StartsWith("Locked", Find<Renderer>("Part2").sharedMaterial.name);
+            var rig = UnityEngine.Object.FindObjectOfType<MapCameraController>();
+            var marker = UnityEngine.Object.FindObjectsOfType<MapMarker>().Single().transform;
+            Assert.True(WaitFor(() => Vector3.Distance(rig.root.position, marker.position) < 0.1f && rig.elevator.position.y < 31, 10));
+
+            Tap("MissionCardCloseBut");
+            Do("wait 2");
+            Assert.True(!Shows("MissionCard") && rig.elevator.position.y > 200);
+            for (int i = 0; i < 10; i++)
+            {
+                Engine.SetTouches(new Touch { position = new Vector2(900 - 20 * i, 500) }, new Touch { fingerId = 1, position = new Vector2(1000 + 20 * i, 500) });
+                Engine.Step();
+            }
+            Engine.SetTouches();
+            Do("wait 3");
+            Assert.True(rig.elevator.position.y < 35);
+            var before = rig.root.position;
+            for (int i = 0; i < 60; i++)
+            {
+                Engine.SetTouches(new Touch { position = new Vector2(1800 - 30 * i, 500) });
+                Engine.Step();
+            }
+            Engine.SetTouches();
+            var p = rig.root.position;
+            Assert.True(Vector3.Distance(before, p) > 10 && rig.IntersectBorder());
+            Assert.InRange(p.x, rig.corners.leftTop.position.x, rig.corners.rightBottom.position.x);
+            Assert.InRange(p.z, rig.corners.rightBottom.position.z, rig.corners.leftTop.position.z);
+
+            Tap("MapBackBut", "GameModeSelectButMissions", "MissionCardStartBut");
+            Assert.Equal(SceneType.Location1, AppData.GetSceneToLoad());
+            Assert.Equal(MissionType.AreaCleaning, AppData.GetCurrentMissionCard().type);
+        }
+
+        [Fact]
+        public void SettingsAreSavedAppliedAndFollowed()
+        {
+            OpenMenu();
+            Tap("SettingsBut");
+            var music = MusicManager.instance.audioSources[0];
+            Assert.True(music.isPlaying && music.volume > 0);
+            Tap("MusicBut", "SoundBut", "LowQualityBut", "ControlsSwitchBut");
+            Do("slider SensitivitySlider 1.5");
+            Assert.True(!AppData.IsMusicEnabled() && music.volume == 0);
+            Assert.True(!AppData.IsSoundEnabled() && !SoundManager.instance.soundsEnabled);
+            Assert.Equal(QualityLevel.Low, AppData.GetQualityLevel());
+            Assert.Equal(0, QualitySettings.GetQualityLevel());
+            Assert.Equal(1.5f, AppData.GetSensitivity());
+            Assert.False(AppData.IsRightHandControls());
+            Assert.Equal(-1, Find<ControlsSwitch>("ControlsSwitchBut").image.localScale.x);
+            Assert.Equal(new[] { "MusicButOff", "SoundButOff", "LowQualityButOn", "MidQualityButOff" },
+                new[] { "MusicBut", "SoundBut", "LowQualityBut", "MidQualityBut" }.Select(b => Find<Image>(b).sprite.name));
+
+            var flag = UnityEngine.Object.FindObjectOfType<LanguageViewController>().flagImage;
+            try
+            {
+                Tap("NextLangBut");
+                Assert.Equal("RU", Words.currentLanguage);
+                Assert.Equal("RU", flag.sprite.name);
+                Assert.True(Shows("SettingsText: Настройки", "BackText: Назад", "MusicText: Музыка"));
+                Tap("PrevLangBut");
+                Assert.Equal("EN", flag.sprite.name);
+                Assert.True(Shows("SettingsText: Settings", "MusicText: Music"));
+            }
+            finally
+            {
+                if (Words.currentLanguage == "RU")
+                    UI.EventManager.SendMenuSettingsPrevLanguage();
+            }
+        }
+
+        [Fact]
+        public void DashboardListsEveryCardAndAReachedOnePaysItsReward()
+        {
+            OpenMenu(saved: () =>
+            {
+                AppData.AddBoosterPurchasesCount(BoosterType.Rage);
+                AppData.AddBoosterPurchasesCount(BoosterType.Rage);
+            });
+            Tap("AchievementsDashboardBut");
+            var items = UnityEngine.Object.FindObjectsOfType<AchieveItem>().Where(i => i.card != null).ToList();
+            Assert.Equal(10, items.Count);
+            Assert.Equal(2 / 3f, items.Single(i => i.card.type == AchievementType.Berserker).progress.fillAmount, 3);
+            Assert.True(Shows("AchieveItemName: Berserker", "Description: Rages bought: 3"));
+
+            Tap("AchievementsDashboardBackBut", "ShopBut", "BoostersBut", "BoosterButRage", "BoosterBuyOkBut");
+            Assert.True(Shows("Achievement", "AchieveNameText: Berserker", "GoldCountText: 5", "SilverCountText: 200"));
+            Tap("AchievementOkBut");
+            Assert.Equal((5, 700), Currency());
+            Assert.True(Shows("BoostersShop") && !Shows("Achievement"));
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void OfferPaysItsRewardOnlyAfterTheVideo(bool getFree)
+        {
+            OpenMenu(saved: () => Resources.Load<OfferCard>("Offers/MenuGift").UpdateSceneLoad(SceneType.Menu));
+            Assert.True(WaitForScreen("OfferGetFreeBut"));
+            Do("wait 1");
+            Assert.False(Shows("MainScreen"));
+            var reward = UnityEngine.Object.FindObjectOfType<OfferViewController>().curReward;
+            Assert.True(Shows("OfferCountText: x" + reward.GetCount()));
+            if (getFree)
+            {
+                Tap("OfferGetFreeBut");
+                Assert.True(Shows("Title: Your reward is ready!"));
+                Tap("OfferOkBut");
+            }
+            else
+                Tap("OfferCloseBut");
+            int paid = reward.GetRewardType() == RewardType.Gold ? AppData.GetGoldCount() - 20
+                : ((BoosterType[])Enum.GetValues(typeof(BoosterType))).Sum(AppData.GetBoosterCount);
+            Assert.Equal(getFree ? reward.GetCount() : 0, paid);
+            Assert.True(Shows("MainScreen") && Time.timeScale == 1);
+        }
+
+        [Fact]
+        public void NameWindowSavesTheTypedName()
+        {
+            OpenMenu();
+            UI.EventManager.SendShowNameEnterWindow();
+            Do("wait 1");
+            Assert.True(Shows("EnterName") && Time.timeScale == 0);
+            Do("type NameInput Sniper");
+            Tap("EnterNameOkBut");
+            Assert.Equal("Sniper", PlayerPrefs.GetString("player_name"));
+            Assert.True(!Shows("EnterName") && Time.timeScale == 1);
+        }
+
+        [Fact]
+        public void LabelsShowTheChosenLanguageWhenEnabled()
+        {
+            OpenMenu();
+            try
+            {
+                Tap("SettingsBut", "NextLangBut", "SettingsBackBut");
+                Assert.True(Shows("PlayText: Играть"));
+                Tap("PlayBut", "GameModeSelectButMissions", "MissionCardStartBut");
+                Assert.True(WaitForScreen("Header: Миссия"));
+            }
+            finally
+            {
+                if (Words.currentLanguage == "RU")
+                    UI.EventManager.SendMenuSettingsPrevLanguage();
+            }
+        }
+    }
+}
