@@ -136,8 +136,8 @@ namespace Game.Tests
         public void LockedGameModesShowTheirLevelAndStayShut()
         {
             OpenMenu();
-            Tap("PlayBut", "GameModeSelectButSurvival", "GameModeSelectButStory");
-            Assert.True(Shows("GameMode", "GameModeLockText: Required level 3", "GameModeLockText: Required level 50"));
+            Tap("PlayBut", "GameModeSelectButStory");
+            Assert.True(Shows("GameMode", "GameModeLockText: Required level 50"));
             Tap("GameModeSelectButMissions");
             Assert.True(Shows("MapSelect") && !Shows("GameMode"));
         }

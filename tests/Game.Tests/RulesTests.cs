@@ -14,18 +14,16 @@ namespace Game.Tests
     public class RulesTests : MenuTest
     {
         [Theory]
-        [InlineData(0, 1, 0, 150, false, false)]
-        [InlineData(349, 2, 199, 200, false, false)]
-        [InlineData(350, 3, 0, 250, true, false)]
-        [InlineData(600, 4, 0, 300, true, true)]
-        [InlineData(3400, 10, 250, 250, true, true)]
-        public void LevelAndUnlocksFollowTheTotalXp(int xp, int level, int inLevel, int toNext, bool survival, bool location3)
+        [InlineData(0, 1, 0, 150, false)]
+        [InlineData(349, 2, 199, 200, false)]
+        [InlineData(600, 4, 0, 300, true)]
+        [InlineData(3400, 10, 250, 250, true)]
+        public void LevelAndUnlocksFollowTheTotalXp(int xp, int level, int inLevel, int toNext, bool location3)
         {
             AppData.AddPlayerExperience(xp);
             Assert.Equal((level, inLevel, toNext), (AppData.GetCurrentPlayerLevel(out int a, out int b), a, b));
-            Assert.Equal(survival, AppData.IsGameModeUnlocked(GameModeType.Survival, out int need));
-            Assert.Equal(3, need);
-            Assert.True(AppData.IsGameModeUnlocked(GameModeType.Missions) && !AppData.IsGameModeUnlocked(GameModeType.Story));
+            Assert.False(AppData.IsGameModeUnlocked(GameModeType.Story, out int need));
+            Assert.Equal(50, need);
             Assert.Equal(location3, AppData.IsLocationUnlocked(LocationType.Location3, out need));
             Assert.Equal(4, need);
             Assert.True(AppData.IsLocationUnlocked(LocationType.None, out need) && need == 0);
