@@ -11,8 +11,8 @@ using UnityEngine.UI;
 namespace Host
 {
     /// <summary>
-    /// Plays Unity's part: loads scene 0 from the registered scene builders, runs frames and passes
-    /// a finger's commands read from standard input, one a line.
+    /// Plays Unity's part: loads scene 0 (or the scene named) from the registered scene builders,
+    /// runs frames and passes a finger's commands read from standard input, one a line.
     /// </summary>
     public static class Program
     {
@@ -23,20 +23,22 @@ namespace Host
 
         public static int Main(string[] args)
         {
-            string configs = null, data = null;
+            string configs = null, data = null, scene = null;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--configs")
                     configs = args[i + 1];
                 else if (args[i] == "--data")
                     data = args[i + 1];
+                else if (args[i] == "--scene")
+                    scene = args[i + 1];
             }
             if (configs == null)
             {
-                Console.Error.WriteLine("usage: Host --configs http://127.0.0.1:PORT/configs/ [--data DIR]");
+                Console.Error.WriteLine("usage: Host --configs http://127.0.0.1:PORT/configs/ [--data DIR] [--scene NAME]");
                 return 1;
             }
-            Start(configs, data);
+            Start(configs, data, scene);
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -55,9 +57,9 @@ namespace Host
 
         /// <summary>
         /// Sets the data folder (PlayerPrefs, DLC files), registers the scenes and loads build
-        /// index 0.
+        /// index 0, or the scene named (as the editor plays the scene open in it).
         /// </summary>
-        public static void Start(string configsUrl, string dataPath)
+        public static void Start(string configsUrl, string dataPath, string scene = null)
         {
             if (dataPath != null)
             {
@@ -65,7 +67,10 @@ namespace Host
                 Engine.DataPath = dataPath;
             }
             Scenes.RegisterAll(configsUrl);
-            SceneManager.LoadScene(0);
+            if (scene == null)
+                SceneManager.LoadScene(0);
+            else
+                SceneManager.LoadScene(scene);
             Engine.Run(FramesAfterCommand * Engine.FrameTime);
         }
 
@@ -90,8 +95,19 @@ namespace Host
                     output.Write(Screen());
                     return true;
                 case "tap":
-                    if ((go = Find(arg, output)) != null)
-                        Engine.Tap(go);
+                    if ((go = Find(arg, output)) == null)
+                        break;
+                    Engine.Tap(go);
+                    // An object with no pointer handler gets a mouse press for one frame at its centre (first
+                    // enabled collider's, or its place) on the main camera's screen, for scripts reading Input.
+                    if (Camera.main != null && go.GetComponentInParent<IPointerClickHandler>() == null
+                        && go.GetComponentInParent<IPointerDownHandler>() == null)
+                    {
+                        var collider = go.GetComponentsInChildren<Collider>().FirstOrDefault(c => c.enabled);
+                        Engine.SetMouse(Camera.main.WorldToScreenPoint(collider != null ? collider.bounds.center : go.transform.position), true);
+                        Engine.Step();
+                        Engine.SetMouse(Input.mousePosition, false);
+                    }
                     break;
                 case "aim":
                     if ((go = Find(arg, output, Live)) != null)

@@ -20,7 +20,7 @@ namespace Host
 
         /// <summary>
         /// Registers the scenes in build order (AppLoader is build index 0, which
-        /// AsyncSceneLoader returns to) and the prefabs loaded from Resources.
+        /// AsyncSceneLoader returns to; the demo scenes last) and the prefabs loaded from Resources.
         /// </summary>
         public static void RegisterAll(string configsUrl)
         {
@@ -34,6 +34,8 @@ namespace Host
                 int n = i;
                 Engine.RegisterScene("Location" + n, () => Location(n));
             }
+            Engine.RegisterScene("DLCDemo", DLCDemo);
+            Engine.RegisterScene("Demo", Demo);
             Engine.RegisterPrefab("OneButtonDialog", OneButtonDialogPrefab);
             RegisterUnitPrefabs();
             foreach (var type in (WeaponType[])System.Enum.GetValues(typeof(WeaponType)))

@@ -1,55 +1,28 @@
-using System;
 using System.IO;
 using System.Linq;
 using Game.CameraFeatures;
-using GrandSniperZombieShow;
 using NPC.Character;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using Xunit;
-using static Host.Inspector;
 using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// Jobs 29-30: components no host scene holds, each in the small scene it needs, built with
-    /// the host's Inspector helpers and started as a scene.
+    /// Jobs 29-30: the host's DLCDemo and Demo scenes, started as `--scene NAME` starts them.
     /// </summary>
     public class ComponentTests : GameTest
     {
-        int _builds;
-
-        /// <summary>
-        /// Registers the host's scenes and prefabs, then opens a scene the builder makes.
-        /// </summary>
-        void Open(Action build)
+        void Open(string scene)
         {
-            Host.Scenes.RegisterAll(ConfigsUrl);
-            Engine.RegisterScene("Demo", () => { _builds++; build(); FillScene(); });
-            SceneManager.LoadScene("Demo");
-            Engine.Step();
-        }
-
-        static T Cam<T>(Vector3 at) where T : Component
-        {
-            var cam = new GameObject("Main Camera", typeof(Camera), typeof(T));
-            cam.tag = "MainCamera";
-            cam.transform.position = at;
-            return cam.GetComponent<T>();
+            Host.Program.Start(ConfigsUrl, DataPath, scene);
         }
 
         [Fact]
         public void DlcDemoListsThePacksAndDownloadsLoadsAndSpawnsOne()
         {
-            Open(() =>
-            {
-                new GameObject("Configs").AddComponent<HTTPConfigsController>().ConfigsUrls = new[] { ConfigsUrl };
-                var demo = Add<DLCControllerExample>(null, "DLCDemo");
-                demo.donor = Add<DLCLoaderViewController>(demo.transform, "Pack");
-            });
+            Open("DLCDemo");
 
             Assert.True(WaitForDownload(() => Object.FindObjectsOfType<DLCLoaderViewController>().Length == 2));
             Engine.Step();
@@ -64,76 +37,41 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AudioVisualiserDrawsTheWaveTheAnalyserDrives()
+        public void VisualiserAndRenderToTextureRunFromTheSceneStart()
         {
-            AudioVisualizer vis = null;
-            Open(() =>
-            {
-                vis = Add<AudioVisualizer>(null, "Visualizer");
-                vis.transform.position = new Vector3(0, 5, 0);
-                vis.lengthOfLineRenderer = 100;
-                vis.lineRenderer = vis.gameObject.AddComponent<LineRenderer>();
-                vis.uiLineRenderer = Add<UILineRenderer>(vis.transform, "Line");
-                var analyzer = vis.gameObject.AddComponent<AudioAnalyzer>();
-                analyzer.audioVisualizer = vis;
-                analyzer.audio = vis.gameObject.AddComponent<AudioSource>();
-            });
+            Open("Demo");
+            var rtt = Camera.main.GetComponent<CameraRenderToTexture>();
+            var first = rtt.targetMaterial.mainTexture;
             Engine.Run(0.5f);
 
+            var vis = Object.FindObjectOfType<AudioVisualizer>();
             Assert.Equal(10, vis.lineRenderer.positionCount);
-            Assert.Equal(new Vector3(90, 5, 0), vis.lineRenderer.GetPosition(9));
+            Assert.Equal(vis.transform.position + new Vector3(90, 0, 0), vis.lineRenderer.GetPosition(9));
             Assert.Equal(new Vector2(90, 0), vis.uiLineRenderer.Points[9]);
             Assert.Equal(1000f, vis.waveSpeed);
             Assert.Equal(0.01f, vis.waveFrequency);
-        }
-
-        [Fact]
-        public void RenderToTextureFillsTheMaterialAfterEachRender()
-        {
-            CameraRenderToTexture rtt = null;
-            Open(() =>
-            {
-                rtt = Cam<CameraRenderToTexture>(Vector3.zero);
-                rtt.renderCamera = new GameObject("Feed").AddComponent<Camera>();
-                rtt.renderWidth = 32;
-            });
-            var first = rtt.targetMaterial.mainTexture;
-            Engine.Step();
-
-            Assert.Equal(32, rtt.targetMaterial.mainTexture.width);
+            Assert.Equal(64, rtt.targetMaterial.mainTexture.width);
             Assert.NotSame(first, rtt.targetMaterial.mainTexture);
             Assert.Null(rtt.renderCamera.targetTexture);
         }
 
         [Fact]
-        public void ClickKillsTheNpcUnderTheMouse()
+        public void TapOnTheZombieClicksItAndKillsIt()
         {
-            Open(() =>
-            {
-                Cam<CameraClickKiller>(Vector3.up);
-                Object.Instantiate(Resources.Load<GameObject>("Units/Zombie"), new Vector3(0, 0, 10), Quaternion.identity);
-            });
+            Open("Demo");
             var zombie = Host.Program.Find("Zombie").GetComponent<NPCCharacterDamage>();
             Engine.Run(0.2f);
             Assert.False(zombie.IsKilled());
 
-            Engine.SetMouse(Camera.main.WorldToScreenPoint(new Vector3(0, 0.8f, 10)), true);
-            Engine.Step();
+            Do("tap Zombie");
             Assert.True(zombie.IsKilled());
         }
 
         [Fact]
-        public void CameraSwitchShowsTheNextCameraAndItsName()
+        public void CameraSwitchCyclesAndLevelResetReloadsTheScene()
         {
-            CameraSwitch cameras = null;
-            Open(() =>
-            {
-                cameras = Add<CameraSwitch>(null, "CameraSwitch");
-                cameras.objects = new[] { "Front", "Side", "Top" }.Select(n => new GameObject(n, typeof(Camera))).ToArray();
-                cameras.text = Add<Text>(cameras.transform, "CameraName");
-                Add<Button>(cameras.transform, "NextCameraBut").onClick.AddListener(cameras.NextCamera);
-            });
-
+            Open("Demo");
+            var cameras = Object.FindObjectOfType<CameraSwitch>();
             Assert.Contains("CameraName: Front", Screen());
             Do("tap NextCameraBut");
             Assert.Contains("CameraName: Side", Screen());
@@ -141,32 +79,18 @@ namespace Game.Tests
             Do("tap NextCameraBut");
             Do("tap NextCameraBut");
             Assert.Contains("CameraName: Front", Screen());
-        }
-
-        [Fact]
-        public void LevelResetReloadsTheScene()
-        {
-            Open(() => Add<LevelReset>(null, "ResetBut"));
-            var first = Host.Program.Find("ResetBut");
+            Do("tap NextCameraBut");
 
             Do("tap ResetBut");
-            Assert.Equal(2, _builds);
-            Assert.True(first == null);
+            Assert.True(cameras == null);
             Assert.Equal("Demo", SceneManager.GetActiveScene().name);
+            Assert.Contains("CameraName: Front", Screen());
         }
 
         [Fact]
-        public void SceneAndUrlLoaderClosesThePauseMenuLoadsTheSceneAndOpensUrls()
+        public void SceneAndUrlLoaderOpensUrlsAndClosesThePauseMenuToLoadTheMenu()
         {
-            SceneAndURLLoader loader = null;
-            Open(() =>
-            {
-                loader = Add<SceneAndURLLoader>(null, "Loader");
-                Add<PauseMenu>(loader.transform, "PauseMenu");
-                Add<Button>(loader.transform, "MenuBut").onClick.AddListener(() => loader.SceneLoad("Other"));
-                Add<Button>(loader.transform, "SiteBut").onClick.AddListener(() => loader.LoadURL("https://example.org/"));
-            });
-            Engine.RegisterScene("Other", () => { });
+            Open("Demo");
             var log = CaptureLog();
             Do("tap SiteBut");
             Assert.Contains("https://example.org/", log.ToString());
@@ -174,7 +98,7 @@ namespace Game.Tests
             Time.timeScale = 0;
             Do("tap MenuBut");
             Assert.Equal(1, Time.timeScale);
-            Assert.Equal("Other", SceneManager.GetActiveScene().name);
+            Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         }
     }
 }
