@@ -54,7 +54,7 @@ namespace Host
             var cam = Camera("Main Camera", null);
             var canvas = Canvas(cam);
             var loader = canvas.gameObject.AddComponent<AppLoaderViewController>();
-            loader.backImage = Obj("BackImage", canvas.transform, typeof(Image)).GetComponent<Image>();
+            loader.backImage = Add<Image>(canvas.transform, "BackImage");
             loader.fxPro = cam.gameObject.AddComponent<FxPro>();
             Label<PleaseWaitText>(canvas.transform);
 
@@ -71,22 +71,16 @@ namespace Host
             {
                 new MapsConfig.Chapter
                 {
-                    Name = "city",
                     Locations = new[]
                     {
-                        new MapsConfig.Location { Name = "night_city", Scene = "Location1", Released = true },
-                        new MapsConfig.Location { Name = "street", Scene = "Location2", Released = true },
-                        new MapsConfig.Location { Name = "skyscrapers", Scene = "Location3", Released = true },
-                        new MapsConfig.Location { Name = "destroyed_quarter", Scene = "Location4", Released = true, DLCList = new List<string> { "zombies" } },
-                        new MapsConfig.Location { Name = "day_city", Scene = "Location5", Released = true, DLCList = new List<string> { "zombies", "day_city" } },
+                        new MapsConfig.Location { Scene = "Location1" },
+                        new MapsConfig.Location { Scene = "Location2" },
+                        new MapsConfig.Location { Scene = "Location3" },
+                        new MapsConfig.Location { Scene = "Location4", DLCList = new List<string> { "zombies" } },
+                        new MapsConfig.Location { Scene = "Location5", DLCList = new List<string> { "zombies", "day_city" } },
                     },
                 },
             };
-            maps.SystemScenes.Location_1 = "Location1";
-            maps.SystemScenes.Location_2 = "Location2";
-            maps.SystemScenes.Location_3 = "Location3";
-            maps.SystemScenes.Location_4 = "Location4";
-            maps.SystemScenes.Location_5 = "Location5";
             FillScene();
         }
 
@@ -97,10 +91,10 @@ namespace Host
         {
             var go = Panel("OneButtonDialog", null, typeof(Canvas), typeof(OneButtonDialog));
             var dialog = go.GetComponent<OneButtonDialog>();
-            var button = Obj("DialogButton", go.transform, typeof(Image), typeof(Button));
-            Set(dialog, "Button", button.GetComponent<Button>());
-            Set(dialog, "ButtonText", Obj("ButtonText", button.transform, typeof(Text)).GetComponent<Text>());
-            Set(dialog, "CloseButton", Obj("DialogCloseButton", go.transform, typeof(Image), typeof(Button)).GetComponent<Button>());
+            var button = But<Button>(go.transform, "DialogButton");
+            Set(dialog, "Button", button);
+            Set(dialog, "ButtonText", Add<Text>(button.transform, "ButtonText"));
+            Set(dialog, "CloseButton", But<Button>(go.transform, "DialogCloseButton"));
             return FillPrefab(go);
         }
 

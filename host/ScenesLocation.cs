@@ -149,7 +149,7 @@ namespace Host
             var popups = canvas.gameObject.AddComponent<PopupWindowsViewController>();
             var hud = canvas.gameObject.AddComponent<MainScreenViewController>();
 
-            hud.topBar = Bar("TopBar", canvas, new Vector2(0, 3000));
+            hud.topBar = Slide("TopBar", canvas, new Vector2(0, 3000));
             var top = hud.topBar.rectTransform;
             Add<TimeViewController>(top, "Timer");
             Add<ProgressParamViewController>(top, "Progress");
@@ -157,7 +157,7 @@ namespace Host
             Add<WeaponClipViewController>(top, "Clip");
             But<GamePauseButClick>(top);
 
-            hud.aimBar = Bar("AimBar", canvas, new Vector2(3000, 0));
+            hud.aimBar = Slide("AimBar", canvas, new Vector2(3000, 0));
             var aim = hud.aimBar.rectTransform.gameObject.AddComponent<AimController>();
             aim.aimSlider = Obj("AimSlider", aim.transform, typeof(Slider), typeof(HintDisabler)).GetComponent<Slider>();
             aim.aimSlider.wholeNumbers = true;
@@ -165,12 +165,12 @@ namespace Host
             But<ZoomPlusButClick>(aim.transform).gameObject.AddComponent<HintDisabler>().hintType = HintType.Zooming;
             But<ZoomMinusButClick>(aim.transform);
 
-            hud.shotButton = Bar("ShotButton", canvas, new Vector2(0, -3000));
+            hud.shotButton = Slide("ShotButton", canvas, new Vector2(0, -3000));
             Shot(hud.shotButton.rectTransform, "ShootBut", GunButton.Action.Shoot, HintType.Shooting);
-            hud.reloadButton = Bar("ReloadButton", canvas, new Vector2(0, -3000));
+            hud.reloadButton = Slide("ReloadButton", canvas, new Vector2(0, -3000));
             Shot(hud.reloadButton.rectTransform, "ReloadBut", GunButton.Action.Reload, HintType.Reloading);
-            hud.lookPad = Bar("LookPad", canvas, new Vector2(-3000, 0));
-            hud.voiceBar = Bar("VoiceBar", canvas, new Vector2(-3000, 0));
+            hud.lookPad = Slide("LookPad", canvas, new Vector2(-3000, 0));
+            hud.voiceBar = Slide("VoiceBar", canvas, new Vector2(-3000, 0));
             var voice = Add<VoiceTextViewController>(hud.voiceBar.rectTransform, "Voice");
             voice.text = voice.gameObject.AddComponent<Text>();
             hud.voiceText = new MainScreenViewController.UITextItem { text = voice.text, rectTransform = (RectTransform)voice.transform };
@@ -197,7 +197,7 @@ namespace Host
 
             var result = View<GameResultViewController>(canvas, "GameResult");
             result.popupWindowsViewController = popups;
-            result.adsButton = Obj("DoubleRewardBut", result.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
+            result.adsButton = But<Button>(result.transform, "DoubleRewardBut");
             But<GameResultOkButClick>(result.transform).viewController = result;
             Add<GoldViewController>(result.transform, "Gold");
             Add<MoneyViewController>(result.transform, "Money");
@@ -208,7 +208,7 @@ namespace Host
         /// <summary>
         /// A HUD control group that slides in from its hidden place off screen to the middle.
         /// </summary>
-        static MainScreenViewController.UIItem Bar(string name, Transform canvas, Vector2 hidden)
+        static MainScreenViewController.UIItem Slide(string name, Transform canvas, Vector2 hidden)
         {
             var go = Panel(name, canvas);
             return new MainScreenViewController.UIItem
@@ -223,23 +223,23 @@ namespace Host
         /// </summary>
         static Image Bar(Transform parent, string name)
         {
-            var image = Obj(name, parent, typeof(Image)).GetComponent<Image>();
+            var image = Add<Image>(parent, name);
             image.type = Image.Type.Filled;
             return image;
         }
 
         static void Shot(Transform parent, string name, GunButton.Action action, HintType hint)
         {
-            var button = Obj(name, parent, typeof(Image), typeof(GunButton), typeof(HintDisabler));
-            button.GetComponent<GunButton>().action = action;
-            button.GetComponent<HintDisabler>().hintType = hint;
+            var button = But<GunButton>(parent, name);
+            button.action = action;
+            button.gameObject.AddComponent<HintDisabler>().hintType = hint;
         }
 
         static NPCHealthView HealthBar(string name, Transform parent)
         {
-            var view = Panel(name, parent, typeof(NPCHealthView)).GetComponent<NPCHealthView>();
+            var view = View<NPCHealthView>(parent, name);
             view.healthLine = Bar(view.transform, "HealthLine");
-            view.damageText = Obj("DamageText", view.transform, typeof(Text)).GetComponent<Text>();
+            view.damageText = Add<Text>(view.transform, "DamageText");
             return view;
         }
 
@@ -251,16 +251,15 @@ namespace Host
             var offer = View<OfferViewController>(canvas, "Offer");
             var ot = offer.transform;
             var title = Group("OfferTitle", ot);
-            offer.offerTitle = new OfferViewController.CgTextItem { canvasGroup = title, text = Obj("Title", title.transform, typeof(Text)).GetComponent<Text>() };
+            offer.offerTitle = new OfferViewController.CgTextItem { canvasGroup = title, text = Add<Text>(title.transform, "Title") };
             var getFree = But<OfferGetFreeButClick>(ot, null, typeof(GetFreeText));
             offer.getFreeButton = getFree.gameObject.AddComponent<Button>();
             offer.getFreeButtonCG = getFree.gameObject.AddComponent<CanvasGroup>();
-            var ok = Obj("OfferOkBut", ot, typeof(Image), typeof(Button), typeof(CanvasGroup));
-            offer.okButton = ok.GetComponent<Button>();
-            offer.okButtonCG = ok.GetComponent<CanvasGroup>();
+            offer.okButton = But<Button>(ot, "OfferOkBut");
+            offer.okButtonCG = offer.okButton.gameObject.AddComponent<CanvasGroup>();
             offer.closeButClick = But<OfferCloseButClick>(ot);
             offer.closeButtonCG = offer.closeButClick.gameObject.AddComponent<CanvasGroup>();
-            offer.adText = Obj("AdText", ot, typeof(Text), typeof(AdvertisementText));
+            offer.adText = Label<AdvertisementText>(ot, "AdText");
             canvas.gameObject.AddComponent<OfferManager>().offerViewController = offer;
         }
 

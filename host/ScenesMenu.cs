@@ -163,13 +163,13 @@ namespace Host
                 var pack = Obj("MenuShopGoldPurchase" + (i + 1) + "But", gt, typeof(Image), typeof(PurchaseClick),
                     Type.GetType("UI.Shop.Gold.MenuShopGoldPurchase" + (i + 1) + "ButClick, Game"));
                 pack.GetComponent<PurchaseClick>().buyId = i;
-                Obj("Price", pack.transform, typeof(Text), typeof(ShopTextLabel)).GetComponent<ShopTextLabel>().id = i;
+                Label<ShopTextLabel>(pack.transform, "Price").GetComponent<ShopTextLabel>().id = i;
             }
             var reward = But<RewardButClick>(gt);
             gold.rewardedVideoButton = reward.gameObject.AddComponent<Button>();
             gold.unityAdsButton = reward.gameObject.AddComponent<Ads.UnityAdsButton>();
-            Obj("RewardedCount", reward.transform, typeof(Text), typeof(GoldShopRewardedCount));
-            gold.activeObjects.Add(Obj("GetFree", reward.transform, typeof(Text), typeof(GetFreeText)));
+            Label<GoldShopRewardedCount>(reward.transform, "RewardedCount");
+            gold.activeObjects.Add(Label<GetFreeText>(reward.transform, "GetFree"));
             Add<RestorePurchasesClick>(gt, "RestorePurchasesBut");
             Add<PurchaseDisabler>(gt, "NoAdsOffer");
             Alert<NoInternetAlert, NoInternetAlertClose>(canvas);
@@ -201,7 +201,7 @@ namespace Host
             Icons<SoundButtonImage>(But<SoundButClick>(settings));
             Icons<MusicButtonImage>(But<MusicButClick>(settings, null, typeof(MusicText)));
             var sensitivity = settings.gameObject.AddComponent<SensitivityManager>();
-            sensitivity.slider = Obj("SensitivitySlider", settings, typeof(Slider)).GetComponent<Slider>();
+            sensitivity.slider = Add<Slider>(settings, "SensitivitySlider");
             sensitivity.slider.minValue = 0.1f;
             sensitivity.slider.maxValue = 2f;
             sensitivity.slider.onValueChanged.AddListener(v => sensitivity.OnSensitivityChanged(sensitivity.slider));
@@ -305,8 +305,7 @@ namespace Host
                     points = Points("Point", part.transform, 2, Vector3.zero, 10f),
                 });
             }
-            map.missionsRoot = new GameObject("Missions").transform;
-            map.missionsRoot.SetParent(map.transform, false);
+            map.missionsRoot = Obj3("Missions", map.transform, Vector3.zero).transform;
             foreach (var missionCard in Resources.LoadAll<MissionCard>("Missions")
                 .Where(c => c.type != MissionType.Tutorial && c.type != MissionType.SurvivalMode))
                 Obj3("MapMarker" + missionCard.type, map.missionsRoot, Vector3.zero, typeof(MapMarker)).GetComponent<MapMarker>().missionCard = missionCard;
@@ -344,7 +343,7 @@ namespace Host
 
             var enterName = View<EnterNameViewController>(canvas, "EnterName");
             enterName.input = Obj("NameInput", enterName.transform, typeof(Image), typeof(InputField)).GetComponent<InputField>();
-            enterName.input.textComponent = Obj("Text", enterName.input.transform, typeof(Text)).GetComponent<Text>();
+            enterName.input.textComponent = Add<Text>(enterName.input.transform, "Text");
             But<EnterNameOkButClick>(enterName.transform);
         }
 
@@ -380,7 +379,7 @@ namespace Host
         static void Alert<TAlert, TClose>(Transform canvas) where TAlert : Component where TClose : Component
         {
             var alert = Add<TAlert>(canvas);
-            Obj(typeof(TClose).Name.Replace("Close", "CloseBut"), alert.transform, typeof(Image), typeof(TClose));
+            But<TClose>(alert.transform, typeof(TClose).Name.Replace("Close", "CloseBut"));
         }
 
         /// <summary>

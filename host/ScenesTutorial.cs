@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using Game.Missions;
 using Game.ShowElements;
@@ -57,7 +58,7 @@ namespace Host
             var canvas = Hud(playerCam, player.GetComponent<PlayerDamage>());
             Add<HintViewController>(canvas, "Hints");
             var ready = Panel(NameOf(typeof(TutorialReadyButClick)), canvas, typeof(Image), typeof(TutorialReadyButClick));
-            Obj("ReadyText", ready.transform, typeof(Text)).GetComponent<Text>().text = "Ready";
+            Add<Text>(ready.transform, "ReadyText").text = "Ready";
             var logo = canvas.gameObject.AddComponent<ShowLogo>();
             logo.logoCG = Group("Logo", canvas);
             logo.mainCG = Group("Main", canvas);
@@ -83,7 +84,7 @@ namespace Host
         public class Timeline : MonoBehaviour
         {
             public bool playOnStart = true;
-            private readonly System.Collections.Generic.List<(float time, string message)> _keys = new System.Collections.Generic.List<(float, string)>();
+            private readonly List<(float time, string message)> _keys = new List<(float, string)>();
 
             public Timeline Add(float time, string message)
             {

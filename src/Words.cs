@@ -23,10 +23,10 @@ public static class Words
         do_you_want_buy_this_item, double_bonus, experience, getFree, graphics_quality, headshots, high,
         infinit_ammo, language, leaderboards, level, level_required, loading, low, menu, mid, mission,
         mission_complete, mission_failed, mission_objectives, missions, missions_completed, music, next,
-        night_city, not_enough_gold, pause, play, player_stats, rage, resume, reward, rewards, seconds,
-        select_game_mode, select_location, settings, shop, shots, shots_accuracy, skyscrapers, start, story,
-        street, survival, tap_screen_to_continue, total_reward, total_shots, xray, your_place,
-        zombie_detector, zombies, zombies_killed;
+        night_city, not_enough_gold, not_enough_money, pause, play, player_stats, rage, resume, reward,
+        rewards, seconds, select_game_mode, select_location, settings, shop, shots, shots_accuracy,
+        skyscrapers, start, story, street, survival, tap_screen_to_continue, total_reward, total_shots, xray,
+        your_place, zombie_detector, zombies, zombies_killed;
 
     /// <summary>
     /// The tutorial's voice subtitles, keys tutorialVoicePhrases0..6.

@@ -10,6 +10,9 @@ namespace DLC
         ASSETS
     }
 
+    /// <summary>
+    /// The null-checking sender of the DLC classes' string events.
+    /// </summary>
     public static class DLCEvents
     {
         public static void Send(StringEvent stringEvent, string value)

@@ -7,7 +7,5 @@ namespace GrandSniperZombieShow
     /// </summary>
     public interface ILoadingWindow : IDisposable
     {
-        string Message { get; set; }
-        string LocalizationKey { set; }
     }
 }

@@ -103,7 +103,6 @@ public static class LeanTween
         if (driver == null)
         {
             var go = new GameObject("LeanTween");
-            go.hideFlags = HideFlags.HideAndDontSave;
             UnityEngine.Object.DontDestroyOnLoad(go);
             driver = go.AddComponent<LeanTweenDriver>();
         }

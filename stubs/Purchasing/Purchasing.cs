@@ -8,9 +8,9 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable }
 
-    public enum FakeStoreUIMode { Default, StandardUser }
+    public enum FakeStoreUIMode { StandardUser }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
     public enum PurchaseFailureReason { PaymentDeclined }
 
@@ -85,7 +85,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -93,24 +93,20 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public readonly string id;
-        public readonly ProductType type;
 
-        public ProductDefinition(string id, ProductType type)
+        public ProductDefinition(string id)
         {
             this.id = id;
-            this.type = type;
         }
     }
 
-    /// <summary>Store data of a product: the price and its text in the player's currency.</summary>
+    /// <summary>Store data of a product: the price's text in the player's currency.</summary>
     public class ProductMetadata
     {
-        public readonly decimal localizedPrice;
         public readonly string localizedPriceString;
 
         public ProductMetadata(decimal price)
         {
-            localizedPrice = price;
             localizedPriceString = price.ToString("C", System.Globalization.CultureInfo.GetCultureInfo("en-US"));
         }
     }
@@ -233,7 +229,6 @@ namespace UnityEngine.Purchasing
             {
                 queue.Clear();
                 var go = new GameObject("UnityIAP");
-                go.hideFlags = HideFlags.HideAndDontSave;
                 Object.DontDestroyOnLoad(go);
                 runner = go.AddComponent<Runner>();
             }

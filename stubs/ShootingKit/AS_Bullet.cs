@@ -13,20 +13,17 @@ public class AS_Bullet : MonoBehaviour
     public float Range = 1000f;
 
     /// <summary>
-    /// Casts the ray from the bullet's position and removes the bullet; returns true when a hit
-    /// zone was struck.
+    /// Casts the ray from the bullet's position and removes the bullet.
     /// </summary>
-    public bool Fire()
+    public void Fire()
     {
         pointShoot = transform.position;
-        bool onTarget = false;
         RaycastHit hit;
         if (Physics.Raycast(new Ray(pointShoot, transform.forward), out hit, Range))
         {
             var hiter = hit.collider.GetComponent<AS_BulletHiter>();
             if (hiter != null)
             {
-                onTarget = true;
                 // Before OnHit: a kill there may end the mission, which stops counting hits.
                 Game.EventManager.SendPlayerShotOnTarget();
                 bool killShot;
@@ -38,6 +35,5 @@ public class AS_Bullet : MonoBehaviour
             }
         }
         Destroy(gameObject);
-        return onTarget;
     }
 }

@@ -2,8 +2,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A collider the player's bullet can strike; derived zones turn the hit into damage and call
-/// the base for the hit effect.
+/// A collider the player's bullet can strike; derived zones turn the hit into damage.
 /// </summary>
 public class AS_BulletHiter : MonoBehaviour
 {
@@ -11,16 +10,11 @@ public class AS_BulletHiter : MonoBehaviour
     /// Passed on with the damage; above zero means the player caused it.
     /// </summary>
     public int suffix = 1;
-    public GameObject ParticleHit;
     public AudioClip[] Sounds = new AudioClip[0];
 
     public virtual void OnHit(RaycastHit hit, AS_Bullet bullet, out bool killShot)
     {
         killShot = false;
-        if (ParticleHit)
-        {
-            Destroy(Instantiate(ParticleHit, hit.point, Quaternion.identity), 3f);
-        }
     }
 
     /// <summary>

@@ -11,18 +11,15 @@ namespace UnityEngine.AI
         public float speed { get; set; } = 3.5f;
         public float angularSpeed { get; set; } = 120;
         public float stoppingDistance { get; set; }
-        public bool updatePosition { get; set; } = true;
         public bool updateRotation { get; set; } = true;
         public int avoidancePriority { get; set; } = 50;
         public bool isStopped { get; set; }
-        public bool isOnNavMesh => isActiveAndEnabled;
         public bool pathPending => false;
-        public bool hasPath => m_hasPath;
         // Set by the game (e.g. from root motion); the agent's own walk does not read it.
         public Vector3 velocity { get; set; }
         public Vector3 desiredVelocity => m_hasPath && !isStopped && remainingDistance > stoppingDistance ? (m_destination - transform.position).normalized * speed : Vector3.zero;
         public Vector3 steeringTarget => m_hasPath ? m_destination : transform.position;
-        public Vector3 nextPosition { get => transform.position; set { if (updatePosition) transform.position = value; } }
+        public Vector3 nextPosition { get => transform.position; set => transform.position = value; }
         public float remainingDistance => m_hasPath ? Flat(m_destination - transform.position).magnitude : 0;
         // The agent walks on flat ground: a destination's height is ignored.
         static Vector3 Flat(Vector3 v) => new Vector3(v.x, 0, v.z);
@@ -39,22 +36,19 @@ namespace UnityEngine.AI
             m_hasPath = true;
             return true;
         }
-        public void ResetPath() => m_hasPath = false;
-        public bool Warp(Vector3 newPosition) { transform.position = newPosition; m_hasPath = false; return true; }
 
         internal override void OnLive(bool live) { if (!live) m_hasPath = false; }
 
         void ITicking.Tick()
         {
-            if (!m_live || !m_hasPath || isStopped || !updatePosition) return;
+            if (!m_live || !m_hasPath || isStopped) return;
             var to = Flat(m_destination - transform.position);
             float dist = to.magnitude;
             if (dist <= Math.Max(stoppingDistance, 1e-4f)) return;
             var dir = to / dist;
             transform.position += dir * Math.Min(speed * Time.deltaTime, dist);
-            var flat = new Vector3(dir.x, 0, dir.z);
-            if (updateRotation && flat.sqrMagnitude > 1e-8f)
-                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * Time.deltaTime);
+            if (updateRotation)
+                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(dir), angularSpeed * Time.deltaTime);
         }
     }
 }

@@ -2,11 +2,11 @@
 // Resources read Engine.ResourcesPath (the output folder's Resources/, copied from src/Resources):
 //   - a ScriptableObject type T from "<path>.json" (public fields and [SerializeField] private fields, as Unity
 //     serializes them; nested [Serializable] classes and lists); a string where a UnityEngine.Object is expected is
-//     loaded as Resources.Load(thatString, fieldType);
-//   - a TextAsset from "<path>.txt" (or .json, .bytes, .csv, .xml);
+//     the path of a resource of the field's type;
+//   - a TextAsset from "<path>.txt" (or .json);
 //   - a GameObject from the prefab builder registered with Engine.RegisterPrefab (built once, as an asset that is
 //     never awake; Instantiate makes live copies);
-//   - art (Sprite, Texture2D, AudioClip, Material, Mesh, ...) with no file: a blank placeholder named by the path's
+//   - art (Sprite, Texture2D, AudioClip, Material, ...) with no file: a blank placeholder named by the path's
 //     last part.
 // An AssetBundle file is JSON: {"assets": ["Name1", "Name2"]}; each name becomes a blank GameObject asset of that name.
 using System;
@@ -25,22 +25,8 @@ namespace UnityEngine
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object => (T)ResourceStore.Load(path, typeof(T));
-        public static Object Load(string path) => ResourceStore.Load(path, typeof(Object));
-        public static Object Load(string path, Type systemTypeInstance) => ResourceStore.Load(path, systemTypeInstance);
         public static T[] LoadAll<T>(string path) where T : Object => ResourceStore.LoadAll(path, typeof(T)).Cast<T>().ToArray();
-        public static Object[] LoadAll(string path) => ResourceStore.LoadAll(path, typeof(Object));
-        public static Object[] LoadAll(string path, Type systemTypeInstance) => ResourceStore.LoadAll(path, systemTypeInstance);
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-        public static ResourceRequest LoadAsync(string path, Type type) => new ResourceRequest(ResourceStore.Load(path, type));
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        readonly Object m_asset;
-        internal ResourceRequest(Object asset) { m_asset = asset; }
-        public Object asset => m_asset;
     }
 
     internal static class ResourceStore
@@ -48,13 +34,12 @@ namespace UnityEngine
         static readonly Dictionary<string, Func<GameObject>> s_builders = new Dictionary<string, Func<GameObject>>();
         static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();
         static readonly Dictionary<(string, Type), Object> s_cache = new Dictionary<(string, Type), Object>();
-        static readonly string[] s_textExtensions = { ".txt", ".json", ".bytes", ".csv", ".xml", ".html", ".yaml" };
+        static readonly string[] s_textExtensions = { ".txt", ".json" };
 
         static string Norm(string p) => (p ?? "").Replace('\\', '/').Trim('/');
         static string LastPart(string p) => p.Substring(p.LastIndexOf('/') + 1);
 
         internal static void RegisterPrefab(string path, Func<GameObject> build) { s_builders[Norm(path)] = build; s_prefabs.Remove(Norm(path)); }
-        internal static void Forget() => s_cache.Clear();
         internal static void Reset() { s_builders.Clear(); s_prefabs.Clear(); s_cache.Clear(); }
 
         internal static Object Load(string path, Type type)
@@ -69,7 +54,7 @@ namespace UnityEngine
 
         static Object LoadUncached(string path, Type type)
         {
-            if (s_builders.TryGetValue(path, out var build) && (type.IsAssignableFrom(typeof(GameObject)) || typeof(Component).IsAssignableFrom(type)))
+            if (s_builders.TryGetValue(path, out var build) && IsPrefab(type))
             {
                 if (!s_prefabs.TryGetValue(path, out var prefab) || !prefab)
                 {
@@ -99,11 +84,14 @@ namespace UnityEngine
                     bool take = typeof(ScriptableObject).IsAssignableFrom(type) ? ext == ".json" : type.IsAssignableFrom(typeof(TextAsset)) && s_textExtensions.Contains(ext);
                     if (take) names.Add(rel.Substring(0, rel.Length - ext.Length));
                 }
-            if (type.IsAssignableFrom(typeof(GameObject)) || typeof(Component).IsAssignableFrom(type))
+            if (IsPrefab(type))
                 foreach (var p in s_builders.Keys)
                     if (folder.Length == 0 || p.StartsWith(folder + "/")) names.Add(p);
             return names.Select(n => Load(n, type)).Where(o => o).ToArray();
         }
+
+        // Prefab builders give GameObjects and their components.
+        static bool IsPrefab(Type type) => type.IsAssignableFrom(typeof(GameObject)) || typeof(Component).IsAssignableFrom(type);
 
         internal static bool IsArt(Type type) =>
             typeof(Object).IsAssignableFrom(type) && type.Assembly == Engine.EngineAssembly && type != typeof(Object) && type != typeof(GameObject)
@@ -214,10 +202,6 @@ namespace UnityEngine
         public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest(LoadFromFile(path));
         public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (var b in s_loaded.Values.ToArray()) b.Unload(unloadAllObjects); }
 
-        public string[] GetAllAssetNames() => m_assets.Select(a => a.name).ToArray();
-        Object Find(string name, Type type) => m_assets.FirstOrDefault(a => a && type.IsInstanceOfType(a) && string.Equals(a.name, Path.GetFileNameWithoutExtension(name), StringComparison.OrdinalIgnoreCase));
-        public Object LoadAsset(string name) => Find(name, typeof(Object));
-        public T LoadAsset<T>(string name) where T : Object => (T)Find(name, typeof(T));
         public T[] LoadAllAssets<T>() where T : Object => m_assets.OfType<T>().Where(a => a).ToArray();
         public void Unload(bool unloadAllLoadedObjects)
         {
@@ -245,7 +229,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             if (url.StartsWith("http://") || url.StartsWith("https://")) m_task = s_http.GetByteArrayAsync(url);
             else
             {
@@ -255,12 +238,7 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; }
         public bool isDone { get { Poll(); return m_bytes != null || m_error != null; } }
-        public float progress => isDone ? 1 : 0.5f;
-        public string error { get { Poll(); return m_error; } }
-        public byte[] bytes { get { Poll(); return m_bytes ?? new byte[0]; } }
-        public string text => System.Text.Encoding.UTF8.GetString(bytes);
         public Texture2D texture { get { var t = new Texture2D(2, 2); return isDone && m_error == null && t.LoadImage(m_bytes) ? t : null; } }
         public override bool keepWaiting => !isDone;
 

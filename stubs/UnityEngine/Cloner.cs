@@ -13,7 +13,8 @@ namespace UnityEngine
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        // With a position the clone is placed there in the world; without, it keeps the original's local place under parent.
+        internal static Object Instantiate(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -29,26 +30,17 @@ namespace UnityEngine
                 foreach (var (src, dst) in pairs) CopyComponent(src, dst, map);
                 root.name = srcGo.name + "(Clone)";
                 var t = root.transform;
+                // The clone's transform holds the original's local values.
+                if (parent != null) t.SetParent(parent, false);
                 if (position.HasValue)
                 {
-                    if (parent != null) t.SetParent(parent, false);
                     t.position = position.Value;
-                    t.rotation = rotation ?? Quaternion.identity;
+                    t.rotation = rotation.Value;
                 }
-                else
+                else if (parent == null)
                 {
                     t.position = srcGo.transform.position;
                     t.rotation = srcGo.transform.rotation;
-                    if (parent != null)
-                    {
-                        if (worldStays) t.SetParent(parent, true);
-                        else
-                        {
-                            t.SetParent(parent, false);
-                            t.localPosition = srcGo.transform.localPosition;
-                            t.localRotation = srcGo.transform.localRotation;
-                        }
-                    }
                 }
             }
             finally { Engine.EndDefer(); }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float time => (float)s_time;
         public static float deltaTime => s_inFixed ? fixedDeltaTime : s_dt;
         public static float unscaledDeltaTime => s_udt;
-        public static float unscaledTime => (float)s_unscaled;
         // Simulated: the sum of unscaled frame times.
         public static float realtimeSinceStartup => (float)s_unscaled;
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -43,8 +42,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_owner;
-        internal IEnumerator m_root;
-        internal string m_method;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_wait;
         internal float m_resumeAt;
@@ -86,14 +83,14 @@ namespace UnityEngine
 
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
+        readonly float m_wait;
         float m_until = -1;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
+        public WaitForSecondsRealtime(float time) { m_wait = time; }
         public override bool keepWaiting
         {
             get
             {
-                if (m_until < 0) m_until = Time.realtimeSinceStartup + waitTime;
+                if (m_until < 0) m_until = Time.realtimeSinceStartup + m_wait;
                 if (Time.realtimeSinceStartup < m_until - 1e-5f) return true;
                 m_until = -1;
                 return false;
@@ -112,8 +109,7 @@ namespace UnityEngine
         public float progress => m_progress;
         public bool allowSceneActivation { get; set; } = true;
 
-        internal AsyncOperation(bool track = true) { if (track) Engine.Track(this); }
-        public AsyncOperation() : this(true) { }
+        internal AsyncOperation() { Engine.Track(this); }
 
         internal virtual void Tick()
         {

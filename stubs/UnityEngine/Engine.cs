@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: the player loop. Engine is the host-facing control API (not Unity's): it runs
-// frames, registers scene and prefab builders, and feeds taps, drags, touches and the mouse. The internal part keeps
+// frames, registers scene and prefab builders, and feeds taps, touches and the mouse. The internal part keeps
 // every live object, sends the lifecycle messages by reflection and drives coroutines and awaits.
 using System;
 using System.Collections;
@@ -10,24 +10,19 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
     public static class Engine
     {
         // ---------------- host API ----------------
-        static string s_dataPath, s_resourcesPath;
+        static string s_dataPath;
         public static string DataPath
         {
             get => s_dataPath ?? (s_dataPath = Path.Combine(AppContext.BaseDirectory, "PersistentData"));
             set { s_dataPath = value; PlayerPrefs.Forget(); }
         }
-        public static string ResourcesPath
-        {
-            get => s_resourcesPath ?? (s_resourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources"));
-            set { s_resourcesPath = value; ResourceStore.Forget(); }
-        }
+        internal static string ResourcesPath => Path.Combine(AppContext.BaseDirectory, "Resources");
         public static float FrameTime { get; set; } = 1f / 30f;
 
         public static void RegisterScene(string name, Action build)
@@ -48,7 +43,7 @@ namespace UnityEngine
                 if (mb.m_live && !mb.m_started)
                 {
                     mb.m_started = true;
-                    if (Call(mb, "Start", null) is IEnumerator e && mb.m_live) StartCoroutine(mb, e, "Start");
+                    if (Call(mb, "Start", null) is IEnumerator e && mb.m_live) StartCoroutine(mb, e);
                 }
             Time.s_inFixed = true;
             Broadcast(snap, "FixedUpdate");
@@ -73,10 +68,7 @@ namespace UnityEngine
             s_context.WaitForWork();
         }
 
-        public static void Run(float seconds)
-        {
-            for (float t = 0; t < seconds - 1e-5f; t += FrameTime) Step();
-        }
+        public static void Run(float seconds) => RunUntil(() => false, seconds);
 
         public static bool RunUntil(Func<bool> condition, float maxSeconds)
         {
@@ -93,42 +85,12 @@ namespace UnityEngine
         {
             EnsureContext();
             if (!Reachable(go)) return;
-            var ev = NewPointer(go, ScreenPosition(go));
-            Execute<IPointerEnterHandler>(go, h => h.OnPointerEnter(ev), true);
+            var ev = new PointerEventData();
             var pressed = Execute<IPointerDownHandler>(go, h => h.OnPointerDown(ev), true) ?? Handler<IPointerClickHandler>(go);
-            ev.pointerPress = pressed;
             // Up goes to the object that took the press, the click to the click handler above the tapped object.
             if (pressed != null) Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(ev), false);
             var click = Handler<IPointerClickHandler>(go);
             if (click != null) Execute<IPointerClickHandler>(click, h => h.OnPointerClick(ev), false);
-            Execute<IPointerExitHandler>(go, h => h.OnPointerExit(ev), true);
-        }
-
-        public static void Drag(GameObject go, Vector2 from, Vector2 to)
-        {
-            EnsureContext();
-            if (!Reachable(go)) return;
-            const int steps = 5;
-            var ev = NewPointer(go, from);
-            var pressed = Execute<IPointerDownHandler>(go, h => h.OnPointerDown(ev), true) ?? Handler<IPointerClickHandler>(go);
-            ev.pointerPress = pressed;
-            var drag = Handler<IDragHandler>(go);
-            ev.pointerDrag = drag;
-            Step();
-            ev.dragging = true;
-            if (drag != null) Execute<IBeginDragHandler>(drag, h => h.OnBeginDrag(ev), false);
-            for (int i = 1; i <= steps; i++)
-            {
-                var p = Vector2.Lerp(from, to, i / (float)steps);
-                ev.delta = p - ev.position;
-                ev.position = p;
-                if (drag != null) Execute<IDragHandler>(drag, h => h.OnDrag(ev), false);
-                Step();
-            }
-            ev.delta = Vector2.zero;
-            if (drag != null) Execute<IEndDragHandler>(drag, h => h.OnEndDrag(ev), false);
-            ev.dragging = false;
-            if (pressed != null) Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(ev), false);
         }
 
         public static void SetTouches(params Touch[] touches) => Input.s_touches = (Touch[])(touches ?? new Touch[0]).Clone();
@@ -148,7 +110,6 @@ namespace UnityEngine
             PlayerPrefs.Forget();
             Time.Reset();
             Input.Reset();
-            EventSystem.current = null;
             AssetBundle.UnloadAllAssetBundles(false);
         }
 
@@ -169,7 +130,6 @@ namespace UnityEngine
         internal static readonly Assembly EngineAssembly = typeof(Object).Assembly;
 
         internal static IEnumerable<GameObject> LiveObjects() => s_objects.ToArray();
-        internal static int RootIndex(Transform t) => s_objects.Where(g => g.transform.parent == null).ToList().IndexOf(t.gameObject);
 
         static IEnumerable<GameObject> Subtree(GameObject go)
         {
@@ -191,8 +151,7 @@ namespace UnityEngine
         {
             if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract) throw new ArgumentException($"AddComponent: {type} is not a component type");
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (t != null && go.GetComponent(t) == null) go.AddComponent(t);
+                if (go.GetComponent(rc.m_Type0) == null) go.AddComponent(rc.m_Type0);
             return AddRaw(go, type);
         }
 
@@ -372,7 +331,7 @@ namespace UnityEngine
             var m = (arg != null ? FindMethod(target.GetType(), name, 1) : null) ?? FindMethod(target.GetType(), name, 0);
             if (m == null) return false;
             var r = Invoke(target, m, m.GetParameters().Length == 1 ? new[] { arg } : null);
-            if (r is IEnumerator e && target is MonoBehaviour mb) StartCoroutine(mb, e, name);
+            if (r is IEnumerator e && target is MonoBehaviour mb) StartCoroutine(mb, e);
             return true;
         }
 
@@ -390,7 +349,7 @@ namespace UnityEngine
         enum Phase { Fixed, Normal, EndOfFrame }
         static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             if (!owner.gameObject.activeInHierarchy)
@@ -398,7 +357,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{owner.name}' is inactive!");
                 return null;
             }
-            var co = new Coroutine { m_owner = owner, m_root = routine, m_method = method };
+            var co = new Coroutine { m_owner = owner };
             co.m_stack.Push(routine);
             s_coroutines.Add(co);
             Advance(co);
@@ -425,13 +384,7 @@ namespace UnityEngine
                 if (!more)
                 {
                     co.m_stack.Pop();
-                    if (co.m_stack.Count == 0)
-                    {
-                        // Coroutines waiting on this one go on at once, as in Unity.
-                        co.m_done = true;
-                        foreach (var waiter in s_coroutines.ToArray()) if (!waiter.m_done && waiter.m_wait == co) Advance(waiter);
-                        return;
-                    }
+                    if (co.m_stack.Count == 0) { co.m_done = true; return; }
                     continue;
                 }
                 var y = top.Current;
@@ -450,7 +403,6 @@ namespace UnityEngine
                 case WaitForEndOfFrame _: return phase == Phase.EndOfFrame;
                 case WaitForFixedUpdate _: return phase == Phase.Fixed && Time.frameCount > co.m_frame;
                 case WaitForSeconds _: return phase == Phase.Normal && Time.frameCount > co.m_frame && Time.time >= co.m_resumeAt - 1e-5f;
-                case Coroutine c: return phase == Phase.Normal && c.m_done;
                 case AsyncOperation op: return phase == Phase.Normal && op.isDone;
                 default: return phase == Phase.Normal && Time.frameCount > co.m_frame;
             }
@@ -501,25 +453,24 @@ namespace UnityEngine
         // ---------------- async operations and scenes ----------------
         static readonly List<AsyncOperation> s_asyncOps = new List<AsyncOperation>();
         internal static readonly List<(string name, Action build)> s_scenes = new List<(string, Action)>();
-        static readonly List<(int index, LoadSceneMode mode, AsyncOperation op)> s_pendingLoads = new List<(int, LoadSceneMode, AsyncOperation)>();
+        static readonly List<(int index, AsyncOperation op)> s_pendingLoads = new List<(int, AsyncOperation)>();
         internal static int s_activeScene = -1;
 
         internal static void Track(AsyncOperation op) => s_asyncOps.Add(op);
 
-        internal static void QueueSceneLoad(int index, LoadSceneMode mode, AsyncOperation op)
+        internal static void QueueSceneLoad(int index, AsyncOperation op)
         {
             if (index < 0 || index >= s_scenes.Count) throw new ArgumentException($"Scene with build index {index} couldn't be loaded: no such registered scene.");
-            s_pendingLoads.Add((index, mode, op));
+            s_pendingLoads.Add((index, op));
         }
 
         static void ProcessSceneLoads()
         {
             while (s_pendingLoads.Count > 0)
             {
-                var (index, mode, op) = s_pendingLoads[0];
+                var (index, op) = s_pendingLoads[0];
                 s_pendingLoads.RemoveAt(0);
-                if (mode == LoadSceneMode.Single)
-                    foreach (var go in s_objects.Where(g => g.transform.parent == null && !g.m_dontDestroy).ToArray()) DestroyNow(go);
+                foreach (var go in s_objects.Where(g => g.transform.parent == null && !g.m_dontDestroy).ToArray()) DestroyNow(go);
                 s_activeScene = index;
                 BeginDefer();
                 try { s_scenes[index].build?.Invoke(); }
@@ -530,43 +481,23 @@ namespace UnityEngine
         }
 
         // ---------------- pointer events ----------------
-        static PointerEventData NewPointer(GameObject go, Vector2 pos) => new PointerEventData(EventSystem.current)
-        {
-            position = pos, pressPosition = pos, pointerId = -1, clickCount = 1, pointerEnter = go, rawPointerPress = go,
-        };
-
-        static Vector2 ScreenPosition(GameObject go)
-        {
-            var p = go.transform.position;
-            var cam = go.GetComponentInParent<Canvas>()?.worldCamera;
-            return cam != null ? (Vector2)cam.WorldToScreenPoint(p) : new Vector2(p.x, p.y);
-        }
-
         // A finger reaches an active object unless a disabled Canvas or a CanvasGroup that does not block raycasts is above it.
         static bool Reachable(GameObject go)
         {
             if (go == null || !go.activeInHierarchy) return false;
-            bool groups = true;
             for (var t = go.transform; t != null; t = t.parent)
-            {
                 foreach (var c in t.gameObject.m_components)
-                {
-                    if (c is Canvas canvas && !canvas.enabled) return false;
-                    if (groups && c is CanvasGroup g && g.enabled)
-                    {
-                        if (!g.blocksRaycasts) return false;
-                        if (g.ignoreParentGroups) groups = false;
-                    }
-                }
-            }
+                    if (c is Canvas canvas && !canvas.enabled || c is CanvasGroup g && g.enabled && !g.blocksRaycasts) return false;
             return true;
         }
+
+        static bool Handles<T>(Component c) => c is T && (!(c is Behaviour b) || b.isActiveAndEnabled);
 
         // The first object from go up its parents that has an active handler of T.
         static GameObject Handler<T>(GameObject go)
         {
             for (var t = go.transform; t != null; t = t.parent)
-                if (t.gameObject.m_components.Any(c => c is T && (!(c is Behaviour b) || b.isActiveAndEnabled))) return t.gameObject;
+                if (t.gameObject.m_components.Any(Handles<T>)) return t.gameObject;
             return null;
         }
 
@@ -576,10 +507,10 @@ namespace UnityEngine
             if (target == null) return null;
             bool any = false;
             foreach (var c in target.m_components.ToArray())
-                if (c is T h && (!(c is Behaviour b) || b.isActiveAndEnabled))
+                if (Handles<T>(c))
                 {
                     any = true;
-                    try { send(h); } catch (Exception e) { Debug.LogException(e); }
+                    try { send((T)(object)c); } catch (Exception e) { Debug.LogException(e); }
                 }
             return any ? target : null;
         }

@@ -6,13 +6,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-
     public struct LayerMask
     {
         int m_Mask;
-        public int value { get => m_Mask; set => m_Mask = value; }
         public static implicit operator int(LayerMask m) => m.m_Mask;
         public static implicit operator LayerMask(int i) => new LayerMask { m_Mask = i };
 
@@ -26,8 +22,6 @@ namespace UnityEngine
             s_names.Add(name);
             return s_names.Count - 1;
         }
-        public static string LayerToName(int layer) => layer >= 0 && layer < s_names.Count ? s_names[layer] : "";
-        public static int GetMask(params string[] names) { int m = 0; foreach (var n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
     }
 
     public struct RaycastHit
@@ -37,14 +31,12 @@ namespace UnityEngine
         public float distance { get; set; }
         public Collider collider { get; set; }
         public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
 
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         // The world-space axis-aligned box around the collider.
         public Bounds bounds
         {
@@ -58,7 +50,6 @@ namespace UnityEngine
             }
         }
         internal virtual (Vector3 center, Vector3 extents) LocalBox() => (Vector3.zero, Vector3.one * 0.5f);
-        public Vector3 ClosestPoint(Vector3 position) => bounds.ClosestPoint(position);
 
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
@@ -117,18 +108,16 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
-        internal override (Vector3, Vector3) LocalBox() => (center, size * 0.5f);
+        internal override (Vector3, Vector3) LocalBox() => (Vector3.zero, size * 0.5f);
     }
 
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
-        internal override (Vector3, Vector3) LocalBox() => (center, Vector3.one * radius);
+        internal override (Vector3, Vector3) LocalBox() => (Vector3.zero, Vector3.one * radius);
         float WorldRadius { get { var s = transform.lossyScale; return radius * Mathf.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
-        internal override bool Hit(Ray ray, out float distance, out Vector3 normal) => HitSphere(transform.TransformPoint(center), WorldRadius, ray, out distance, out normal);
+        internal override bool Hit(Ray ray, out float distance, out Vector3 normal) => HitSphere(transform.position, WorldRadius, ray, out distance, out normal);
     }
 
     public class CapsuleCollider : Collider
@@ -136,18 +125,17 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2;
-        public int direction { get; set; } = 1; // 0 = X, 1 = Y, 2 = Z
-        internal override (Vector3, Vector3) LocalBox() { var e = Vector3.one * radius; e[direction] = Math.Max(radius, height / 2); return (center, e); }
+        const int Axis = 1; // every capsule here stands along its Y
+        internal override (Vector3, Vector3) LocalBox() { var e = Vector3.one * radius; e[Axis] = Math.Max(radius, height / 2); return (center, e); }
 
         // The capsule as the segment p0-p1 swept by a sphere of radius r: the nearest of the two end spheres and the side.
         internal override bool Hit(Ray ray, out float distance, out Vector3 normal)
         {
             var s = transform.lossyScale;
-            float axisScale = Math.Abs(s[direction]), other = 0;
-            for (int i = 0; i < 3; i++) if (i != direction) other = Math.Max(other, Math.Abs(s[i]));
+            float axisScale = Math.Abs(s[Axis]), other = 0;
+            for (int i = 0; i < 3; i++) if (i != Axis) other = Math.Max(other, Math.Abs(s[i]));
             float r = radius * other, half = Math.Max(0, height * axisScale / 2 - r);
-            var ax = Vector3.zero; ax[direction] = 1;
-            var axis = transform.TransformDirection(ax).normalized;
+            var axis = transform.TransformDirection(Vector3.up).normalized;
             var c = transform.TransformPoint(center);
             Vector3 p0 = c - axis * half, p1 = c + axis * half;
             distance = float.PositiveInfinity; normal = Vector3.zero;
@@ -184,55 +172,32 @@ namespace UnityEngine
     {
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
-        public float mass { get; set; } = 1;
         public float angularDrag { get; set; } = 0.05f;
         public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        // Forces change the velocity as one fixed step would; positions are not integrated.
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            if (isKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
-        }
-        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) => AddForce(force, mode);
+        // A force changes the velocity of a body of mass 1 as one fixed step would; positions are not integrated.
+        public void AddForce(Vector3 force) { if (!isKinematic) velocity += force * Time.fixedDeltaTime; }
+        public void AddForceAtPosition(Vector3 force, Vector3 position) => AddForce(force);
     }
 
     public static class Physics
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public static bool queriesHitTriggers { get; set; } = true;
-        static IEnumerable<Collider> Candidates(int mask, QueryTriggerInteraction q)
-        {
-            bool triggers = q == QueryTriggerInteraction.Collide || (q == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
-            foreach (var c in Object.FindObjectsOfType<Collider>())
-                if (c.enabled && ((1 << c.gameObject.layer) & mask) != 0 && (triggers || !c.isTrigger)) yield return c;
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        // Triggers are hit too, as by Unity's default.
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             var hits = new List<RaycastHit>();
-            foreach (var c in Candidates(layerMask, q))
-                if (c.Raycast(ray, out var h, maxDistance)) hits.Add(h);
+            foreach (var c in Object.FindObjectsOfType<Collider>())
+                if (c.enabled && ((1 << c.gameObject.layer) & layerMask) != 0 && c.Raycast(ray, out var h, maxDistance)) hits.Add(h);
             return hits.OrderBy(h => h.distance).ToArray();
         }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
-            var all = RaycastAll(ray, maxDistance, layerMask, q);
+            var all = RaycastAll(ray, maxDistance, layerMask);
             hitInfo = all.Length > 0 ? all[0] : default;
             return all.Length > 0;
         }
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-            => Raycast(ray, out _, maxDistance, layerMask, q);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-            => Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask, q);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-            => Raycast(new Ray(origin, direction), out _, maxDistance, layerMask, q);
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+            => Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
     }
 }

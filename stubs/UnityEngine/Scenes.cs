@@ -4,40 +4,29 @@ using System;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    // Every load replaces the scene.
+    public enum LoadSceneMode { Single }
 
-    public struct Scene : IEquatable<Scene>
+    public struct Scene
     {
         readonly int m_handle; // build index + 1; 0 = no scene, -1 = the DontDestroyOnLoad scene
         internal Scene(int handle) { m_handle = handle; }
-        public int buildIndex => m_handle > 0 ? m_handle - 1 : -1;
         public string name => m_handle == -1 ? "DontDestroyOnLoad" : m_handle > 0 && m_handle <= Engine.s_scenes.Count ? Engine.s_scenes[m_handle - 1].name : null;
         public static bool operator ==(Scene a, Scene b) => a.m_handle == b.m_handle;
         public static bool operator !=(Scene a, Scene b) => a.m_handle != b.m_handle;
-        public bool Equals(Scene o) => m_handle == o.m_handle;
-        public override bool Equals(object o) => o is Scene s && Equals(s);
+        public override bool Equals(object o) => o is Scene s && s == this;
         public override int GetHashCode() => m_handle;
     }
 
     public static class SceneManager
     {
-        public static int sceneCount => Engine.s_activeScene >= 0 ? 1 : 0;
         public static Scene GetActiveScene() => new Scene(Engine.s_activeScene + 1);
+        // One scene is loaded at a time, so index 0 is the only one.
         public static Scene GetSceneAt(int index) => GetActiveScene();
 
-        public static void LoadScene(string sceneName) => LoadScene(IndexOf(sceneName), LoadSceneMode.Single);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadScene(IndexOf(sceneName), mode);
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => Engine.QueueSceneLoad(sceneBuildIndex, mode, null);
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(IndexOf(sceneName), LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => LoadSceneAsync(IndexOf(sceneName), mode);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            if (sceneBuildIndex < 0 || sceneBuildIndex >= Engine.s_scenes.Count) throw new ArgumentException($"Scene with build index {sceneBuildIndex} is not registered.");
-            return new SceneLoadOperation(sceneBuildIndex, mode);
-        }
+        public static void LoadScene(string sceneName) => LoadScene(IndexOf(sceneName));
+        public static void LoadScene(int sceneBuildIndex) => Engine.QueueSceneLoad(sceneBuildIndex, null);
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => new SceneLoadOperation(IndexOf(sceneName));
 
         static int IndexOf(string name)
         {
@@ -52,13 +41,13 @@ namespace UnityEngine.SceneManagement
         // end of that frame; isDone turns true once the new scene is built.
         sealed class SceneLoadOperation : AsyncOperation
         {
-            readonly int m_index; readonly LoadSceneMode m_mode; bool m_queued;
-            internal SceneLoadOperation(int index, LoadSceneMode mode) { m_index = index; m_mode = mode; }
+            readonly int m_index; bool m_queued;
+            internal SceneLoadOperation(int index) { m_index = index; }
             internal override void Tick()
             {
                 if (isDone || m_queued) return;
                 if (m_progress < 0.9f - 1e-4f) m_progress = Math.Min(0.9f, m_progress + 0.3f);
-                else if (allowSceneActivation) { m_queued = true; Engine.QueueSceneLoad(m_index, m_mode, this); }
+                else if (allowSceneActivation) { m_queued = true; Engine.QueueSceneLoad(m_index, this); }
             }
         }
     }

@@ -3,7 +3,6 @@ using System.Linq;
 using Game.CameraFeatures;
 using NPC.Character;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -26,7 +25,7 @@ namespace Game.Tests
 
             Assert.True(WaitForDownload(() => Object.FindObjectsOfType<DLCLoaderViewController>().Length == 2));
             Engine.Step();
-            var row = Host.Program.Find("Pack").GetComponent<DLCLoaderViewController>();
+            var row = Find<DLCLoaderViewController>("Pack");
             Do("tap Pack/LoadButton");
             Assert.True(WaitForDownload(() => Host.Program.Find("ZombieWalker") != null));
             Assert.Equal("zombies", row.title.text);
@@ -59,7 +58,7 @@ namespace Game.Tests
         public void TapOnTheZombieClicksItAndKillsIt()
         {
             Open("Demo");
-            var zombie = Host.Program.Find("Zombie").GetComponent<NPCCharacterDamage>();
+            var zombie = Find<NPCCharacterDamage>("Zombie");
             Engine.Run(0.2f);
             Assert.False(zombie.IsKilled());
 
@@ -83,7 +82,7 @@ namespace Game.Tests
 
             Do("tap ResetBut");
             Assert.True(cameras == null);
-            Assert.Equal("Demo", SceneManager.GetActiveScene().name);
+            Assert.Equal("Demo", Scene);
             Assert.Contains("CameraName: Front", Screen());
         }
 
@@ -98,7 +97,7 @@ namespace Game.Tests
             Time.timeScale = 0;
             Do("tap MenuBut");
             Assert.Equal(1, Time.timeScale);
-            Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+            Assert.Equal("Menu", Scene);
         }
     }
 }

@@ -4,8 +4,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using Host;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The engine stand-in and the game keep static state, as Unity does: one test at a time.
@@ -32,6 +34,18 @@ namespace Game.Tests
             Engine.Reset();
             DataPath = Directory.CreateTempSubdirectory("game-test").FullName;
             Engine.DataPath = DataPath;
+            FreshStart();
+        }
+
+        /// <summary>
+        /// The game's static state (the menu's remembered screen, the chosen mission, the texts of
+        /// the saved language) as a new run of the app has it.
+        /// </summary>
+        static void FreshStart()
+        {
+            typeof(UI.Menu.UIStateManager).GetField("_autoOpenState", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, UIState.MainMenu);
+            AppData.SetCurrentMissionCard(null);
+            typeof(Words).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
         }
 
         /// <summary>
@@ -57,6 +71,10 @@ namespace Game.Tests
             return Program.Screen();
         }
 
+        protected static string Scene => SceneManager.GetActiveScene().name;
+
+        protected static T Find<T>(string name) where T : Component => Program.Find(name).GetComponent<T>();
+
         /// <summary>
         /// Runs frames until the screen shows the text; false after maxSeconds of game time.
         /// </summary>
@@ -68,6 +86,11 @@ namespace Game.Tests
         protected static bool WaitFor(Func<bool> condition, float maxSeconds = 30f)
         {
             return Engine.RunUntil(condition, maxSeconds);
+        }
+
+        protected static bool Opened(string scene)
+        {
+            return WaitFor(() => Scene == scene);
         }
 
         /// <summary>
@@ -152,11 +175,9 @@ namespace Game.Tests
 
         static Process Serve(string folder, int port)
         {
-            var process = Process.Start(new ProcessStartInfo("python3", $"-m http.server {port} --bind 127.0.0.1 --directory \"{folder}\"")
-                { RedirectStandardError = true, RedirectStandardOutput = true });
-            // Its request log is read and dropped, so a full pipe never stalls it.
-            process.BeginErrorReadLine();
-            process.BeginOutputReadLine();
+            // Its request log goes nowhere, so it never stalls on a pipe, nor breaks on one that this
+            // test run leaves closed.
+            var process = Process.Start("sh", $"-c \"exec python3 -m http.server {port} --bind 127.0.0.1 --directory '{folder}' >/dev/null 2>&1\"");
             for (int i = 0; i < 100 && !Answers(port); i++)
                 System.Threading.Thread.Sleep(50);
             return process;

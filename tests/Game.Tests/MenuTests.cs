@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Host;
 using UI;
 using UI.Menu;
 using UI.Settings;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -16,11 +14,10 @@ namespace Game.Tests
     /// The menu as a player finds it after the tutorial (skipped through AppData): start values
     /// saved, the tutorial's achievement seen and, unless asked, the first level's award taken.
     /// </summary>
-    public abstract class MenuTest : GameTest, IDisposable
+    public abstract class MenuTest : GameTest
     {
         protected void OpenMenu(int xp = 0, Action saved = null, bool firstAward = true)
         {
-            FreshStart();
             AppData.SetApplicationDefaultValues();
             AppData.SetTutorialCompleted();
             AppData.SetAchievementShowedToUser(AchievementType.WellTrained);
@@ -30,7 +27,7 @@ namespace Game.Tests
             AppData.SetSavedPlayerLevel(AppData.GetCurrentPlayerLevel(out _, out _));
             saved?.Invoke();
             StartGame();
-            Assert.True(WaitFor(() => SceneManager.GetActiveScene().name == "Menu"));
+            Assert.True(Opened("Menu"));
             Do("wait 1");
         }
 
@@ -56,29 +53,11 @@ namespace Game.Tests
         }
 
         protected static (int, int) Currency() => (AppData.GetGoldCount(), AppData.GetMoneyCount());
-
-        protected static T Find<T>(string name) where T : Component => Program.Find(name).GetComponent<T>();
-
-        /// <summary>
-        /// The game's static state (the menu's remembered screen, the chosen mission) as a new
-        /// run of the app has it.
-        /// </summary>
-        static void FreshStart()
-        {
-            typeof(UIStateManager).GetField("_autoOpenState", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, UIState.MainMenu);
-            AppData.SetCurrentMissionCard(null);
-        }
-
-        public new void Dispose()
-        {
-            FreshStart();
-            base.Dispose();
-        }
     }
 
     /// <summary>
-    /// Jobs 6-11, 15, 16, 18, 19: menu screens, stats, game mode, locations, map, settings,
-    /// achievements, offers, player name, labels.
+    /// Jobs 6-11, 15, 16, 18, 19, 28: menu screens, stats, game mode, locations, map, settings,
+    /// achievements, offers, player name, labels, menu cameras and effects.
     /// </summary>
     public class MenuTests : MenuTest
     {
@@ -156,7 +135,7 @@ namespace Game.Tests
             Tap("LocationSelectNextBut");
             Assert.Equal(LocationType.Location2, AppData.GetLocation());
             Assert.Equal(SceneType.Location2, AppData.GetSceneToLoad());
-            Assert.True(WaitForScreen("LoadingUI") && SceneManager.GetActiveScene().name == "Loading");
+            Assert.True(WaitForScreen("LoadingUI") && Scene == "Loading");
         }
 
         [Fact]
@@ -219,21 +198,13 @@ namespace Game.Tests
                 new[] { "MusicBut", "SoundBut", "LowQualityBut", "MidQualityBut" }.Select(b => Find<Image>(b).sprite.name));
 
             var flag = UnityEngine.Object.FindObjectOfType<LanguageViewController>().flagImage;
-            try
-            {
-                Tap("NextLangBut");
-                Assert.Equal("RU", Words.currentLanguage);
-                Assert.Equal("RU", flag.sprite.name);
-                Assert.True(Shows("SettingsText: Настройки", "BackText: Назад", "MusicText: Музыка"));
-                Tap("PrevLangBut");
-                Assert.Equal("EN", flag.sprite.name);
-                Assert.True(Shows("SettingsText: Settings", "MusicText: Music"));
-            }
-            finally
-            {
-                if (Words.currentLanguage == "RU")
-                    UI.EventManager.SendMenuSettingsPrevLanguage();
-            }
+            Tap("NextLangBut");
+            Assert.Equal("RU", Words.currentLanguage);
+            Assert.Equal("RU", flag.sprite.name);
+            Assert.True(Shows("SettingsText: Настройки", "BackText: Назад", "MusicText: Музыка"));
+            Tap("PrevLangBut");
+            Assert.Equal("EN", flag.sprite.name);
+            Assert.True(Shows("SettingsText: Settings", "MusicText: Music"));
         }
 
         [Fact]
@@ -299,18 +270,30 @@ namespace Game.Tests
         public void LabelsShowTheChosenLanguageWhenEnabled()
         {
             OpenMenu();
-            try
-            {
-                Tap("SettingsBut", "NextLangBut", "SettingsBackBut");
-                Assert.True(Shows("PlayText: Играть"));
-                Tap("PlayBut", "GameModeSelectButMissions", "MissionCardStartBut");
-                Assert.True(WaitForScreen("Header: Миссия"));
-            }
-            finally
-            {
-                if (Words.currentLanguage == "RU")
-                    UI.EventManager.SendMenuSettingsPrevLanguage();
-            }
+            Tap("SettingsBut", "NextLangBut", "SettingsBackBut");
+            Assert.True(Shows("PlayText: Играть"));
+            Tap("PlayBut", "GameModeSelectButMissions", "MissionCardStartBut");
+            Assert.True(WaitForScreen("Header: Миссия"));
+        }
+
+        [Fact]
+        public void DepthOfFieldIsOffOnTheMainScreenAndTheMenuEffectsMove()
+        {
+            OpenMenu();
+            var room = Find<FxPro>("MenuRoomCamera");
+            var scanner = room.GetComponent<ScannerCameraEffect>();
+            var camAt = room.transform.position;
+            var prop = Program.Find("Prop0").transform.position;
+            float scan = scanner.m_Material.GetFloat("_ScanDistance");
+            Assert.True(WaitFor(() => room.DOFParams.FocalLengthMultiplier < 0.01f, 3));
+            Tap("ShopBut");
+            Assert.Equal(1, room.DOFParams.FocalLengthMultiplier, 2);
+            Tap("ShopBackBut");
+
+            Engine.Run(10);
+            Assert.NotEqual(camAt, room.transform.position);
+            Assert.NotEqual(prop, Program.Find("Prop0").transform.position);
+            Assert.NotEqual(scan, scanner.m_Material.GetFloat("_ScanDistance"));
         }
     }
 }

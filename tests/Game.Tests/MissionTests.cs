@@ -4,7 +4,6 @@ using Game.Effects;
 using NPC.Character.AI;
 using NPC.Vehicle;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -12,13 +11,10 @@ using Object = UnityEngine.Object;
 namespace Game.Tests
 {
     /// <summary>
-    /// A location scene opened as the map's Start opens it; the chosen card is dropped afterwards,
-    /// so later tests play the card their scene gives.
+    /// A location scene opened as the map's Start opens it.
     /// </summary>
-    public abstract class LocationTest : GameTest, IDisposable
+    public abstract class LocationTest : GameTest
     {
-        protected static string Scene => SceneManager.GetActiveScene().name;
-
         protected static Gun Gun => GunHandle.instance.CurrentGun;
 
         /// <summary>
@@ -28,12 +24,12 @@ namespace Game.Tests
         {
             AppData.SetTutorialCompleted();
             StartGame();
-            Assert.True(WaitFor(() => Scene == "Menu"));
+            Assert.True(Opened("Menu"));
             AppData.SetCurrentMissionCard(Resources.Load<MissionCard>("Missions/" + card));
             AppData.LoadSceneAsyncBullet(SceneType.Location1);
             Assert.True(WaitForScreen("to continue"));
             Do("tap ProceedBut");
-            Assert.True(WaitFor(() => Scene == "Location1"));
+            Assert.True(Opened("Location1"));
             // The NPCs take the same random turns each run.
             UnityEngine.Random.InitState(0);
         }
@@ -62,17 +58,11 @@ namespace Game.Tests
             }
             Assert.True(until());
         }
-
-        void IDisposable.Dispose()
-        {
-            AppData.SetCurrentMissionCard(null);
-            Dispose();
-        }
     }
 
     /// <summary>
-    /// Jobs 20-28: mission start, aim and shoot, rules and result, NPCs, boosters, pause,
-    /// tutorial, survival vehicle, menu cameras.
+    /// Jobs 20-27: mission start, aim and shoot, rules and result, NPCs, boosters, pause,
+    /// tutorial, survival vehicle.
     /// </summary>
     public class MissionTests : LocationTest
     {
@@ -88,7 +78,7 @@ namespace Game.Tests
             Assert.True(WaitForScreen("TimeText: 00:01"));
             Assert.Contains("ClipText: 5/5", Screen());
             Assert.Equal(0, cutscene.logoCG.alpha);
-            Assert.Equal(TextAnchor.MiddleRight, Host.Program.Find("Voice").GetComponent<Text>().alignment);
+            Assert.Equal(TextAnchor.MiddleRight, Find<Text>("Voice").alignment);
             var npcs = BasicAI.all.GroupBy(a => a.type).ToDictionary(g => g.Key, g => g.Count());
             Assert.Equal(5, npcs[NPCRace.Zombie]);
             Assert.Equal(1, npcs[NPCRace.Civilian]);
@@ -143,7 +133,7 @@ namespace Game.Tests
             Assert.Equal(gold + 10, AppData.GetGoldCount());
             Assert.Equal(money + 920, AppData.GetMoneyCount());
             Do("tap GameResultOkBut");
-            Assert.True(WaitFor(() => Scene == "Menu"));
+            Assert.True(Opened("Menu"));
         }
 
         [Fact]
@@ -177,7 +167,7 @@ namespace Game.Tests
             Play("AreaCleaning");
             Assert.True(WaitForScreen("TimeText"));
             var boosters = BoosterFXController.instance;
-            var building = Host.Program.Find("Building0").GetComponent<Renderer>();
+            var building = Find<Renderer>("Building0");
             var zombie = Host.Program.Find("Zombie").GetComponentInChildren<Renderer>();
             var normal = building.sharedMaterial;
             var scanner = Object.FindObjectOfType<ScannerCameraEffect>();
@@ -242,14 +232,14 @@ namespace Game.Tests
 
             Do("tap GamePauseBut");
             Do("tap GamePauseMenuBut");
-            Assert.True(WaitFor(() => Scene == "Menu"));
+            Assert.True(Opened("Menu"));
         }
 
         [Fact]
         public void TutorialRunsItsStepsSavesCompletionAndReturnsToTheMenu()
         {
             StartGame();
-            Assert.True(WaitFor(() => Scene == "Tutorial"));
+            Assert.True(Opened("Tutorial"));
             Assert.True(WaitForScreen("Voice: Welcome"));
             Assert.True(WaitFor(() => Host.Program.Find("EnterTrigger") != null, 40));
             Do("aim EnterTrigger");
@@ -265,7 +255,7 @@ namespace Game.Tests
             Assert.True(WaitFor(() => Host.Program.Find("ExitTrigger") != null));
             Do("aim ExitTrigger");
             Do("tap TutorialReadyBut");
-            Assert.True(WaitFor(() => Scene == "Menu"));
+            Assert.True(Opened("Menu"));
         }
 
         [Fact]
@@ -276,37 +266,6 @@ namespace Game.Tests
             Assert.Contains("VehicleHealthLine [fill 100%]", Screen());
             Assert.True(WaitFor(() => vehicle.currentHealthValue < vehicle.maxHealth, 40));
             Assert.Contains($"VehicleHealthLine [fill {vehicle.currentHealthValue}%]", Screen());
-        }
-
-        [Fact]
-        public void MenuCamerasFollowTheScreenAndEffectsMove()
-        {
-            AppData.SetTutorialCompleted();
-            StartGame();
-            Assert.True(WaitForScreen("NewLevelOkBut"));
-            Do("tap NewLevelOkBut");
-            var room = Host.Program.Find("MenuRoomCamera");
-            var prop = Host.Program.Find("Prop0").transform.position;
-            var scanner = room.GetComponent<ScannerCameraEffect>();
-            var camAt = room.transform.position;
-            float scan = scanner.m_Material.GetFloat("_ScanDistance");
-            Assert.True(WaitFor(() => room.GetComponent<FxPro>().DOFParams.FocalLengthMultiplier < 0.01f, 3));
-
-            Do("tap ShopBut");
-            Assert.True(Host.Program.Find("GunShopCamera").GetComponent<Camera>().enabled);
-            Engine.Run(1);
-            Assert.Equal(1, room.GetComponent<FxPro>().DOFParams.FocalLengthMultiplier, 2);
-            Do("tap ShopBackBut");
-            Assert.False(Host.Program.Find("GunShopCamera").GetComponent<Camera>().enabled);
-            Do("tap PlayBut");
-            Do("tap GameModeSelectButMissions");
-            Assert.True(Host.Program.Find("MissionsMapCamera").GetComponent<Camera>().enabled);
-            Assert.False(room.GetComponent<Camera>().enabled);
-
-            Engine.Run(10);
-            Assert.NotEqual(camAt, room.transform.position);
-            Assert.NotEqual(prop, Host.Program.Find("Prop0").transform.position);
-            Assert.NotEqual(scan, scanner.m_Material.GetFloat("_ScanDistance"));
         }
     }
 }

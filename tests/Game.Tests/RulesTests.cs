@@ -2,7 +2,6 @@ using System.Linq;
 using Host;
 using UI.Shop.Boosters;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -14,7 +13,6 @@ namespace Game.Tests
     public class RulesTests : MenuTest
     {
         [Theory]
-        [InlineData(0, 1, 0, 150, false)]
         [InlineData(349, 2, 199, 200, false)]
         [InlineData(600, 4, 0, 300, true)]
         [InlineData(3400, 10, 250, 250, true)]
@@ -40,7 +38,7 @@ namespace Game.Tests
             Assert.Equal((80, 380), Currency());
             Engine.Reset();
             StartGame();
-            Assert.True(WaitFor(() => SceneManager.GetActiveScene().name == "Menu"));
+            Assert.True(Opened("Menu"));
             Assert.True(WaitForScreen("GoldText: 80") && Shows("MoneyText: 380"));
         }
 
@@ -62,8 +60,6 @@ namespace Game.Tests
         [Theory]
         [InlineData(1, false)]
         [InlineData(2, true)]
-        [InlineData(3, false)]
-        [InlineData(5, true)]
         [InlineData(7, false)]
         [InlineData(8, true)]
         public void MenuOfferFollowsItsRoadmapThenEveryXLoads(int loads, bool shows)

@@ -2,7 +2,6 @@ using System.Linq;
 using GrandSniperZombieShow;
 using Host;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -12,11 +11,6 @@ namespace Game.Tests
     /// </summary>
     public class StartTests : GameTest
     {
-        static bool Opened(string scene)
-        {
-            return WaitFor(() => SceneManager.GetActiveScene().name == scene);
-        }
-
         [Theory]
         [InlineData(false, "Tutorial")]
         [InlineData(true, "Menu")]
@@ -68,7 +62,7 @@ namespace Game.Tests
 
             AppData.LoadSceneAsyncBullet(SceneType.Location4);
             Assert.True(WaitForScreen("Location not ready"));
-            Assert.NotEqual("Location4", SceneManager.GetActiveScene().name);
+            Assert.NotEqual("Location4", Scene);
             Do("tap DialogButton");
             Assert.True(Opened("AppLoader"));
         }
@@ -87,11 +81,10 @@ namespace Game.Tests
             string screen = Screen();
             foreach (var text in new[] { Words.mission + " 1", string.Format(Words.Get("mission_XKillsInMinimumTime"), 10), ": 10", "01:00", "01:30", "[fill 100%]" })
                 Assert.Contains(text, screen);
-            Assert.Equal(AppData.LoadingSceneName, SceneManager.GetActiveScene().name);
+            Assert.Equal(AppData.LoadingSceneName, Scene);
 
             Do("tap ProceedBut");
             Assert.True(Opened("Location1"));
-            AppData.SetCurrentMissionCard(null);
         }
 
         [Fact]

@@ -18,7 +18,6 @@ namespace Game.Missions
 
         protected MissionCard _card;
         protected MonoBehaviour _mb;
-        protected NPCSpawner _npcSpawner;
         protected Timer _timer = new Timer();
 
         protected int _time;
@@ -37,7 +36,6 @@ namespace Game.Missions
         {
             _card = card;
             _mb = mb;
-            _npcSpawner = npcSpawner;
         }
 
         protected ParameterType goal { get { return _card.progressParam.param; } }

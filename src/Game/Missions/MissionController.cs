@@ -17,11 +17,6 @@ namespace Game.Missions
         private void Start()
         {
             var card = AppData.GetCurrentMissionCard();
-            if (card == null)
-            {
-                return;
-            }
-
             switch (card.type)
             {
                 case MissionType.Tutorial:

@@ -24,7 +24,7 @@ namespace NPC.Character.AI
         /// <summary>
         /// The target is forgotten: back to walking.
         /// </summary>
-        public virtual void BreakMove(Transform target)
+        public void BreakMove(Transform target)
         {
             _movingController.SetWalkSpeed();
         }
@@ -32,7 +32,7 @@ namespace NPC.Character.AI
         /// <summary>
         /// Walks to a random point within idleRadius.
         /// </summary>
-        public virtual void IdleMove()
+        public void IdleMove()
         {
             Vector2 offset = Random.insideUnitCircle * _params.idleRadius;
             _movingController.SetWalkSpeed();

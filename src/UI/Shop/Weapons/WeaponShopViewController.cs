@@ -196,7 +196,7 @@ namespace UI.Shop.Weapons
 
         public void ShowNotEnoughMoney()
         {
-            popup.SetNotEnoughText(Words.Get("not_enough_money"));
+            popup.SetNotEnoughText(Words.not_enough_money);
             popup.AnimateNotEnough(this);
         }
 
