@@ -281,7 +281,7 @@ namespace Host
             scroller.mapCameraController = UnityEngine.Object.FindObjectOfType<MapCameraController>(true);
             drag.mapScrollersList = new List<MapScrollerBase> { scroller };
 
-            var card = View<MissionCardViewController>(canvas, "MissionCard").transform;
+            var card = View<MissionCardViewController>(view.transform, "MissionCard").transform;
             Label<MissionInfoText>(card);
             But<MissionCardStartButClick>(card, null, typeof(StartText));
             But<MissionCardCloseButClick>(card);

@@ -80,9 +80,7 @@ namespace UI
             {
                 return;
             }
-            // Target is built from the shown value, so an add during a count-up drops the part not
-            // yet shown.
-            _targetValue = _currentValue+value;
+            _targetValue = _targetValue+value;
             SetDelta();                            
             AddCurrency(value);
             ShowChangeFX(value);
@@ -90,7 +88,7 @@ namespace UI
 
         protected virtual void SpendValue(int value)
         {
-            _targetValue = _currentValue - value;
+            _targetValue = _targetValue - value;
             ShowValue();
             AddCurrency(-value);
             ShowChangeFX(-value);

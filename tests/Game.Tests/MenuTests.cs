@@ -89,7 +89,7 @@ namespace Game.Tests
             Tap("PlayBut", "GameModeSelectButMissions");
             Assert.True(Shows("MapSelect") && map.enabled && !room.enabled);
             Tap("MapBackBut");
-            Assert.True(Shows("GameMode") && !Shows("MapSelect") && room.enabled && !map.enabled);
+            Assert.True(Shows("GameMode") && !Shows("MapSelect") && !Shows("MissionCard") && room.enabled && !map.enabled);
         }
 
         [Fact]
@@ -119,6 +119,8 @@ namespace Game.Tests
             Assert.True(Shows("GameMode", "GameModeLockText: Required level 50"));
             Tap("GameModeSelectButMissions");
             Assert.True(Shows("MapSelect") && !Shows("GameMode"));
+            Tap("MapBackBut", "GameModeNextBut");
+            Assert.True(Shows("MapSelect") && !Shows("GameMode"));
         }
 
         [Fact]
@@ -141,9 +143,10 @@ namespace Game.Tests
         [Fact]
         public void MapFliesToTheMissionAndItsCardStartsIt()
         {
-            OpenMenu();
+            // Missions 1 and 2 won (80 and 50 XP): mission 3 stands on a location open at level 1.
+            OpenMenu(xp: 130, saved: () => { AppData.AddTotalMissionsCompleted(); AppData.AddTotalMissionsCompleted(); });
             Tap("PlayBut", "GameModeSelectButMissions");
-            Assert.True(Shows("MissionCard", "Description: Clear the area: kill 8 zombies", "CoinAwardValue: 5", "MoneyAwardValue: 300"));
+            Assert.True(Shows("MissionCard", "Description: Kill 10 zombies as fast as you can", "CoinAwardValue: 5", "MoneyAwardValue: 300"));
             Assert.StartsWith("Unlocked", Find<Renderer>("Part1").sharedMaterial.name);
             Assert.StartsWith("Locked", Find<Renderer>("Part2").sharedMaterial.name);
             var rig = UnityEngine.Object.FindObjectOfType<MapCameraController>();
@@ -175,7 +178,7 @@ namespace Game.Tests
 
             Tap("MapBackBut", "GameModeSelectButMissions", "MissionCardStartBut");
             Assert.Equal(SceneType.Location1, AppData.GetSceneToLoad());
-            Assert.Equal(MissionType.AreaCleaning, AppData.GetCurrentMissionCard().type);
+            Assert.Equal(MissionType.XKillsInMinimumTime, AppData.GetCurrentMissionCard().type);
         }
 
         [Fact]
@@ -198,10 +201,12 @@ namespace Game.Tests
                 new[] { "MusicBut", "SoundBut", "LowQualityBut", "MidQualityBut" }.Select(b => Find<Image>(b).sprite.name));
 
             var flag = UnityEngine.Object.FindObjectOfType<LanguageViewController>().flagImage;
+            Assert.Equal("EN", flag.sprite.name);
             Tap("NextLangBut");
             Assert.Equal("RU", Words.currentLanguage);
             Assert.Equal("RU", flag.sprite.name);
             Assert.True(Shows("SettingsText: Настройки", "BackText: Назад", "MusicText: Музыка"));
+            Assert.Equal("Убито зомби", Find<Text>("ZombieKillsName").text);
             Tap("PrevLangBut");
             Assert.Equal("EN", flag.sprite.name);
             Assert.True(Shows("SettingsText: Settings", "MusicText: Music"));
@@ -212,6 +217,7 @@ namespace Game.Tests
         {
             OpenMenu(saved: () =>
             {
+                AppData.AddGoldCount(10);
                 AppData.AddBoosterPurchasesCount(BoosterType.Rage);
                 AppData.AddBoosterPurchasesCount(BoosterType.Rage);
             });
@@ -224,8 +230,14 @@ namespace Game.Tests
             Tap("AchievementsDashboardBackBut", "ShopBut", "BoostersBut", "BoosterButRage", "BoosterBuyOkBut");
             Assert.True(Shows("Achievement", "AchieveNameText: Berserker", "GoldCountText: 5", "SilverCountText: 200"));
             Tap("AchievementOkBut");
-            Assert.Equal((5, 700), Currency());
+            Assert.Equal((15, 700), Currency());
             Assert.True(Shows("BoostersShop") && !Shows("Achievement"));
+
+            // A purchase that reaches nothing shows on the dashboard's next opening.
+            var shopaholic = items.Single(i => i.card.type == AchievementType.Shopaholic).progress;
+            float before = shopaholic.fillAmount;
+            Tap("BoosterButZombieDetect", "BoosterBuyOkBut", "ShopBackBut", "AchievementsDashboardBut");
+            Assert.Equal(before + 0.1f, shopaholic.fillAmount, 3);
         }
 
         [Theory]

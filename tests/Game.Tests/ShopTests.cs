@@ -79,11 +79,14 @@ namespace Game.Tests
             Assert.Equal(650, AppData.GetMoneyCount());
             Do("wait 1");
             Assert.InRange(int.Parse(Find<UnityEngine.UI.Text>("MoneyText").text), 501, 649);
-            Assert.True(WaitForScreen("MoneyText: 650"));
+            // An add and a spend during the count-up still end at the saved total.
+            UI.EventManager.SendAddMoneyCurrency(50);
+            UI.EventManager.SendSpendMoneyCurrency(100);
+            Assert.True(WaitForScreen("MoneyText: 600"));
             UI.EventManager.SendSpendGoldCurrency(15);
             Do("wait 0.1");
             Assert.True(Shows("GoldText: 5"));
-            Assert.Equal((5, 650), Currency());
+            Assert.Equal((5, 600), Currency());
         }
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 namespace UI.Menu
 {
     /// <summary>
-    /// Fills the level bar and stats each time the panel is enabled.
+    /// Fills the level bar and stats each time the panel is enabled, and again on a language change.
     /// </summary>
     public class PlayerStatsViewController : MonoBehaviour
     {
@@ -27,7 +27,13 @@ namespace UI.Menu
 
         private void OnEnable()
         {
+            EventManager.updateAllText += SetData;
             SetData();
+        }
+
+        private void OnDisable()
+        {
+            EventManager.updateAllText -= SetData;
         }
 
         private void Update()

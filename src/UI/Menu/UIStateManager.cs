@@ -138,6 +138,7 @@ namespace UI.Menu
             EventManager.menuSettingsMusicButClick += OnSettingsMusicButClick;
             EventManager.menuGamemodeSelect += OnGamemodeSelect;
             EventManager.menuGamemodeBackButClick += OnGamemodeBackButClick;
+            EventManager.menuGamemodeNextButClick += OnGamemodeNextButClick;
             EventManager.menuLocationselectSelect += OnLocationFocused;
             EventManager.menuLocationselectLocationButtonClick += OnLocationButtonClick;
             EventManager.menuLocationselectNextButClick += OnLocationNextButClick;
@@ -180,6 +181,7 @@ namespace UI.Menu
             EventManager.menuSettingsMusicButClick -= OnSettingsMusicButClick;
             EventManager.menuGamemodeSelect -= OnGamemodeSelect;
             EventManager.menuGamemodeBackButClick -= OnGamemodeBackButClick;
+            EventManager.menuGamemodeNextButClick -= OnGamemodeNextButClick;
             EventManager.menuLocationselectSelect -= OnLocationFocused;
             EventManager.menuLocationselectLocationButtonClick -= OnLocationButtonClick;
             EventManager.menuLocationselectNextButClick -= OnLocationNextButClick;
@@ -483,6 +485,17 @@ namespace UI.Menu
             {
                 {"ButtonName", $"GamemodeBack"}
             });
+        }
+
+        /// <summary>
+        /// Goes on with the chosen mode, as selecting it does, when that mode is unlocked.
+        /// </summary>
+        void OnGamemodeNextButClick()
+        {
+            if (gameModeManager.CanGoNextScreen())
+            {
+                OnGamemodeSelect((int)gameModeManager.currentGameMode);
+            }
         }
 
         /// <summary>
@@ -803,6 +816,8 @@ namespace UI.Menu
 
                     case UIState.AchievementsDashboard:
                         achievementsDashboardViewController.Show();
+                        // The cards show the current progress on each opening.
+                        EventManager.SendUpdateView();
                         EventManager.SendMenuRoomCameraEnable();
                         break;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace UI.Settings
 {
     /// <summary>
-    /// Updates the flag icon whenever the app language event fires.
+    /// Sets the flag icon from the saved language at start and whenever the app language event fires.
     /// </summary>
     public class LanguageManager : MonoBehaviour
     {
@@ -12,6 +12,7 @@ namespace UI.Settings
         // Start is called before the first frame update
         void Start()
         {
+            SetLanguage(Words.currentLanguage);
         }
 
         private void OnEnable()
