@@ -79,27 +79,54 @@ public static class AppData
         public int totalGold;
     }
 
-    private static void AddInt(string key, int value) => PlayerPrefs.SetInt(key, PlayerPrefs.GetInt(key, 0) + value);
+    private static void AddInt(string key, int value)
+    {
+        PlayerPrefs.SetInt(key, PlayerPrefs.GetInt(key, 0) + value);
+    }
 
-    private static bool GetFlag(string key, bool defaultValue) => PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1;
+    private static bool GetFlag(string key, bool defaultValue)
+    {
+        return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1;
+    }
 
-    private static void SetFlag(string key, bool value) => PlayerPrefs.SetInt(key, value ? 1 : 0);
+    private static void SetFlag(string key, bool value)
+    {
+        PlayerPrefs.SetInt(key, value ? 1 : 0);
+    }
 
     // Currency: gold, and money (silver). A negative add spends.
 
-    public static int GetGoldCount() => PlayerPrefs.GetInt(GoldKey, 0);
+    public static int GetGoldCount()
+    {
+        return PlayerPrefs.GetInt(GoldKey, 0);
+    }
 
-    public static void AddGoldCount(int value) => AddInt(GoldKey, value);
+    public static void AddGoldCount(int value)
+    {
+        AddInt(GoldKey, value);
+    }
 
-    public static int GetMoneyCount() => PlayerPrefs.GetInt(MoneyKey, 0);
+    public static int GetMoneyCount()
+    {
+        return PlayerPrefs.GetInt(MoneyKey, 0);
+    }
 
-    public static void AddMoneyCount(int value) => AddInt(MoneyKey, value);
+    public static void AddMoneyCount(int value)
+    {
+        AddInt(MoneyKey, value);
+    }
 
     // Player
 
-    public static void SetPlayerName(string name) => PlayerPrefs.SetString(PlayerNameKey, name);
+    public static void SetPlayerName(string name)
+    {
+        PlayerPrefs.SetString(PlayerNameKey, name);
+    }
 
-    public static void AddPlayerExperience(int value) => AddInt(ExperienceKey, value);
+    public static void AddPlayerExperience(int value)
+    {
+        AddInt(ExperienceKey, value);
+    }
 
     /// <summary>
     /// Level from the total XP: the last levelProgress entry whose experience (total XP to reach
@@ -123,33 +150,65 @@ public static class AppData
         return progress[i].level;
     }
 
-    private static int GetLevel() => GetCurrentPlayerLevel(out _, out _);
+    private static int GetLevel()
+    {
+        int currentXP;
+        int xpToLevelUp;
+        return GetCurrentPlayerLevel(out currentXP, out xpToLevelUp);
+    }
 
     /// <summary>
     /// The level the player was last shown; a higher current level brings the new-level popup.
     /// </summary>
-    public static int GetSavedPlayerLevel() => PlayerPrefs.GetInt(SavedLevelKey, 1);
+    public static int GetSavedPlayerLevel()
+    {
+        return PlayerPrefs.GetInt(SavedLevelKey, 1);
+    }
 
-    public static void SetSavedPlayerLevel(int level) => PlayerPrefs.SetInt(SavedLevelKey, level);
+    public static void SetSavedPlayerLevel(int level)
+    {
+        PlayerPrefs.SetInt(SavedLevelKey, level);
+    }
 
     /// <summary>
     /// True until the first level's award has been given.
     /// </summary>
-    public static bool IsFirstPlayerLevelAward() => !GetFlag(FirstLevelAwardKey, false);
+    public static bool IsFirstPlayerLevelAward()
+    {
+        return !GetFlag(FirstLevelAwardKey, false);
+    }
 
-    public static void SetFirstPlayerLevelAward() => SetFlag(FirstLevelAwardKey, true);
+    public static void SetFirstPlayerLevelAward()
+    {
+        SetFlag(FirstLevelAwardKey, true);
+    }
 
     // Stats, written by the mission
 
-    public static int GetTotalZombieKillsCount() => PlayerPrefs.GetInt(ZombieKillsKey, 0);
+    public static int GetTotalZombieKillsCount()
+    {
+        return PlayerPrefs.GetInt(ZombieKillsKey, 0);
+    }
 
-    public static void AddTotalZombieKillsCount(int value) => AddInt(ZombieKillsKey, value);
+    public static void AddTotalZombieKillsCount(int value)
+    {
+        AddInt(ZombieKillsKey, value);
+    }
 
-    public static int GetTotalShotsCount() => PlayerPrefs.GetInt(ShotsKey, 0);
+    public static int GetTotalShotsCount()
+    {
+        return PlayerPrefs.GetInt(ShotsKey, 0);
+    }
 
-    public static void AddTotalShotsCount(int value) => AddInt(ShotsKey, value);
+    public static void AddTotalShotsCount(int value)
+    {
+        AddInt(ShotsKey, value);
+    }
 
-    public static void AddTotalShotsOnTargetCount(int value) => AddInt(ShotsOnTargetKey, value);
+    public static void AddTotalShotsOnTargetCount(int value)
+    {
+        AddInt(ShotsOnTargetKey, value);
+    }
 
     /// <summary>
     /// Shots on target of all shots, in percent; 0 before the first shot.
@@ -160,9 +219,15 @@ public static class AppData
         return shots > 0 ? PlayerPrefs.GetInt(ShotsOnTargetKey, 0) * 100 / shots : 0;
     }
 
-    public static int GetTotalMissionsCompleted() => PlayerPrefs.GetInt(MissionsCompletedKey, 0);
+    public static int GetTotalMissionsCompleted()
+    {
+        return PlayerPrefs.GetInt(MissionsCompletedKey, 0);
+    }
 
-    public static void AddTotalMissionsCompleted() => AddInt(MissionsCompletedKey, 1);
+    public static void AddTotalMissionsCompleted()
+    {
+        AddInt(MissionsCompletedKey, 1);
+    }
 
     // Unlocks by player level
 
@@ -179,7 +244,11 @@ public static class AppData
         }
     }
 
-    public static bool IsGameModeUnlocked(GameModeType type) => IsGameModeUnlocked(type, out _);
+    public static bool IsGameModeUnlocked(GameModeType type)
+    {
+        int needLevel;
+        return IsGameModeUnlocked(type, out needLevel);
+    }
 
     public static bool IsGameModeUnlocked(GameModeType type, out int needLevel)
     {
@@ -187,7 +256,11 @@ public static class AppData
         return GetLevel() >= needLevel;
     }
 
-    public static bool IsLocationUnlocked(LocationType type) => IsLocationUnlocked(type, out _);
+    public static bool IsLocationUnlocked(LocationType type)
+    {
+        int needLevel;
+        return IsLocationUnlocked(type, out needLevel);
+    }
 
     /// <summary>
     /// A location missing from the settings is open from the start.
@@ -212,22 +285,38 @@ public static class AppData
             : Resources.Load<MissionCard>(GetActiveSceneType() == SceneType.Tutorial ? TutorialCard : SurvivalCard);
     }
 
-    public static void SetCurrentMissionCard(MissionCard card) => _currentMissionCard = card;
+    public static void SetCurrentMissionCard(MissionCard card)
+    {
+        _currentMissionCard = card;
+    }
 
-    public static LocationType GetLocation() => (LocationType)PlayerPrefs.GetInt(LocationKey, (int)LocationType.Location1);
+    public static LocationType GetLocation()
+    {
+        return (LocationType)PlayerPrefs.GetInt(LocationKey, (int)LocationType.Location1);
+    }
 
-    public static void SetLocation(LocationType location) => PlayerPrefs.SetInt(LocationKey, (int)location);
+    public static void SetLocation(LocationType location)
+    {
+        PlayerPrefs.SetInt(LocationKey, (int)location);
+    }
 
-    public static void SetGameMode(GameModeType gameMode) => PlayerPrefs.SetInt(GameModeKey, (int)gameMode);
+    public static void SetGameMode(GameModeType gameMode)
+    {
+        PlayerPrefs.SetInt(GameModeKey, (int)gameMode);
+    }
 
     /// <summary>
     /// NPC settings come from the chosen game mode's lists.
     /// </summary>
-    public static Settings.ZombieSettings GetZombieSettings(ZombieType type) =>
-        GetGameModeSettings((GameModeType)PlayerPrefs.GetInt(GameModeKey, 0)).zombieSettings.Find(z => z.type == type);
+    public static Settings.ZombieSettings GetZombieSettings(ZombieType type)
+    {
+        return GetGameModeSettings((GameModeType)PlayerPrefs.GetInt(GameModeKey, 0)).zombieSettings.Find(z => z.type == type);
+    }
 
-    public static Settings.CivilianSettings GetCivilianSettings(CivilianType type) =>
-        GetGameModeSettings((GameModeType)PlayerPrefs.GetInt(GameModeKey, 0)).civilianSettings.Find(c => c.type == type);
+    public static Settings.CivilianSettings GetCivilianSettings(CivilianType type)
+    {
+        return GetGameModeSettings((GameModeType)PlayerPrefs.GetInt(GameModeKey, 0)).civilianSettings.Find(c => c.type == type);
+    }
 
     // Scenes
 
@@ -245,11 +334,20 @@ public static class AppData
     /// The same for a location: the loading screen shows the mission objectives and waits for the
     /// proceed tap, whose bullet cut-scene opens the scene.
     /// </summary>
-    public static void LoadSceneAsyncBullet(SceneType scene) => LoadSceneAsync(scene);
+    public static void LoadSceneAsyncBullet(SceneType scene)
+    {
+        LoadSceneAsync(scene);
+    }
 
-    public static SceneType GetSceneToLoad() => _sceneToLoad;
+    public static SceneType GetSceneToLoad()
+    {
+        return _sceneToLoad;
+    }
 
-    public static string GetSceneNameToLoad() => _sceneToLoad.ToString();
+    public static string GetSceneNameToLoad()
+    {
+        return _sceneToLoad.ToString();
+    }
 
     /// <summary>
     /// The open scene; the splash and the loading scene count as the scene being opened.
@@ -260,21 +358,35 @@ public static class AppData
         return Enum.TryParse(SceneManager.GetActiveScene().name, out type) ? type : _sceneToLoad;
     }
 
-    public static SceneType GetCurrentSceneType() => GetActiveSceneType();
+    public static SceneType GetCurrentSceneType()
+    {
+        return GetActiveSceneType();
+    }
 
-    private static void OnStartApp() => LoadSceneAsync(IsTutorialCompleted() ? SceneType.Menu : SceneType.Tutorial);
+    private static void OnStartApp()
+    {
+        LoadSceneAsync(IsTutorialCompleted() ? SceneType.Menu : SceneType.Tutorial);
+    }
 
     // Tutorial and first run
 
-    public static bool IsTutorialCompleted() => GetFlag(TutorialCompletedKey, false);
+    public static bool IsTutorialCompleted()
+    {
+        return GetFlag(TutorialCompletedKey, false);
+    }
 
-    public static void SetTutorialCompleted() => SetFlag(TutorialCompletedKey, true);
+    public static void SetTutorialCompleted()
+    {
+        SetFlag(TutorialCompletedKey, true);
+    }
 
     /// <summary>
     /// True while the scripted start missions are not all completed.
     /// </summary>
-    public static bool IsOnStartScenario() =>
-        GetTotalMissionsCompleted() < settings.missionSettings.gameStartScenario.startMissions.Count;
+    public static bool IsOnStartScenario()
+    {
+        return GetTotalMissionsCompleted() < settings.missionSettings.gameStartScenario.startMissions.Count;
+    }
 
     /// <summary>
     /// First-run values: start gold and silver, and the start weapon owned and equipped.
@@ -290,44 +402,95 @@ public static class AppData
 
     // Weapons
 
-    public static WeaponType GetEquippedWeapon() => (WeaponType)GetEquippedWeaponId();
+    public static WeaponType GetEquippedWeapon()
+    {
+        return (WeaponType)GetEquippedWeaponId();
+    }
 
-    public static int GetEquippedWeaponId() => PlayerPrefs.GetInt(EquippedWeaponKey, (int)settings.playerSettings.startWeapon);
+    public static int GetEquippedWeaponId()
+    {
+        return PlayerPrefs.GetInt(EquippedWeaponKey, (int)settings.playerSettings.startWeapon);
+    }
 
     /// <summary>
     /// The weapon's card from Resources/Weapons, or null.
     /// </summary>
-    public static WeaponItem GetWeaponParams(WeaponType type) => Array.Find(Resources.LoadAll<WeaponItem>(WeaponsFolder), w => w.type == type);
+    public static WeaponItem GetWeaponParams(WeaponType type)
+    {
+        return Array.Find(Resources.LoadAll<WeaponItem>(WeaponsFolder), w => w.type == type);
+    }
 
-    public static void SetWeaponBought(WeaponType type) => SetFlag(WeaponBoughtKey + type, true);
+    public static void SetWeaponBought(WeaponType type)
+    {
+        SetFlag(WeaponBoughtKey + type, true);
+    }
 
-    public static bool IsWeaponBought(WeaponType type) => GetFlag(WeaponBoughtKey + type, false);
+    public static bool IsWeaponBought(WeaponType type)
+    {
+        return GetFlag(WeaponBoughtKey + type, false);
+    }
 
-    public static void SetWeaponEquipped(WeaponType type) => PlayerPrefs.SetInt(EquippedWeaponKey, (int)type);
+    public static void SetWeaponEquipped(WeaponType type)
+    {
+        PlayerPrefs.SetInt(EquippedWeaponKey, (int)type);
+    }
 
-    public static bool IsWeaponEquipped(WeaponType type) => GetEquippedWeapon() == type;
+    public static bool IsWeaponEquipped(WeaponType type)
+    {
+        return GetEquippedWeapon() == type;
+    }
 
-    public static void AddWeaponsPurchasesCount() => AddInt(WeaponsPurchasesKey, 1);
+    public static void AddWeaponsPurchasesCount()
+    {
+        AddInt(WeaponsPurchasesKey, 1);
+    }
 
-    public static int GetWeaponsPurchasesCount() => PlayerPrefs.GetInt(WeaponsPurchasesKey, 0);
+    public static int GetWeaponsPurchasesCount()
+    {
+        return PlayerPrefs.GetInt(WeaponsPurchasesKey, 0);
+    }
 
-    public static void AddWeaponUpgradeLevel(WeaponType type, UpgradeType part) => AddInt(WeaponUpgradeKey + type + "_" + part, 1);
+    public static void AddWeaponUpgradeLevel(WeaponType type, UpgradeType part)
+    {
+        AddInt(WeaponUpgradeKey + type + "_" + part, 1);
+    }
 
-    public static int GetWeaponUpgradeLevel(WeaponType type, UpgradeType part) => PlayerPrefs.GetInt(WeaponUpgradeKey + type + "_" + part, 0);
+    public static int GetWeaponUpgradeLevel(WeaponType type, UpgradeType part)
+    {
+        return PlayerPrefs.GetInt(WeaponUpgradeKey + type + "_" + part, 0);
+    }
 
     // Boosters
 
-    public static int GetBoosterCount(BoosterType type) => PlayerPrefs.GetInt(BoosterCountKey + type, 0);
+    public static int GetBoosterCount(BoosterType type)
+    {
+        return PlayerPrefs.GetInt(BoosterCountKey + type, 0);
+    }
 
-    public static void AddBoosterCount(BoosterType type, int count) => AddInt(BoosterCountKey + type, count);
+    public static void AddBoosterCount(BoosterType type, int count)
+    {
+        AddInt(BoosterCountKey + type, count);
+    }
 
-    public static void AddBoosterPurchasesCount(BoosterType type) => AddInt(BoosterPurchasesKey + type, 1);
+    public static void AddBoosterPurchasesCount(BoosterType type)
+    {
+        AddInt(BoosterPurchasesKey + type, 1);
+    }
 
-    public static int GetBoosterPurchasesCount(BoosterType type) => PlayerPrefs.GetInt(BoosterPurchasesKey + type, 0);
+    public static int GetBoosterPurchasesCount(BoosterType type)
+    {
+        return PlayerPrefs.GetInt(BoosterPurchasesKey + type, 0);
+    }
 
-    public static void AddBoostersTotalPurchasesCount() => AddInt(BoostersTotalPurchasesKey, 1);
+    public static void AddBoostersTotalPurchasesCount()
+    {
+        AddInt(BoostersTotalPurchasesKey, 1);
+    }
 
-    public static int GetBoostersTotalPurchasesCount() => PlayerPrefs.GetInt(BoostersTotalPurchasesKey, 0);
+    public static int GetBoostersTotalPurchasesCount()
+    {
+        return PlayerPrefs.GetInt(BoostersTotalPurchasesKey, 0);
+    }
 
     // Achievements
 
@@ -361,23 +524,47 @@ public static class AppData
         return 0;
     }
 
-    public static bool IsAchievementShowedToUser(AchievementType type) => GetFlag(AchievementShowedKey + type, false);
+    public static bool IsAchievementShowedToUser(AchievementType type)
+    {
+        return GetFlag(AchievementShowedKey + type, false);
+    }
 
-    public static void SetAchievementShowedToUser(AchievementType type) => SetFlag(AchievementShowedKey + type, true);
+    public static void SetAchievementShowedToUser(AchievementType type)
+    {
+        SetFlag(AchievementShowedKey + type, true);
+    }
 
     // Options
 
-    public static bool IsSoundEnabled() => GetFlag(SoundKey, true);
+    public static bool IsSoundEnabled()
+    {
+        return GetFlag(SoundKey, true);
+    }
 
-    public static void EnableSound() => SetFlag(SoundKey, true);
+    public static void EnableSound()
+    {
+        SetFlag(SoundKey, true);
+    }
 
-    public static void DisableSound() => SetFlag(SoundKey, false);
+    public static void DisableSound()
+    {
+        SetFlag(SoundKey, false);
+    }
 
-    public static bool IsMusicEnabled() => GetFlag(MusicKey, true);
+    public static bool IsMusicEnabled()
+    {
+        return GetFlag(MusicKey, true);
+    }
 
-    public static void EnableMusic() => SetFlag(MusicKey, true);
+    public static void EnableMusic()
+    {
+        SetFlag(MusicKey, true);
+    }
 
-    public static void DisableMusic() => SetFlag(MusicKey, false);
+    public static void DisableMusic()
+    {
+        SetFlag(MusicKey, false);
+    }
 
     /// <summary>
     /// Stops the other tracks; MusicManager's once-a-second check then (re)starts the menu track.
@@ -396,11 +583,20 @@ public static class AppData
         }
     }
 
-    public static float GetSensitivity() => PlayerPrefs.GetFloat(SensitivityKey, settings.defaultSensitivity);
+    public static float GetSensitivity()
+    {
+        return PlayerPrefs.GetFloat(SensitivityKey, settings.defaultSensitivity);
+    }
 
-    public static void SetSensitivity(float value) => PlayerPrefs.SetFloat(SensitivityKey, value);
+    public static void SetSensitivity(float value)
+    {
+        PlayerPrefs.SetFloat(SensitivityKey, value);
+    }
 
-    public static QualityLevel GetQualityLevel() => (QualityLevel)PlayerPrefs.GetInt(QualityKey, (int)QualityLevel.Medium);
+    public static QualityLevel GetQualityLevel()
+    {
+        return (QualityLevel)PlayerPrefs.GetInt(QualityKey, (int)QualityLevel.Medium);
+    }
 
     /// <summary>
     /// Saves the level and applies it: the QualitySettings index is the enum value.
@@ -411,21 +607,42 @@ public static class AppData
         QualitySettings.SetQualityLevel((int)level);
     }
 
-    public static bool IsRightHandControls() => GetFlag(RightHandKey, true);
+    public static bool IsRightHandControls()
+    {
+        return GetFlag(RightHandKey, true);
+    }
 
-    public static void SetLeftHandControls() => SetFlag(RightHandKey, false);
+    public static void SetLeftHandControls()
+    {
+        SetFlag(RightHandKey, false);
+    }
 
-    public static void SetRightHandControls() => SetFlag(RightHandKey, true);
+    public static void SetRightHandControls()
+    {
+        SetFlag(RightHandKey, true);
+    }
 
     // Ads and purchases
 
-    public static bool HasAds() => !GetFlag(NoAdsKey, false);
+    public static bool HasAds()
+    {
+        return !GetFlag(NoAdsKey, false);
+    }
 
-    public static void SetNoAds() => SetFlag(NoAdsKey, true);
+    public static void SetNoAds()
+    {
+        SetFlag(NoAdsKey, true);
+    }
 
-    public static void SetRestorePurchases() => SetFlag(RestorePurchasesKey, true);
+    public static void SetRestorePurchases()
+    {
+        SetFlag(RestorePurchasesKey, true);
+    }
 
-    public static void SetNowAdTime() => PlayerPrefs.SetString(AdTimeKey, DateTime.UtcNow.Ticks.ToString());
+    public static void SetNowAdTime()
+    {
+        PlayerPrefs.SetString(AdTimeKey, DateTime.UtcNow.Ticks.ToString());
+    }
 
     /// <summary>
     /// Time since the last rewarded ad; a day when none was watched yet.

@@ -20,14 +20,45 @@ namespace Game.Effects
             instance = this;
         }
 
-        public void PlayZombieDetectorOn() { Play(zombieDetectorOn); }
-        public void PlayZombieDetectorOff() { Play(zombieDetectorOff); }
-        public void PlayXRayOn() { Play(xRayOn); }
-        public void PlayXRayOff() { Play(xRayOff); }
-        public void PlayRageOn() { Play(rageOn); }
-        public void PlayRageOff() { Play(rageOff); }
-        public void PlayUnlimitedAmmoOn() { Play(unlimitedAmmoOn); }
-        public void PlayUnlimitedAmmoOff() { Play(unlimitedAmmoOff); }
+        public void PlayZombieDetectorOn()
+        {
+            Play(zombieDetectorOn);
+        }
+
+        public void PlayZombieDetectorOff()
+        {
+            Play(zombieDetectorOff);
+        }
+
+        public void PlayXRayOn()
+        {
+            Play(xRayOn);
+        }
+
+        public void PlayXRayOff()
+        {
+            Play(xRayOff);
+        }
+
+        public void PlayRageOn()
+        {
+            Play(rageOn);
+        }
+
+        public void PlayRageOff()
+        {
+            Play(rageOff);
+        }
+
+        public void PlayUnlimitedAmmoOn()
+        {
+            Play(unlimitedAmmoOn);
+        }
+
+        public void PlayUnlimitedAmmoOff()
+        {
+            Play(unlimitedAmmoOff);
+        }
 
         private void Play(AudioClip clip)
         {
