@@ -676,10 +676,6 @@ namespace UI
         // Game scene HUD
 
         public static event Alert showTopBar;
-        public static void SendShowTopBar()
-        {
-            SendAlert(showTopBar);
-        }
 
         public static event Alert hideTopBar;
         public static void SendHideTopBar()
@@ -688,10 +684,6 @@ namespace UI
         }
 
         public static event Alert showAimBar;
-        public static void SendShowAimBar()
-        {
-            SendAlert(showAimBar);
-        }
 
         public static event Alert hideAimBar;
         public static void SendHideAimBar()
@@ -700,10 +692,6 @@ namespace UI
         }
 
         public static event Alert showShotBut;
-        public static void SendShowShotBut()
-        {
-            SendAlert(showShotBut);
-        }
 
         public static event Alert hideShotBut;
         public static void SendHideShotBut()
@@ -712,10 +700,6 @@ namespace UI
         }
 
         public static event Alert showReloadBut;
-        public static void SendShowReloadBut()
-        {
-            SendAlert(showReloadBut);
-        }
 
         public static event Alert hideReloadBut;
         public static void SendHideReloadBut()

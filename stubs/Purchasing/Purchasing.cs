@@ -60,18 +60,14 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>A product's id in each store, written as { {id, storeName}, ... }.</summary>
-    public class IDs : IEnumerable<KeyValuePair<string, string>>
+    /// <summary>A product's id in each store, written as { {id, storeName}, ... }; the stand-in store keeps none.</summary>
+    public class IDs : IEnumerable
     {
-        private readonly Dictionary<string, string> byStore = new Dictionary<string, string>();
-
         public void Add(string id, string store)
         {
-            byStore[store] = id;
         }
 
-        public IEnumerator<KeyValuePair<string, string>> GetEnumerator() { return byStore.GetEnumerator(); }
-        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { yield break; }
     }
 
     public class ConfigurationBuilder
