@@ -1,4 +1,4 @@
-// Stand-in for the 2DxFX grayscale effect: while enabled, the sprite or image on its object shows in grey.
+// Stand-in for the 2DxFX grayscale effect component: it only holds enabled; no grey is drawn.
 using UnityEngine;
 
 /// <summary>Grayscale effect; its state is <c>enabled</c>.</summary>

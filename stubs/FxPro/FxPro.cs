@@ -2,7 +2,7 @@
 using System;
 using UnityEngine;
 
-/// <summary>Camera post-effect settings; OnValidate keeps them in range before they are applied.</summary>
+/// <summary>Camera post-effect settings; nothing is drawn, so OnValidate has nothing to apply.</summary>
 public class FxPro : MonoBehaviour
 {
     [Serializable]
@@ -24,8 +24,5 @@ public class FxPro : MonoBehaviour
 
     public void OnValidate()
     {
-        DOFParams.FocalLengthMultiplier = Mathf.Max(0f, DOFParams.FocalLengthMultiplier);
-        BloomParams.BloomIntensity = Mathf.Max(0f, BloomParams.BloomIntensity);
-        CloseTintStrength = Mathf.Clamp01(CloseTintStrength);
     }
 }

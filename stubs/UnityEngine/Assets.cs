@@ -13,9 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
-using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
@@ -219,34 +217,17 @@ namespace UnityEngine
         public AssetBundle assetBundle => isDone ? m_bundle : null;
     }
 
-    // file:// URLs and plain paths are read from disk at once; http(s) is fetched in the background.
+    // A file path, read from disk at once.
     public class WWW : CustomYieldInstruction
     {
-        static readonly HttpClient s_http = new HttpClient();
-        readonly Task<byte[]> m_task;
-        byte[] m_bytes;
-        string m_error;
+        readonly byte[] m_bytes;
 
         public WWW(string url)
         {
-            if (url.StartsWith("http://") || url.StartsWith("https://")) m_task = s_http.GetByteArrayAsync(url);
-            else
-            {
-                var path = url.StartsWith("file://") ? new Uri(url).LocalPath : url;
-                if (File.Exists(path)) m_bytes = File.ReadAllBytes(path);
-                else m_error = "Couldn't open file " + path;
-            }
+            if (File.Exists(url)) m_bytes = File.ReadAllBytes(url);
         }
 
-        public bool isDone { get { Poll(); return m_bytes != null || m_error != null; } }
-        public Texture2D texture { get { var t = new Texture2D(2, 2); return isDone && m_error == null && t.LoadImage(m_bytes) ? t : null; } }
-        public override bool keepWaiting => !isDone;
-
-        void Poll()
-        {
-            if (m_task == null || !m_task.IsCompleted || m_bytes != null || m_error != null) return;
-            if (m_task.IsFaulted || m_task.IsCanceled) m_error = m_task.Exception?.GetBaseException().Message ?? "canceled";
-            else m_bytes = m_task.Result;
-        }
+        public Texture2D texture { get { var t = new Texture2D(2, 2); return t.LoadImage(m_bytes) ? t : null; } }
+        public override bool keepWaiting => false;
     }
 }
