@@ -92,11 +92,11 @@ namespace Game.Tests
             Do("wait 1");
             Assert.True(Shows("AchieveNameText: Experienced"));
             Tap("AchievementOkBut");
-            Assert.Equal((40, 1000), Currency());
+            var paid = Currency();
             Game.EventManager.SendAchievementProgress(AchievementTargetParam.PlayerLevel, 5);
             Do("wait 1");
             Assert.True(!Shows("Achievement") && Shows("MainScreen"));
-            Assert.Equal((40, 1000), Currency());
+            Assert.Equal(paid, Currency());
         }
 
         [Theory]

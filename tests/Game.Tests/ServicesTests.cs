@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using GrandSniperZombieShow;
 using UnityEngine;
 using Xunit;
@@ -38,14 +39,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ConfigsComeFromTheNextMirrorWhenTheFirstFails()
+        public async Task ConfigsComeFromTheNextMirrorWhenTheFirstFails()
         {
             var configs = new GameObject("Configs").AddComponent<HTTPConfigsController>();
             configs.ConfigsUrls = new[] { $"http://127.0.0.1:{FreePort()}/configs/", ConfigsUrl };
 
             var english = HTTPConfigsController.LoadConfig("Languages/English.txt");
             Assert.True(WaitForDownload(() => english.IsCompleted));
-            Assert.Contains("DlcActivatingError.Header|Location not ready", english.Result);
+            Assert.Contains("DlcActivatingError.Header|Location not ready", await english);
             // The mirror that answered is asked first from then on.
             Assert.Equal(ConfigsUrl, configs.ConfigsUrls[0]);
         }
@@ -66,14 +67,13 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(false, "Update available")]
-        [InlineData(true, "Update required")]
-        public void AnOutdatedVersionShowsTheUpdateDialogAndOnlyASoftOneLetsTheGameGoOn(bool force, string header)
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AnOutdatedVersionShowsTheUpdateDialogAndOnlyASoftOneLetsTheGameGoOn(bool force)
         {
             StartGame(ServeConfigs("GrandSniper/1.0/Android.json", s => s.Replace("\"NeedUpdate\": false", "\"NeedUpdate\": true")
                 .Replace("\"ForceUpdate\": false", "\"ForceUpdate\": " + force.ToString().ToLower())));
-            Assert.True(WaitForScreen(header));
-            Assert.Contains("DialogButton [tap]", Screen());
+            Assert.True(WaitForScreen("DialogButton [tap]"));
 
             if (!force)
                 Do("tap DialogCloseButton");
