@@ -42,8 +42,6 @@ namespace Host
             mission.npcSpawner = spawner;
             mission.playerDamage = damage;
 
-            var vehicle = Obj3("Vehicle", null, new Vector3(2, 0.5f, 0), typeof(BoxCollider), typeof(VehicleDamage));
-            vehicle.tag = NPCRace.Civilian.ToString();
             for (int i = 0; i < 2; i++)
             {
                 var barrel = Obj3("Barrel" + (i + 1), null, new Vector3(6 * i - 3, 0.5f, 15), typeof(BoxCollider), typeof(Hit_Barrel), typeof(BarrelExplosion));
@@ -53,6 +51,9 @@ namespace Host
             Effects(playerCam);
 
             var hud = Hud(playerCam, damage);
+            // After the HUD, whose NPC health bars it joins on enable; parented, as BasicAI aims only at a parented target.
+            var vehicle = Obj3("Vehicle", new GameObject("Vehicles").transform, new Vector3(2, 0.5f, 0), typeof(BoxCollider), typeof(VehicleDamage));
+            vehicle.tag = NPCRace.Civilian.ToString();
             cutscene.canvasGroup = hud.gameObject.AddComponent<CanvasGroup>();
             cutscene.logoCG = Group("Logo", hud);
             var vehicleHealth = Add<VehicleHealthViewController>(hud, "VehicleHealth");

@@ -3,6 +3,7 @@ using System.Linq;
 using Game.Missions;
 using NPC.Character;
 using NPC.Character.AI;
+using NPC.Vehicle;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -37,6 +38,7 @@ namespace Game.Tests
             AppData.SetCurrentMissionCard(Resources.Load<MissionCard>("Missions/" + card));
             var player = new GameObject("Player").AddComponent<PlayerDamage>();
             new GameObject("Mission").AddComponent<MissionController>().playerDamage = player;
+            new GameObject("Vehicle").AddComponent<VehicleDamage>();
             var zombie = new GameObject("Zombie");
             zombie.SetActive(false);
             zombie.AddComponent<BasicAI>();

@@ -140,8 +140,6 @@ namespace Game.Tests
         public void ZombiesChaseAndClawThePlayerToDeathCiviliansFleeAndTheEndStopsThem()
         {
             Play("Survival");
-            // The player alone, without the vehicle beside him, so the zombies come for him.
-            Host.Program.Find("Vehicle").SetActive(false);
             var player = Object.FindObjectOfType<PlayerDamage>();
             Assert.True(WaitFor(() => player.currentHealthValue is > 0 and < 100, 40));
             Engine.Run(0.1f);
@@ -259,13 +257,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SurvivalVehicleHealthBarFollowsItsDamage()
+        public void SurvivalVehicleHealthBarsFollowItsDamageAndItsDestructionEndsSurvival()
         {
             Play("Survival");
+            // Turns in which the zombie strikes the vehicle before the player.
+            UnityEngine.Random.InitState(1);
             var vehicle = Object.FindObjectOfType<VehicleDamage>();
             Assert.Contains("VehicleHealthLine [fill 100%]", Screen());
             Assert.True(WaitFor(() => vehicle.currentHealthValue < vehicle.maxHealth, 40));
             Assert.Contains($"VehicleHealthLine [fill {vehicle.currentHealthValue}%]", Screen());
+            Assert.Equal(vehicle.currentHealthValue / 100f, Find<Image>("VehicleHealthBar/HealthLine").fillAmount);
+
+            Assert.True(WaitFor(vehicle.IsKilled, 20));
+            Assert.True(WaitForScreen("Mission failed", 2));
+            Assert.True(Object.FindObjectOfType<PlayerDamage>().currentHealthValue > 0);
         }
     }
 }

@@ -1,10 +1,12 @@
 using UnityEngine;
 using NPC;
+using NPC.Vehicle;
 
 namespace Game.Missions
 {
     /// <summary>
-    /// Survival runs until what the NPCs attack is destroyed; its health bar is shown at the start.
+    /// Survival runs until what the NPCs attack (the player or the vehicle) is destroyed; its
+    /// health bar is shown at the start.
     /// </summary>
     public class Survival : Mission
     {
@@ -16,6 +18,15 @@ namespace Game.Missions
         {
             base.Start();
             UI.EventManager.SendShowSurvivalVehicleHealth();
+            Object.FindObjectOfType<VehicleDamage>().currentHealth.AddListener(OnVehicleHealth);
+        }
+
+        private void OnVehicleHealth(float value)
+        {
+            if (value <= 0f)
+            {
+                PlayerKilled();
+            }
         }
     }
 }
