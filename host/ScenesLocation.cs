@@ -132,7 +132,7 @@ namespace Host
             var scan = playerCam.gameObject.AddComponent<ZombieDetectorScanLine>();
             scan.camera = playerCam;
             scan.scanner = playerCam.gameObject.AddComponent<ScannerCameraEffect>();
-            scan.emitter = playerCam.transform;
+            scan.emitter = Obj3("ScanLineEmitter", playerCam.transform, Vector3.zero, typeof(ZombieDetectorScanLineEmitter)).transform;
             var killCam = Camera("KillCam", null, false).gameObject.AddComponent<ActionCamera>();
             killCam.actionTime = 1.5f;
             Audio();

@@ -178,6 +178,7 @@ namespace Game.Tests
             Assert.NotNull(Host.Program.Find("ZombieDetector"));
             Assert.True(scanner.m_Material.GetFloat("_ScanDistance") > 10);
             Assert.Equal("Detector (Instance)", zombie.sharedMaterial.name);
+            Assert.Equal(Vector3.one, GunHandle.instance.aimCamera.transform.localScale);
             boosters.DisableBooster();
 
             boosters.EnableBooster(BoosterType.XRay);
