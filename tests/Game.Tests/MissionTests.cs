@@ -248,6 +248,7 @@ namespace Game.Tests
             Assert.DoesNotContain("ZoomHint", Screen());
 
             Headshots(AppData.IsTutorialCompleted, 40);
+            Assert.Contains("ProgressText: 6/6", Screen());
             Assert.DoesNotContain("ShootHint", Screen());
             Assert.False(UIScope.instance.GetImage().enabled);
             Assert.Equal(WeaponType.MSR, Gun.type);
