@@ -140,8 +140,6 @@ namespace Game.Tests
         public void ZombiesChaseAndClawThePlayerToDeathCiviliansFleeAndTheEndStopsThem()
         {
             Play("Survival");
-            // The player alone, without the vehicle beside him, so the zombies come for him.
-            Host.Program.Find("Vehicle").SetActive(false);
             var player = Object.FindObjectOfType<PlayerDamage>();
             Assert.True(WaitFor(() => player.currentHealthValue is > 0 and < 100, 40));
             Engine.Run(0.1f);
@@ -180,6 +178,7 @@ namespace Game.Tests
             Assert.NotNull(Host.Program.Find("ZombieDetector"));
             Assert.True(scanner.m_Material.GetFloat("_ScanDistance") > 10);
             Assert.Equal("Detector (Instance)", zombie.sharedMaterial.name);
+            Assert.Equal(Vector3.one, GunHandle.instance.aimCamera.transform.localScale);
             boosters.DisableBooster();
 
             boosters.EnableBooster(BoosterType.XRay);
@@ -249,6 +248,7 @@ namespace Game.Tests
             Assert.DoesNotContain("ZoomHint", Screen());
 
             Headshots(AppData.IsTutorialCompleted, 40);
+            Assert.Contains("ProgressText: 6/6", Screen());
             Assert.DoesNotContain("ShootHint", Screen());
             Assert.False(UIScope.instance.GetImage().enabled);
             Assert.Equal(WeaponType.MSR, Gun.type);
@@ -259,13 +259,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SurvivalVehicleHealthBarFollowsItsDamage()
+        public void SurvivalVehicleHealthBarsFollowItsDamageAndItsDestructionEndsSurvival()
         {
             Play("Survival");
+            // Turns in which the zombie strikes the vehicle before the player.
+            UnityEngine.Random.InitState(1);
             var vehicle = Object.FindObjectOfType<VehicleDamage>();
             Assert.Contains("VehicleHealthLine [fill 100%]", Screen());
             Assert.True(WaitFor(() => vehicle.currentHealthValue < vehicle.maxHealth, 40));
             Assert.Contains($"VehicleHealthLine [fill {vehicle.currentHealthValue}%]", Screen());
+            Assert.Equal(vehicle.currentHealthValue / 100f, Find<Image>("VehicleHealthBar/HealthLine").fillAmount);
+
+            Assert.True(WaitFor(vehicle.IsKilled, 20));
+            Assert.True(WaitForScreen("Mission failed", 2));
+            Assert.True(Object.FindObjectOfType<PlayerDamage>().currentHealthValue > 0);
         }
     }
 }
