@@ -95,7 +95,7 @@ namespace Host
                     output.Write(Screen());
                     return true;
                 case "tap":
-                    if ((go = Find(arg, output)) == null)
+                    if ((go = Touched(arg, output)) == null)
                         break;
                     Engine.Tap(go);
                     // An object with no pointer handler gets a mouse press for one frame at its centre (first
@@ -116,7 +116,7 @@ namespace Host
                 case "slider":
                 case "type":
                     int cut = arg.IndexOf(' ');
-                    if (cut < 0 || (go = Find(arg.Substring(0, cut), output)) == null)
+                    if (cut < 0 || (go = Touched(arg.Substring(0, cut), output)) == null)
                         break;
                     string value = arg.Substring(cut + 1);
                     if (parts[0] == "slider")
@@ -147,6 +147,27 @@ namespace Host
             if (go == null && output != null)
                 output.WriteLine("no active object " + name);
             return go;
+        }
+
+        /// <summary>
+        /// The object of that name that a finger reaches: one that screen shows, under no CanvasGroup
+        /// that blocks no raycasts; else null, and output says there is none.
+        /// </summary>
+        static GameObject Touched(string name, TextWriter output)
+        {
+            var go = Find(name, null, Touchable);
+            if (go != null && Touchable(go))
+                return go;
+            output.WriteLine("no tappable object " + name);
+            return null;
+        }
+
+        /// <summary>
+        /// Visible, and reached by the engine's pointer events.
+        /// </summary>
+        static bool Touchable(GameObject go)
+        {
+            return Visible(go) && Engine.Reachable(go);
         }
 
         /// <summary>

@@ -482,7 +482,7 @@ namespace UnityEngine
 
         // ---------------- pointer events ----------------
         // A finger reaches an active object unless a disabled Canvas or a CanvasGroup that does not block raycasts is above it.
-        static bool Reachable(GameObject go)
+        public static bool Reachable(GameObject go)
         {
             if (go == null || !go.activeInHierarchy) return false;
             for (var t = go.transform; t != null; t = t.parent)

@@ -67,6 +67,7 @@ namespace Game.Tests
             OpenMenu(firstAward: false);
             Assert.True(WaitForScreen("NewLevelOkBut"));
             Assert.False(Shows("MainScreen"));
+            Assert.Contains("no tappable object PlayBut", Do("tap PlayBut"));
             Tap("NewLevelOkBut");
             Assert.True(Shows("MainScreen", "CurrencyTopBar"));
 

@@ -245,6 +245,7 @@ namespace Game.Tests
             Do("aim EnterTrigger");
             Do("tap TutorialReadyBut");
             Assert.Contains("ShootHint", Screen());
+            Do("wait 1");
             Do("tap ZoomPlusBut");
             Assert.DoesNotContain("ZoomHint", Screen());
 
