@@ -21,6 +21,11 @@ namespace Host
         /// </summary>
         public const int FramesAfterCommand = 3;
 
+        /// <summary>
+        /// Frames a finger's drag or pinch takes.
+        /// </summary>
+        public const int FingerFrames = 10;
+
         public static int Main(string[] args)
         {
             string configs = null, data = null, scene = null;
@@ -124,8 +129,23 @@ namespace Host
                     else
                         go.GetComponent<InputField>().text = value;
                     break;
+                case "drag":
+                case "pinch":
+                    var words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    if ((go = Touched(words[0], output)) == null)
+                        break;
+                    var middle = new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2);
+                    if (parts[0] == "drag")
+                        Fingers(go, new[] { middle }, new[] { new Vector2(Number(words[1]), Number(words[2])) });
+                    else
+                    {
+                        var half = new Vector2(100, 0);
+                        var spread = half * (Number(words[1]) - 1);
+                        Fingers(go, new[] { middle - half, middle + half }, new[] { spread * -1, spread });
+                    }
+                    break;
                 default:
-                    output.WriteLine("commands: tap NAME, wait SECONDS, screen, slider NAME VALUE, type NAME TEXT, aim NAME, quit");
+                    output.WriteLine("commands: tap NAME, wait SECONDS, screen, slider NAME VALUE, type NAME TEXT, aim NAME, drag NAME DX DY, pinch NAME FACTOR, quit");
                     return true;
             }
             Engine.Run(FramesAfterCommand * Engine.FrameTime);
@@ -171,6 +191,35 @@ namespace Host
         }
 
         /// <summary>
+        /// Fingers put down at their starts move by their moves in even steps over FingerFrames
+        /// frames and lift, their touches fed each frame; one finger's move is also a drag on go.
+        /// </summary>
+        static void Fingers(GameObject go, Vector2[] starts, Vector2[] moves)
+        {
+            for (int i = 0; i <= FingerFrames; i++)
+            {
+                Engine.SetTouches(starts.Select((start, f) => new Touch
+                {
+                    fingerId = f,
+                    position = start + moves[f] * ((float)i / FingerFrames),
+                    deltaPosition = moves[f] * (i == 0 ? 0f : 1f / FingerFrames),
+                    phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved,
+                }).ToArray());
+                if (i > 0 && starts.Length == 1)
+                    Engine.Drag(go, moves[0] * (1f / FingerFrames), i == 1 ? TouchPhase.Began : TouchPhase.Moved);
+                Engine.Step();
+            }
+            Engine.SetTouches();
+            if (starts.Length == 1)
+                Engine.Drag(go, Vector2.zero, TouchPhase.Ended);
+        }
+
+        static float Number(string text)
+        {
+            return float.Parse(text, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// A live target: one with an enabled collider.
         /// </summary>
         static bool Live(GameObject go)
@@ -201,8 +250,8 @@ namespace Host
         }
 
         /// <summary>
-        /// The visible panels (objects with a CanvasGroup), tappable objects ([tap]), texts, sliders
-        /// and filled bars, indented under each other.
+        /// The visible panels (objects with a CanvasGroup), tappable objects ([tap]), texts, sliders,
+        /// filled bars and the enabled cameras' places, indented under each other.
         /// </summary>
         public static string Screen()
         {
@@ -220,6 +269,7 @@ namespace Host
             var text = go.GetComponent<Text>();
             var slider = go.GetComponent<Slider>();
             var image = go.GetComponent<Image>();
+            var camera = go.GetComponent<Camera>();
             bool tap = go.GetComponents<MonoBehaviour>().Any(c => c.enabled && (c is IPointerClickHandler || c is IPointerDownHandler) && !(c is ScrollRect));
             string line = null;
             if (text != null && text.enabled && text.color.a > 0.01f && !string.IsNullOrEmpty(text.text))
@@ -228,6 +278,8 @@ namespace Host
                 line = " = " + slider.value.ToString(CultureInfo.InvariantCulture);
             else if (image != null && image.enabled && (image.fillAmount < 0.999f || image.type == Image.Type.Filled))
                 line = $" [fill {Mathf.RoundToInt(image.fillAmount * 100)}%]";
+            else if (camera != null && camera.enabled)
+                line = " at " + go.transform.position;
             if (line != null || tap || cg != null)
             {
                 sb.Append(' ', depth * 2).Append(go.name).Append(tap ? " [tap]" : "").AppendLine(line);

@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: the player loop. Engine is the host-facing control API (not Unity's): it runs
-// frames, registers scene and prefab builders, and feeds taps, touches and the mouse. The internal part keeps
+// frames, registers scene and prefab builders, and feeds taps, drags, touches and the mouse. The internal part keeps
 // every live object, sends the lifecycle messages by reflection and drives coroutines and awaits.
 using System;
 using System.Collections;
@@ -91,6 +91,20 @@ namespace UnityEngine
             if (pressed != null) Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(ev), false);
             var click = Handler<IPointerClickHandler>(go);
             if (click != null) Execute<IPointerClickHandler>(click, h => h.OnPointerClick(ev), false);
+        }
+
+        // A finger's drag on go, as the EventSystem sends it to the first object from go up its parents with a drag
+        // handler: OnBeginDrag as the finger starts moving (Began), OnDrag with each frame's move, OnEndDrag as it
+        // lifts (Ended).
+        public static void Drag(GameObject go, Vector2 delta, TouchPhase phase)
+        {
+            EnsureContext();
+            var target = Reachable(go) ? Handler<IDragHandler>(go) : null;
+            if (target == null) return;
+            var ev = new PointerEventData { delta = delta };
+            if (phase == TouchPhase.Began) Execute<IBeginDragHandler>(target, h => h.OnBeginDrag(ev), false);
+            if (phase == TouchPhase.Ended) Execute<IEndDragHandler>(target, h => h.OnEndDrag(ev), false);
+            else Execute<IDragHandler>(target, h => h.OnDrag(ev), false);
         }
 
         public static void SetTouches(params Touch[] touches) => Input.s_touches = (Touch[])(touches ?? new Touch[0]).Clone();

@@ -1,8 +1,8 @@
 // Stands in for the Unity engine: Input (touches and mouse, fed by the host through Engine.SetTouches/SetMouse)
-// and the EventSystem's pointer interfaces and event data (sent by Engine.Tap).
+// and the EventSystem's pointer interfaces and event data (sent by Engine.Tap and Engine.Drag).
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
@@ -39,8 +39,12 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IBeginDragHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }
 
-    // The handlers read nothing of it.
-    public class PointerEventData { }
+    // The handlers read only a drag's move since the last frame.
+    public class PointerEventData
+    {
+        public Vector2 delta { get; set; }
+    }
 }

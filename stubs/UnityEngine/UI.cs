@@ -1,6 +1,6 @@
 // Stands in for the Unity engine: UnityEngine.UI (Graphic, Text, Image, Selectable, Button, Slider, InputField,
 // ScrollRect) and Canvas, CanvasGroup. Plain holders of their values; Button answers the pointer events that
-// Engine.Tap sends.
+// Engine.Tap sends, ScrollRect the drags that Engine.Drag sends.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -114,11 +114,14 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ScrollRect : MonoBehaviour
+    public class ScrollRect : MonoBehaviour, IDragHandler
     {
         public RectTransform content { get; set; }
         public float horizontalNormalizedPosition { get; set; }
         // Nothing scrolls by itself here, so there is no movement to stop.
         public void StopMovement() { }
+        // The content follows the finger; its elements stand side by side, each as wide as the view.
+        public void OnDrag(PointerEventData eventData) => horizontalNormalizedPosition -=
+            eventData.delta.x / (Mathf.Max(content.childCount - 1, 1) * ((RectTransform)transform).rect.width);
     }
 }

@@ -131,7 +131,7 @@ namespace Game.Tests
             Assert.Equal(MissionType.SurvivalMode, AppData.GetCurrentMissionCard().type);
             Tap("LocationSelectBut3");
             Assert.False(Shows("LocationSelectNextBut"));
-            Tap("LocationSelectBut2");
+            Assert.Equal("", Do("drag LocationList 100 0"));
             Assert.True(Shows("LocationSelectNextBut"));
             Tap("LocationSelectNextBut");
             Assert.Equal(LocationType.Location2, AppData.GetLocation());
@@ -154,24 +154,12 @@ namespace Game.Tests
             Tap("MissionCardCloseBut");
             Do("wait 2");
             Assert.True(!Shows("MissionCard") && rig.elevator.position.y > 200);
-            for (int i = 0; i < 10; i++)
-            {
-                Engine.SetTouches(new Touch { position = new Vector2(900 - 20 * i, 500) }, new Touch { fingerId = 1, position = new Vector2(1000 + 20 * i, 500) });
-                Engine.Step();
-            }
-            Engine.SetTouches();
+            Assert.Equal("", Do("pinch MapDrag 1.5"));
             Do("wait 3");
             Assert.True(rig.elevator.position.y < 35);
-            var before = rig.root.position;
-            for (int i = 0; i < 60; i++)
-            {
-                Engine.SetTouches(new Touch { position = new Vector2(1800 - 30 * i, 500) });
-                Engine.Step();
-            }
-            Engine.SetTouches();
+            Assert.Equal("", Do("drag MapDrag -900 0") + Do("drag MapDrag -900 0"));
             var p = rig.root.position;
-            Assert.True(Vector3.Distance(before, p) > 10 && rig.IntersectBorder());
-            Assert.InRange(p.x, rig.corners.leftTop.position.x, rig.corners.rightBottom.position.x);
+            Assert.InRange(p.x, rig.corners.rightBottom.position.x - 1, rig.corners.rightBottom.position.x);
             Assert.InRange(p.z, rig.corners.rightBottom.position.z, rig.corners.leftTop.position.z);
 
             Tap("MapBackBut", "GameModeSelectButMissions", "MissionCardStartBut");
