@@ -270,7 +270,7 @@ namespace Host
             var slider = go.GetComponent<Slider>();
             var image = go.GetComponent<Image>();
             var camera = go.GetComponent<Camera>();
-            bool tap = go.GetComponents<MonoBehaviour>().Any(c => c.enabled && (c is IPointerClickHandler || c is IPointerDownHandler) && !(c is ScrollRect));
+            bool tap = go.GetComponents<MonoBehaviour>().Any(c => c.enabled && (c is IPointerClickHandler || c is IPointerDownHandler) && !(c is ScrollRect)) && Engine.Reachable(go);
             string line = null;
             if (text != null && text.enabled && text.color.a > 0.01f && !string.IsNullOrEmpty(text.text))
                 line = ": " + text.text.Replace("\n", " / ");

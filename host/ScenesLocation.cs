@@ -190,13 +190,13 @@ namespace Host
             bars.vehicleDonor = HealthBar("VehicleHealthBar", bars.transform);
             Add<BoostersUIFXController>(canvas, "Boosters");
 
-            var pause = View<GamePauseViewController>(canvas, "GamePause");
+            var pause = Shaded(View<GamePauseViewController>(canvas, "GamePause"));
             pause.popupWindowsViewController = popups;
             Label<PauseText>(pause.transform);
             But<GamePauseResumeButClick>(pause.transform, null, typeof(ResumeText));
             But<GamePauseMenuButClick>(pause.transform, null, typeof(MenuText));
 
-            var result = View<GameResultViewController>(canvas, "GameResult");
+            var result = Shaded(View<GameResultViewController>(canvas, "GameResult"));
             result.popupWindowsViewController = popups;
             result.adsButton = But<Button>(result.transform, "DoubleRewardBut");
             But<GameResultOkButClick>(result.transform).viewController = result;
@@ -209,6 +209,16 @@ namespace Host
         /// <summary>
         /// A HUD control group that slides in from its hidden place off screen to the middle.
         /// </summary>
+        /// <summary>
+        /// A popup with its shade: a screen-wide Image on the panel that catches the taps meant for what lies under it.
+        /// </summary>
+        static T Shaded<T>(T popup) where T : Component
+        {
+            popup.gameObject.AddComponent<Image>();
+            ((RectTransform)popup.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
+            return popup;
+        }
+
         static MainScreenViewController.UIItem Slide(string name, Transform canvas, Vector2 hidden)
         {
             var go = Panel(name, canvas);
@@ -249,7 +259,7 @@ namespace Host
         /// </summary>
         static void OfferPopup(Transform canvas)
         {
-            var offer = View<OfferViewController>(canvas, "Offer");
+            var offer = Shaded(View<OfferViewController>(canvas, "Offer"));
             var ot = offer.transform;
             var title = Group("OfferTitle", ot);
             offer.offerTitle = new OfferViewController.CgTextItem { canvasGroup = title, text = Add<Text>(title.transform, "Title") };

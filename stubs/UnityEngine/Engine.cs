@@ -495,8 +495,16 @@ namespace UnityEngine
         }
 
         // ---------------- pointer events ----------------
-        // A finger reaches an active object unless a disabled Canvas or a CanvasGroup that does not block raycasts is above it.
+        // A finger reaches an active object unless a disabled Canvas or a CanvasGroup that does not block raycasts is above it,
+        // or a screen-wide raycast target (a popup's shade) drawn after it under the same root lies over it.
         public static bool Reachable(GameObject go)
+        {
+            if (!Open(go)) return false;
+            var drawn = Drawn(go.transform.root).ToList();
+            return !drawn.Skip(drawn.IndexOf(go.transform) + 1).Any(t => !t.IsChildOf(go.transform) && Shade(t));
+        }
+
+        static bool Open(GameObject go)
         {
             if (go == null || !go.activeInHierarchy) return false;
             for (var t = go.transform; t != null; t = t.parent)
@@ -504,6 +512,12 @@ namespace UnityEngine
                     if (c is Canvas canvas && !canvas.enabled || c is CanvasGroup g && g.enabled && !g.blocksRaycasts) return false;
             return true;
         }
+
+        // The tree in the order it is drawn: a parent, then its children in turn.
+        static IEnumerable<Transform> Drawn(Transform t) => new[] { t }.Concat(t.m_children.SelectMany(Drawn));
+
+        static bool Shade(Transform t) => t is RectTransform r && r.sizeDelta.x >= Screen.width && r.sizeDelta.y >= Screen.height
+            && t.GetComponent<UI.Image>() is UI.Image image && image.enabled && image.raycastTarget && Open(t.gameObject);
 
         static bool Handles<T>(Component c) => c is T && (!(c is Behaviour b) || b.isActiveAndEnabled);
 

@@ -37,6 +37,7 @@ namespace UnityEngine
 
         public Transform parent { get => m_parent; set => SetParent(value, true); }
         public Transform root { get { var t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
+        public bool IsChildOf(Transform parent) { for (var t = this; t != null; t = t.m_parent) if (t == parent) return true; return false; }
         public int childCount => m_children.Count;
         public IEnumerator GetEnumerator() => new List<Transform>(m_children).GetEnumerator();
 

@@ -224,6 +224,8 @@ namespace Game.Tests
             Assert.Equal(0, Time.timeScale);
             Engine.Run(2);
             Assert.Contains("TimeText: 00:01", Screen());
+            // The popup's shade lies over the pause button.
+            Assert.Contains("no tappable object GamePauseBut", Do("tap GamePauseBut"));
             Do("tap GamePauseResumeBut");
             Assert.Equal(1, Time.timeScale);
             Assert.True(WaitForScreen("TimeText: 00:02"));
