@@ -122,6 +122,10 @@ namespace Game.Tests
             Assert.True(Shows("MapSelect") && !Shows("GameMode"));
             Tap("MapBackBut", "GameModeNextBut");
             Assert.True(Shows("MapSelect") && !Shows("GameMode"));
+            Tap("MapBackBut");
+            Assert.Equal("", Do("drag GameModeList -200 0"));
+            Tap("GameModeNextBut");
+            Assert.True(Shows("GameMode") && !Shows("MapSelect"));
         }
 
         [Fact]

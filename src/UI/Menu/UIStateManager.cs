@@ -507,6 +507,8 @@ namespace UI.Menu
             if (System.Enum.IsDefined(typeof(GameModeType), gamemodeId))
             {
                 GameModeType gamemode = (GameModeType)gamemodeId;
+                // The mode on screen, locked or not, is the one Next checks.
+                gameModeManager.currentGameMode = gamemode;
 
                 if (AppData.IsGameModeUnlocked(gamemode))
                 {
