@@ -37,7 +37,9 @@ namespace Host
             cutscene.forward = 3;
             cutscene.up = 2;
 
-            var spawner = Spawner(new Vector3(0, 0, 20), 12, 5, 1);
+            // The walkable ground, with the zombies' spawn points at its far edge, 45 m ahead of the player.
+            Engine.NavMeshBounds = new Bounds(new Vector3(0, 0, 17.5f), new Vector3(50, 10, 65));
+            var spawner = Spawner(new Vector3(0, 0, 45), 12, 5, 1);
             var mission = new GameObject("Mission").AddComponent<MissionController>();
             mission.npcSpawner = spawner;
             mission.playerDamage = damage;
@@ -207,9 +209,6 @@ namespace Host
         }
 
         /// <summary>
-        /// A HUD control group that slides in from its hidden place off screen to the middle.
-        /// </summary>
-        /// <summary>
         /// A popup with its shade: a screen-wide Image on the panel that catches the taps meant for what lies under it.
         /// </summary>
         static T Shaded<T>(T popup) where T : Component
@@ -219,6 +218,9 @@ namespace Host
             return popup;
         }
 
+        /// <summary>
+        /// A HUD control group that slides in from its hidden place off screen to the middle.
+        /// </summary>
         static MainScreenViewController.UIItem Slide(string name, Transform canvas, Vector2 hidden)
         {
             var go = Panel(name, canvas);
@@ -333,7 +335,8 @@ namespace Host
             ai.type = race;
             ai.aiType = race == NPCRace.Zombie ? AIType.Aggressive : AIType.Apathetic;
             ai.enemyRaces = new List<NPCRace> { race == NPCRace.Zombie ? NPCRace.Civilian : NPCRace.Zombie };
-            ai.viewDistance = 30f;
+            // Across the whole walkable ground of a location.
+            ai.viewDistance = 60f;
             ai.attackDistance = 2.5f;
             var head = Obj3("Head", go.transform, new Vector3(0, 1.75f, 0), typeof(SphereCollider), typeof(Hit_Head));
             head.GetComponent<SphereCollider>().radius = 0.15f;

@@ -1,5 +1,6 @@
-// Stands in for the Unity engine: UnityEngine.AI. The navigation mesh is the open ground: an agent walks straight
-// toward its destination at its speed each frame and stops within its stopping distance.
+// Stands in for the Unity engine: UnityEngine.AI. The navigation mesh is the scene's walkable ground
+// (Engine.NavMeshBounds; open ground when unset): a destination past its edge ends on the edge, and an agent walks
+// straight toward its destination at its speed each frame and stops within its stopping distance.
 using System;
 
 namespace UnityEngine.AI
@@ -32,7 +33,7 @@ namespace UnityEngine.AI
         public bool SetDestination(Vector3 target)
         {
             if (!isActiveAndEnabled) { Debug.LogError("\"SetDestination\" can only be called on an active agent that has been placed on a NavMesh."); return false; }
-            m_destination = target;
+            m_destination = Engine.NavMeshBounds is Bounds ground ? Vector3.Min(Vector3.Max(target, ground.min), ground.max) : target;
             m_hasPath = true;
             return true;
         }

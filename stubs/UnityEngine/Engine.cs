@@ -31,6 +31,9 @@ namespace UnityEngine
             if (i >= 0) s_scenes[i] = (name, build); else s_scenes.Add((name, build));
         }
 
+        // The loaded scene's walkable ground, as its baked navigation mesh bounds it; a scene's builder sets it.
+        public static Bounds? NavMeshBounds { get; set; }
+
         public static void RegisterPrefab(string resourcesPath, Func<GameObject> build) => ResourceStore.RegisterPrefab(resourcesPath, build);
 
         public static void Step()
@@ -486,6 +489,7 @@ namespace UnityEngine
                 s_pendingLoads.RemoveAt(0);
                 foreach (var go in s_objects.Where(g => g.transform.parent == null && !g.m_dontDestroy).ToArray()) DestroyNow(go);
                 s_activeScene = index;
+                NavMeshBounds = null;
                 BeginDefer();
                 try { s_scenes[index].build?.Invoke(); }
                 catch (Exception e) { Debug.LogException(e); }

@@ -137,6 +137,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APlayerWhoKeepsShootingSeesTheCountDownThroughAndIsPaid()
+        {
+            Play("MaximumKillsInXTime");
+            int money = AppData.GetMoneyCount();
+            Headshots(() => Screen().Contains("ResultText"), 150);
+            Assert.Contains("ResultText: Mission complete", Screen());
+            Assert.True(WaitForScreen("DataName: Total reward"));
+            Assert.True(AppData.GetMoneyCount() > money);
+        }
+
+        [Fact]
         public void ZombiesChaseAndClawThePlayerToDeathCiviliansFleeAndTheEndStopsThem()
         {
             Play("Survival");
