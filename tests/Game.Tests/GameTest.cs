@@ -28,6 +28,15 @@ namespace Game.Tests
 
         protected readonly string DataPath;
 
+        static GameTest()
+        {
+            // A test runs on a thread-pool thread and holds it while it plays frames, as the test
+            // runner holds others. The game's downloads (WebClient, ThreadPool work) need pool
+            // threads too: on a machine with few cores they would wait for the pool to grow, about
+            // half a second a thread, and a splash of game time is over before the DLC list is in.
+            System.Threading.ThreadPool.SetMinThreads(8, 8);
+        }
+
         protected GameTest()
         {
             StartConfigServer();
@@ -76,11 +85,13 @@ namespace Game.Tests
         protected static T Find<T>(string name) where T : Component => Program.Find(name).GetComponent<T>();
 
         /// <summary>
-        /// Runs frames until the screen shows the text; false after maxSeconds of game time.
+        /// Runs frames until the screen shows the text; false after maxSeconds of game time. With
+        /// download, as WaitForDownload: for a text that comes only after a download.
         /// </summary>
-        protected static bool WaitForScreen(string text, float maxSeconds = 30f)
+        protected static bool WaitForScreen(string text, float maxSeconds = 30f, bool download = false)
         {
-            return Engine.RunUntil(() => Program.Screen().Contains(text), maxSeconds);
+            Func<bool> shown = () => Program.Screen().Contains(text);
+            return download ? WaitForDownload(shown, maxSeconds) : WaitFor(shown, maxSeconds);
         }
 
         protected static bool WaitFor(Func<bool> condition, float maxSeconds = 30f)
@@ -88,9 +99,13 @@ namespace Game.Tests
             return Engine.RunUntil(condition, maxSeconds);
         }
 
-        protected static bool Opened(string scene)
+        /// <summary>
+        /// With download, as WaitForDownload: after StartGame, when the test goes on to what the
+        /// splash's downloads bring (the configs, the language files, the DLC list).
+        /// </summary>
+        protected static bool Opened(string scene, bool download = false)
         {
-            return WaitFor(() => Scene == scene);
+            return download ? WaitForDownload(() => Scene == scene) : WaitFor(() => Scene == scene);
         }
 
         /// <summary>

@@ -24,10 +24,10 @@ namespace Game.Tests
         {
             AppData.SetTutorialCompleted();
             StartGame();
-            Assert.True(Opened("Menu"));
+            Assert.True(Opened("Menu", download: true));
             AppData.SetCurrentMissionCard(Resources.Load<MissionCard>("Missions/" + card));
             AppData.LoadSceneAsyncBullet(SceneType.Location1);
-            Assert.True(WaitForScreen("to continue"));
+            Assert.True(WaitForScreen("to continue", download: true));
             Do("tap ProceedBut");
             Assert.True(Opened("Location1"));
             // The NPCs take the same random turns each run.

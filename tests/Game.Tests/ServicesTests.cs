@@ -56,9 +56,9 @@ namespace Game.Tests
         {
             int port = FreePort();
             StartGame($"http://127.0.0.1:{port}/configs/");
-            Assert.True(WaitForScreen("No connection"));
+            Assert.True(WaitForScreen("No connection", download: true));
             Do("tap DialogButton");
-            Assert.True(WaitForScreen("No connection"));
+            Assert.True(WaitForScreen("No connection", download: true));
 
             ServeConfigs(port: port);
             Do("tap DialogButton");
@@ -73,7 +73,7 @@ namespace Game.Tests
         {
             StartGame(ServeConfigs("GrandSniper/1.0/Android.json", s => s.Replace("\"NeedUpdate\": false", "\"NeedUpdate\": true")
                 .Replace("\"ForceUpdate\": false", "\"ForceUpdate\": " + force.ToString().ToLower())));
-            Assert.True(WaitForScreen("DialogButton [tap]"));
+            Assert.True(WaitForScreen("DialogButton [tap]", download: true));
 
             if (!force)
                 Do("tap DialogCloseButton");

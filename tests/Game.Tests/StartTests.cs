@@ -42,7 +42,7 @@ namespace Game.Tests
         {
             AppData.SetTutorialCompleted();
             StartGame();
-            Assert.True(Opened("Menu"));
+            Assert.True(Opened("Menu", download: true));
             Assert.True(WaitForDownload(() => DLCManagerSingleton.Instanse.GetDownloadedProgressDLC(new[] { "zombies", "day_city" }, false, false) == 100));
 
             AppData.LoadSceneAsyncBullet(SceneType.Location5);
@@ -58,10 +58,10 @@ namespace Game.Tests
         {
             AppData.SetTutorialCompleted();
             StartGame(ServeConfigs("GrandSniper/1.0/1/DLCList[Android].json", s => s.Replace("D149AF8A39B3F89568E87BC21B7E93D0", "0")));
-            Assert.True(Opened("Menu"));
+            Assert.True(Opened("Menu", download: true));
 
             AppData.LoadSceneAsyncBullet(SceneType.Location4);
-            Assert.True(WaitForScreen("Location not ready"));
+            Assert.True(WaitForScreen("Location not ready", download: true));
             Assert.NotEqual("Location4", Scene);
             Do("tap DialogButton");
             Assert.True(Opened("AppLoader"));
@@ -72,11 +72,11 @@ namespace Game.Tests
         {
             AppData.SetTutorialCompleted();
             StartGame();
-            Assert.True(Opened("Menu"));
+            Assert.True(Opened("Menu", download: true));
             AppData.SetCurrentMissionCard(Resources.Load<MissionCard>("Missions/XKillsInMinimumTime"));
 
             AppData.LoadSceneAsyncBullet(SceneType.Location1);
-            Assert.True(WaitForScreen(Words.tap_screen_to_continue));
+            Assert.True(WaitForScreen(Words.tap_screen_to_continue, download: true));
             Assert.True(WaitForScreen("02:00", 5));
             string screen = Screen();
             foreach (var text in new[] { Words.mission + " 1", string.Format(Words.Get("mission_XKillsInMinimumTime"), 10), ": 10", "01:00", "01:30", "[fill 100%]" })
