@@ -363,8 +363,11 @@ public static class AppData
         return GetActiveSceneType();
     }
 
-    private static void OnStartApp()
+    private static async void OnStartApp()
     {
+        // Startup waits for the DLC list: the DLC object outlives the splash once its manager is initialized.
+        while (!GrandSniperZombieShow.DLCManagerSingleton.Instanse.Initialized)
+            await System.Threading.Tasks.Task.Yield();
         LoadSceneAsync(IsTutorialCompleted() ? SceneType.Menu : SceneType.Tutorial);
     }
 

@@ -28,15 +28,6 @@ namespace Game.Tests
 
         protected readonly string DataPath;
 
-        static GameTest()
-        {
-            // A test runs on a thread-pool thread and holds it while it plays frames, as the test
-            // runner holds others. The game's downloads (WebClient, ThreadPool work) need pool
-            // threads too: on a machine with few cores they would wait for the pool to grow, about
-            // half a second a thread, and a splash of game time is over before the DLC list is in.
-            System.Threading.ThreadPool.SetMinThreads(8, 8);
-        }
-
         protected GameTest()
         {
             StartConfigServer();
@@ -100,8 +91,8 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// With download, as WaitForDownload: after StartGame, when the test goes on to what the
-        /// splash's downloads bring (the configs, the language files, the DLC list).
+        /// With download, as WaitForDownload: after StartGame, since the splash moves on only once
+        /// its downloads are in (the configs, the language files, the DLC list).
         /// </summary>
         protected static bool Opened(string scene, bool download = false)
         {

@@ -27,7 +27,7 @@ namespace Game.Tests
             AppData.SetSavedPlayerLevel(AppData.GetCurrentPlayerLevel(out _, out _));
             saved?.Invoke();
             StartGame();
-            Assert.True(Opened("Menu"));
+            Assert.True(Opened("Menu", download: true));
             Do("wait 1");
         }
 

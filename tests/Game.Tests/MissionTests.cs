@@ -251,7 +251,7 @@ namespace Game.Tests
         public void TutorialRunsItsStepsSavesCompletionAndReturnsToTheMenu()
         {
             StartGame();
-            Assert.True(Opened("Tutorial"));
+            Assert.True(Opened("Tutorial", download: true));
             Assert.True(WaitForScreen("Voice: Welcome"));
             Assert.True(WaitFor(() => Host.Program.Find("EnterTrigger") != null, 40));
             Do("aim EnterTrigger");

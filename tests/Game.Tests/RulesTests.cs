@@ -38,7 +38,7 @@ namespace Game.Tests
             Assert.Equal((80, 380), Currency());
             Engine.Reset();
             StartGame();
-            Assert.True(Opened("Menu"));
+            Assert.True(Opened("Menu", download: true));
             Assert.True(WaitForScreen("GoldText: 80") && Shows("MoneyText: 380"));
         }
 

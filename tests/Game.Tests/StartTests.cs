@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using GrandSniperZombieShow;
 using Host;
@@ -21,7 +22,7 @@ namespace Game.Tests
             var log = CaptureLog();
             StartGame();
 
-            Assert.True(Opened(AppData.LoadingSceneName));
+            Assert.True(Opened(AppData.LoadingSceneName, download: true));
             Assert.True(Opened(scene));
             Assert.Equal(tutorialCompleted ? 0 : AppData.settings.playerSettings.startGoldCount, AppData.GetGoldCount());
             Assert.Equal(!tutorialCompleted, log.ToString().Contains("Metrica: Tutorial {StepId: 1}"));
@@ -65,6 +66,23 @@ namespace Game.Tests
             Assert.NotEqual("Location4", Scene);
             Do("tap DialogButton");
             Assert.True(Opened("AppLoader"));
+        }
+
+        [Fact]
+        public void TheStartWaitsForTheDLCListThroughItsRetriesThenDownloadsThePacks()
+        {
+            AppData.SetTutorialCompleted();
+            string configs = ServeConfigs(), list = Path.Combine(DataPath, "server", "configs", "GrandSniper/1.0/1/DLCList[Android].json");
+            string text = File.ReadAllText(list);
+            File.Delete(list);
+            StartGame(configs);
+            Assert.True(WaitForScreen("The list of game content could not be loaded.", download: true));
+            Assert.False(WaitFor(() => Scene == "Menu", 10));
+
+            File.WriteAllText(list, text);
+            Do("tap DialogButton");
+            Assert.True(Opened("Menu", download: true));
+            Assert.True(WaitForDownload(() => DLCManagerSingleton.Instanse.GetDownloadedProgressDLC(new[] { "zombies", "day_city" }, false, false) == 100));
         }
 
         [Fact]
