@@ -80,8 +80,8 @@ public abstract class AbstractParamViewController : MonoBehaviour
     }
 
     /// <summary>
-    /// Text pulses: a scale up and back, then a red flash that fades to white, all timed to fit the
-    /// given duration.
+    /// Text pulses: a scale up and back while it turns red and fades back to white, all timed to fit
+    /// the given duration.
     /// </summary>
     protected void Emergency(float time)
     {
@@ -94,7 +94,7 @@ public abstract class AbstractParamViewController : MonoBehaviour
         LeanTween.scale(textObject, Vector3.one * 1.1f, halfTime).setEase(LeanTweenType.easeInOutBack);
         LeanTween.scale(textObject, Vector3.one, halfTime).setEase(LeanTweenType.easeInOutBack).setDelay(halfTime);
 
-        LeanTween.value(textObject, (r) => { text.color = new Color(r, 1f - r, 1f - r); }, 0f, 1f, halfTime).setDelay(halfTime);
+        LeanTween.value(textObject, (r) => { text.color = new Color(1f, 1f - r, 1f - r); }, 0f, 1f, halfTime);
         LeanTween.value(textObject, (r) => { text.color = new Color(1f, 1f - r, 1f - r); }, 1f, 0f, halfTime).setDelay(halfTime);
 
         SoundManager.instance.PlayTimerEmergency();

@@ -160,14 +160,14 @@ public class ActionCamera : MonoBehaviour
 
 
     /// <summary>
-    /// Raycasts up to 10 units on layerMask; on a hit returns the hit point one unit back along
-    /// dir, otherwise testPosition unchanged.
+    /// Raycasts up to 10 units on layerMask from the target toward testPosition; on a hit returns
+    /// the hit point one unit back toward the target, otherwise testPosition unchanged.
     /// </summary>
     private Vector3 CheckPosition(Vector3 targetPosition, Vector3 testPosition)
     {
         targetPosition += Vector3.up;
         var retPos = testPosition;
-        var dir = targetPosition - testPosition;
+        var dir = testPosition - targetPosition;
         var ray = new Ray(targetPosition, dir);
 
         RaycastHit hit;

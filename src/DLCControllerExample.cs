@@ -25,6 +25,8 @@ public class DLCControllerExample : DLC.DLCController
     protected virtual void OnListLoad()
     {
         _dlcSystem.assetBundlesListLoadComplete -= OnListLoad;
+        // One handler for every pack's cache-complete event, whichever bundle raises it.
+        _dlcSystem.assetBundleLoadToCacheComplete += OnLoadToCache;
         var loaders = _dlcSystem.GetLoaders();
         _dlcViewControllersList = new List<DLCLoaderViewController>();
         for (int i = 0; i < loaders.Count; i++)
@@ -50,10 +52,6 @@ public class DLCControllerExample : DLC.DLCController
             if (_dlcViewControllersList[i].currentLoader.fileName == bundleName)
             {        
                 _dlcViewControllersList[i].loadComplete -= OnLoadComplete;
-
-                // Subscribes once per completed download; the handler removes itself on the first
-                // cache-complete event, whichever bundle raised it.
-                _dlcSystem.assetBundleLoadToCacheComplete += OnLoadToCache;
                 _dlcSystem.LoadAssetBundleToCacheFromDiscAsync(bundleName);
             }
         }
@@ -62,7 +60,6 @@ public class DLCControllerExample : DLC.DLCController
     protected virtual void OnLoadToCache(string bundleName)
     {
         List<GameObject> result = new List<GameObject>();
-        _dlcSystem.assetBundleLoadToCacheComplete -= OnLoadToCache;
         var wpns = GetDLC(DLC.DLCType.ASSETS).LoadAllAssetsFromCache<GameObject>(bundleName);
         Debug.Log("in \"" + bundleName + "\" wpns cnt " + wpns.Length);
         foreach(var wpn in wpns)

@@ -35,7 +35,9 @@ public class Timer
     {
         _type = type;
         _startTime = startTime * _timerFrequency;
-        _endTime = endTime * _timerFrequency;
+        // Without an end time a count-down ends at zero and a count-up has no end; the default
+        // is not multiplied, which would overflow.
+        _endTime = endTime == int.MaxValue ? (type == TimerType.CountDown ? 0 : int.MaxValue) : endTime * _timerFrequency;
         _currentTime = _startTime;
         _ignoreTimeScale = ignoreTimeScale;
     }

@@ -346,9 +346,13 @@ namespace GrandSniperZombieShow
                 ActivatedDLCProgressValue += -oldCurrenProgress + newCurrenProgress;
                 oldCurrenProgress = newCurrenProgress;
             }
-            // Active is set only after loading ends, even when request.assetBundle is null.
-            dlc.Active = true;
-            dlc.AssetBundle = request.assetBundle;
+            // Active is set only after loading ends, and only when a bundle loaded; a failed load
+            // (such as a second load of the same pack) leaves the pack as it was.
+            if (request.assetBundle != null)
+            {
+                dlc.Active = true;
+                dlc.AssetBundle = request.assetBundle;
+            }
         }
     }
 }

@@ -230,6 +230,7 @@ namespace GrandSniperZombieShow
                         throw new Exception($"{url} have null data");
                     }
                     Debug.Log($"{url} end download", this);
+                    wc.Dispose();
                     return JsonConvert.DeserializeObject<T>(data);
                 }
                 catch (Exception e)

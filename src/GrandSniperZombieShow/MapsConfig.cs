@@ -61,6 +61,7 @@ namespace GrandSniperZombieShow
                 var localFile = new WWW(url);
                 yield return localFile;
                 var texture = localFile.texture;
+                localFile.Dispose();
                 if (texture)
                 {
                     var sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);

@@ -124,12 +124,12 @@ namespace UI {
         }
 
         /// <summary>
-        /// The reward is granted from curReward, which must still refer to this offer's reward when
-        /// OK is pressed.
+        /// The reward is granted from curReward before the showing completes, since completing
+        /// shows the next queued offer and replaces curReward.
         /// </summary>
         private void CloseOfferWindow() {
-            Game.EventManager.SendOfferShowingComplete(offerViewController.curCard.type);
             SendReward();
+            Game.EventManager.SendOfferShowingComplete(offerViewController.curCard.type);
         }
 
         private void SendReward() {

@@ -51,7 +51,8 @@ namespace UI
         private void Hide()
         {
             // Alpha is cut to zero at once instead of fading so the button cannot be seen after a
-            // click.
+            // click; a fade-in still running is cancelled first.
+            LeanTween.cancel(gameObject);
             _cg.alpha = 0;
 
             _cg.interactable = false;

@@ -218,7 +218,7 @@ namespace UnityEngine
     }
 
     // A file path, read from disk at once.
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly byte[] m_bytes;
 
@@ -229,5 +229,6 @@ namespace UnityEngine
 
         public Texture2D texture { get { var t = new Texture2D(2, 2); return t.LoadImage(m_bytes) ? t : null; } }
         public override bool keepWaiting => false;
+        public void Dispose() { }
     }
 }

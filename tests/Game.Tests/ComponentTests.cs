@@ -36,6 +36,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TwoPacksDownloadedBeforeEitherIsLoadedEachSpawnOnce()
+        {
+            Open("DLCDemo");
+            Assert.True(WaitForDownload(() => Object.FindObjectsOfType<DLCLoaderViewController>().Length == 2));
+            Engine.Step();
+
+            // Both taps in one frame, and both downloads done before the next frame runs.
+            foreach (var row in Object.FindObjectsOfType<DLCLoaderViewController>())
+                Engine.Tap(row.loadButton.gameObject);
+            System.Threading.Thread.Sleep(1000);
+            var spawned = Engine.AllObjects().Select(g => g.name).Where(n => n.EndsWith("(Clone)") && !n.StartsWith("Pack")).OrderBy(n => n);
+            Assert.True(WaitForDownload(() => spawned.Count() >= 4));
+            Assert.Equal(new[] { "Barricade(Clone)", "BurnedBus(Clone)", "ZombieRunner(Clone)", "ZombieWalker(Clone)" }, spawned);
+        }
+
+        [Fact]
         public void VisualiserAndRenderToTextureRunFromTheSceneStart()
         {
             Open("Demo");
@@ -51,6 +67,10 @@ namespace Game.Tests
             Assert.Equal(0.01f, vis.waveFrequency);
             Assert.Equal(64, rtt.targetMaterial.mainTexture.width);
             Assert.NotSame(first, rtt.targetMaterial.mainTexture);
+            // The texture of the frame before is destroyed as the next one replaces it.
+            var shown = rtt.targetMaterial.mainTexture;
+            Engine.Run(0.1f);
+            Assert.True(shown == null);
             Assert.Null(rtt.renderCamera.targetTexture);
         }
 

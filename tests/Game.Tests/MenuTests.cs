@@ -242,18 +242,21 @@ namespace Game.Tests
             Assert.True(WaitForScreen("OfferGetFreeBut"));
             Do("wait 1");
             Assert.False(Shows("MainScreen"));
-            var reward = UnityEngine.Object.FindObjectOfType<OfferViewController>().curReward;
+            var offers = UnityEngine.Object.FindObjectOfType<OfferViewController>();
+            var reward = offers.curReward;
             Assert.True(Shows("OfferCountText: x" + reward.GetCount()));
             if (getFree)
             {
+                // Another offer waits behind this one; OK pays the one confirmed.
+                offers.ShowOffer(Resources.Load<OfferCard>("Offers/MissionGift"));
                 Tap("OfferGetFreeBut");
                 Assert.True(Shows("Title: Your reward is ready!"));
-                Tap("OfferOkBut");
+                Tap("OfferOkBut", "OfferCloseBut");
             }
             else
                 Tap("OfferCloseBut");
             int paid = reward.GetRewardType() == RewardType.Gold ? AppData.GetGoldCount() - 20
-                : ((BoosterType[])Enum.GetValues(typeof(BoosterType))).Sum(AppData.GetBoosterCount);
+                : AppData.GetBoosterCount(((OfferCard.BoosterReward)reward).boosterCard.type);
             Assert.Equal(getFree ? reward.GetCount() : 0, paid);
             Assert.True(Shows("MainScreen") && Time.timeScale == 1);
         }

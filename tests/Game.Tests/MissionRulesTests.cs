@@ -100,6 +100,26 @@ namespace Game.Tests
             Assert.True(WaitFor(() => barrel == null, 5));
         }
 
+        [Fact]
+        public void KillCamComesToThisSideOfAWallBetweenItsSpotAndTheTarget()
+        {
+            var killCam = new GameObject("KillCam", typeof(Camera), typeof(AudioListener)).AddComponent<ActionCamera>();
+            killCam.layerMask = ~0;
+            var target = new GameObject("Zombie").transform;
+            var wall = new GameObject("Wall").AddComponent<BoxCollider>();
+            wall.transform.position = new Vector3(2, 1, 0);
+            wall.size = new Vector3(0.1f, 4, 20);
+            Engine.Step();
+            Random.InitState(0);
+
+            // Spots lie 1 to 3 units off on x and z, so some are behind the wall at x = 2.
+            for (int i = 0; i < 20; i++)
+            {
+                killCam.SetTarget(target);
+                Assert.InRange(killCam.transform.position.x, -3, 1.99f);
+            }
+        }
+
         [Theory]
         [InlineData(TimerType.CountDown, 2, int.MaxValue, 19, 0, 1)]
         [InlineData(TimerType.CountUp, 0, 1, 1, 10, 1)]
@@ -119,6 +139,7 @@ namespace Game.Tests
             Assert.Equal(last, ticks.Last());
             Assert.Equal(System.Math.Abs(last - first) + 1, ticks.Count);
             Assert.Equal(ends, ended);
+            Assert.InRange(timer.GetProgress01(), 0, 1);
         }
     }
 }

@@ -119,6 +119,7 @@ namespace Game.Tests
             Headshots(() => Screen().Contains("Mission complete"));
             Assert.True(WaitForScreen("DataName: Total reward"));
             Engine.Run(1);
+            Assert.Equal(1, Object.FindObjectOfType<UI.GameScene.GameResultViewController>().resultIcon.image.color.a);
             string[] lines = Screen().Split('\n').Select(l => l.Trim()).ToArray();
             int from = Array.IndexOf(lines, "DataName: Your place");
             // Place 1 (8 shots), XP, kills, headshots, accuracy, 300 silver + 8 x 20 per headshot, 5 gold.
@@ -222,6 +223,12 @@ namespace Game.Tests
             boosters.DisableBooster();
             Assert.Equal(5, Gun.AmmoIn);
             Assert.Null(Host.Program.Find("XRay"));
+            // A booster that ends while the gun still fires leaves no unlimited ammo behind.
+            Shoot("Zombie/Head");
+            boosters.EnableBooster(BoosterType.UnlimitedAmmo);
+            boosters.DisableBooster();
+            Engine.Run(3);
+            Assert.False(Gun.InfinityAmmo);
         }
 
         [Fact]
@@ -258,6 +265,8 @@ namespace Game.Tests
             Do("tap TutorialReadyBut");
             Assert.Contains("ShootHint", Screen());
             Do("wait 1");
+            // Tapped while it still faded in, the button stays hidden.
+            Assert.DoesNotContain("TutorialReadyBut", Screen());
             Do("tap ZoomPlusBut");
             Assert.DoesNotContain("ZoomHint", Screen());
 

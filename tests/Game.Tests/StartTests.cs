@@ -45,6 +45,9 @@ namespace Game.Tests
             StartGame();
             Assert.True(Opened("Menu", download: true));
             Assert.True(WaitForDownload(() => DLCManagerSingleton.Instanse.GetDownloadedProgressDLC(new[] { "zombies", "day_city" }, false, false) == 100));
+            // Two overlapping activations: the second one's loads of the same packs fail and change nothing.
+            Assert.True(DLCManagerSingleton.Instanse.TrySetActiveDLC(new[] { "zombies", "day_city" }, null));
+            Assert.True(DLCManagerSingleton.Instanse.TrySetActiveDLC(new[] { "zombies", "day_city" }, null));
 
             AppData.LoadSceneAsyncBullet(SceneType.Location5);
             Assert.True(WaitForScreen(Words.tap_screen_to_continue));

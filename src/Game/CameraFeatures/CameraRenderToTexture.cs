@@ -14,6 +14,8 @@ namespace Game.CameraFeatures
 
         public Material targetMaterial;
 
+        private Texture2D _renderedTexture;
+
         [DllImport("opengl32", EntryPoint = "glReadPixels")]
         public static extern void glReadPixels(int x, int y, int width, int height, int format, int type, System.IntPtr buffer);
 
@@ -35,8 +37,11 @@ namespace Game.CameraFeatures
 
         void OnPostRender()
         {
-            // Runs after this object's camera renders, replacing the material texture every frame.
-            targetMaterial.mainTexture = RenderImage();
+            // Runs after this object's camera renders, replacing the material texture every frame;
+            // the texture rendered the frame before is destroyed.
+            Destroy(_renderedTexture);
+            _renderedTexture = RenderImage();
+            targetMaterial.mainTexture = _renderedTexture;
         }
 
         public Texture2D RenderImage()

@@ -54,6 +54,12 @@ namespace Game.Effects
         void Deactivate()
         {
             var playerGunHandle = GunHandle.instance;
+            // A coroutine still waiting for the gun to be idle is stopped, so it changes nothing
+            // later.
+            if (_cor != null)
+            {
+                StopCoroutine(_cor);
+            }
             // If the booster ends before the coroutine ran, nothing was changed, so nothing is
             // restored.
             if (playerGunHandle != null && _activated)
@@ -62,10 +68,6 @@ namespace Game.Effects
                 playerGunHandle.CurrentGun.InfinityAmmo = false;
                 playerGunHandle.CurrentGun.KickPower = _lastKickPower;
                 _activated = false;
-                if (_cor != null)
-                {
-                    StopCoroutine(_cor);
-                }
             }
         }
     }

@@ -30,7 +30,7 @@ namespace Game.Effects
             _sourceMats = new Material[_renderers.Length, _matsMax];
             for (int i = 0; i < _sourceMats.GetLength(0); i++)
             {
-                for (int j = 0; j < _renderers[i].materials.Length; j++)
+                for (int j = 0; j < _renderers[i].sharedMaterials.Length; j++)
                 {
                     // Shared materials are stored so the originals, not instances, are put back.
                     _sourceMats[i, j] = _renderers[i].sharedMaterials[j];
@@ -59,8 +59,8 @@ namespace Game.Effects
                 {
                     // New array of the same length, so each renderer keeps its slot count; for
                     // example 3 slots give 3 x-ray entries.
-                    Material[] mats = new Material[_renderers[i].materials.Length];
-                    for (int j = 0; j < _renderers[i].materials.Length; j++)
+                    Material[] mats = new Material[_renderers[i].sharedMaterials.Length];
+                    for (int j = 0; j < _renderers[i].sharedMaterials.Length; j++)
                     {
                         mats[j] = _sourceMats[i, j];
                     }
@@ -76,8 +76,8 @@ namespace Game.Effects
             {
                 if (_renderers[i] != null)
                 {
-                    Material[] mats = new Material[_renderers[i].materials.Length];
-                    for (int j = 0; j < _renderers[i].materials.Length; j++)
+                    Material[] mats = new Material[_renderers[i].sharedMaterials.Length];
+                    for (int j = 0; j < _renderers[i].sharedMaterials.Length; j++)
                     {
                         mats[j] = xRayMaterial;
                     }

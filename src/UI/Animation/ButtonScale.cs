@@ -8,7 +8,7 @@ namespace UI.Animation
         public bool enabled;
         public Vector2 pressedScale;
 
-        private Vector2 _defaultScale;
+        private Vector3 _defaultScale;
         private RectTransform _rectTransform;
 
         public ButtonScale()
@@ -25,9 +25,9 @@ namespace UI.Animation
         {
             if (!enabled)
                 return;
-            // Multiplies the rest scale per axis: rest 2 with pressedScale 0.9 gives 1.8.
-            // Assigning a Vector2 sets z to 0.
-            _rectTransform.localScale = new Vector2(_defaultScale.x * pressedScale.x, _defaultScale.y * pressedScale.y);
+            // Multiplies the rest scale per axis: rest 2 with pressedScale 0.9 gives 1.8; z keeps
+            // its rest value.
+            _rectTransform.localScale = new Vector3(_defaultScale.x * pressedScale.x, _defaultScale.y * pressedScale.y, _defaultScale.z);
         }
         public void SetDefaultState()
         {

@@ -244,6 +244,7 @@ namespace UI.GameScene
 
                 resultTextCG.AnimateAlpha(0f, 1f, 0.5f, 0f, LeanTweenType.easeInSine);
                 resultTextCG.gameObject.AnimateScale(3f, 1f, 0.5f, 0f, LeanTweenType.easeInExpo);
+                resultIcon.ShowCompleted();
 
                 yield return new WaitForSecondsRealtime(0.5f);
 
@@ -258,6 +259,7 @@ namespace UI.GameScene
                 resultText.color = Color.red;
 
                 resultTextCG.AnimateAlpha(0f, 1f, 1.5f, 0f, LeanTweenType.easeInSine);
+                resultIcon.ShowFailed();
 
                 yield return new WaitForSecondsRealtime(0.5f);
             }

@@ -107,6 +107,7 @@ namespace UI.GameScene {
         public void HideForced() {
             if (_canvasGroup != null) {
                 _canvasGroup.alpha = 0;
+                _prevAlpha = 0;
             }
         }
 
@@ -166,6 +167,8 @@ namespace UI.GameScene {
             var viewPos = mainCam.WorldToViewportPoint(_targetBone.position);
             viewPos.x -= 0.5f;
             viewPos.y -= 0.5f;
+            // A target behind the camera projects mirrored, so it is never near the centre.
+            bool behind = viewPos.z < 0f;
             viewPos.z = 0f;
 
             // Viewport coordinates are centred on the screen, then mapped onto a 1920x1080
@@ -173,7 +176,7 @@ namespace UI.GameScene {
             var anchoredPosition = new Vector3(viewPos.x * 1920f, viewPos.y * 1080f, 0f);
             // Shown only within 0.2 viewport units of the screen centre, in other words near the
             // crosshair.
-            _show = distance < _maxViewDistance && viewPos.magnitude < 0.2f && _health > 0;
+            _show = distance < _maxViewDistance && viewPos.magnitude < 0.2f && _health > 0 && !behind;
             if (alwaysVisible || (_show && _isVisible)) {
                 SetPosition(anchoredPosition + Vector3.up * heightCorrection);
                 Show();

@@ -67,7 +67,7 @@ namespace UI.GameScene
             LeanTween.scale(timeText.gameObject, Vector3.one * 1.1f, time / 2f).setEase(LeanTweenType.easeInOutBack);
             LeanTween.scale(timeText.gameObject, Vector3.one, time / 2f).setEase(LeanTweenType.easeInOutBack).setDelay(time / 2f);
 
-            LeanTween.value(timeText.gameObject, (r) => { timeText.color = new Color(r, 1f - r, 1f - r); }, 0f, 1f, time / 2f).setDelay(time / 2f);
+            LeanTween.value(timeText.gameObject, (r) => { timeText.color = new Color(1f, 1f - r, 1f - r); }, 0f, 1f, time / 2f);
             LeanTween.value(timeText.gameObject, (r) => { timeText.color = new Color(1f, 1f - r, 1f - r); }, 1f, 0f, time / 2f).setDelay(time / 2f);
 
             SoundManager.instance.PlayTimerEmergency();

@@ -73,8 +73,8 @@ namespace UI.Menu
             // with _speedY 1080 allows ±425.
             _topYborder = ((_mapTransform.rect.height - _speedY) / 2f) + 5;
             _botYborder = -((_mapTransform.rect.height - _speedY) / 2f) - 5;
-            _leftXborder = ((_mapTransform.rect.width - _speedX) / 2f) - 5;
-            _rightXborder = -((_mapTransform.rect.width - _speedX) / 2f) + 5;
+            _leftXborder = ((_mapTransform.rect.width - _speedX) / 2f) + 5;
+            _rightXborder = -((_mapTransform.rect.width - _speedX) / 2f) - 5;
 
             float newXpos = _mapTransform.anchoredPosition.x;
             float newYpos = _mapTransform.anchoredPosition.y;

@@ -94,8 +94,8 @@ namespace UI.Menu
                 }
                 
                 // The start point is reset every single-touch frame, so the delta is per frame
-                // rather than total drag.
-                OnDown();
+                // rather than total drag; only a pointer down on the map presses it.
+                _startPos = cam.ScreenToViewportPoint(Input.GetTouch(0).position);
             }
             else if (Input.touchCount == 2)
             {

@@ -86,7 +86,8 @@ namespace UI.Menu
             }
 
             // Shows the screen the menu opened on. Each panel is hidden first by ResetStates, so
-            // the Inspector's starting layout has no effect.
+            // the Inspector's starting layout has no effect, whatever state the Inspector holds.
+            state = UIState.Clear;
             SetState(_savedState);
 
             // Waits one frame, so tutorial step 9 is reported after the first screen has been
