@@ -20,7 +20,7 @@ namespace UI.Menu
 
             /// <summary>
             /// Corner positions saved at Awake; the live corners shrink toward zero from these as
-            /// the camera zooms in.
+            /// the camera zooms out.
             /// </summary>
             public Vector3 ltMaxPos { get { return _ltPos; } }
             public Vector3 rbMaxPos { get { return _rbPos; } }
@@ -127,7 +127,7 @@ namespace UI.Menu
             camera3D.transform.LookAt(root);
             // Keeps only pitch after LookAt, so the camera does not yaw or roll.
             camera3D.transform.localRotation = Quaternion.Euler(camera3D.transform.localEulerAngles.x, 0f, 0f);
-            // At full zoom in the corners move to the origin.
+            // At full zoom out (zoom 1, the whole map in view) the corners move to the origin.
             corners.leftTop.position = Vector3.Lerp(corners.leftTop.position, corners.ltMaxPos * (1f-_zoomPercent), 1 * Time.deltaTime);
             corners.rightBottom.position = Vector3.Lerp(corners.rightBottom.position, corners.rbMaxPos * (1f - _zoomPercent), 1 * Time.deltaTime);
             // Turns the root slowly, two degrees a second.
