@@ -78,9 +78,9 @@ public class ActionCamera : MonoBehaviour
             return;
 
         // Candidate spot 1 to 3 units off the target on x and z, with random signs, raised 1 unit.
-        var dir = target.position + GetRandomPosAround(1f, 3f) + Vector3.up;
+        var spot = target.position + GetRandomPosAround(1f, 3f) + Vector3.up;
 
-        var pos = CheckPosition(target.position, dir);
+        var pos = CheckPosition(target.position, spot);
 
         transform.position = pos;
         transform.LookAt(target);

@@ -21,11 +21,11 @@ public class CameraClickKiller : MonoBehaviour
             {
                 // Only colliders carrying AS_BulletHiter count; damage goes to the CharacterDamage
                 // on it or a parent.
-                var hider = hit.collider.GetComponent<AS_BulletHiter>();
-                if (hider != null)
+                var hiter = hit.collider.GetComponent<AS_BulletHiter>();
+                if (hiter != null)
                 {
                     // Force points along the click ray, scaled by killForce.
-                    hider.GetComponentInParent<CharacterDamage>().ApplyDamage((int)999, ray.direction * killForce, hit.transform.position, 1);
+                    hiter.GetComponentInParent<CharacterDamage>().ApplyDamage((int)999, ray.direction * killForce, hit.transform.position, 1);
                 }
             }
         }

@@ -25,7 +25,7 @@ public class MapBounds : MonoBehaviour
     /// </summary>
     public float w = 1080;
     public float h = 1920;
-    Image[] LR;
+    Image[] cornerImages;
     Image sightSpr;
     Image sightSpr2;
 
@@ -40,7 +40,7 @@ public class MapBounds : MonoBehaviour
         Vector3 RTpos = Vector3.zero;
         Vector3 RBpos = Vector3.zero;
         float speed = 10f;
-        LR = new Image[] { LT.GetComponent<Image>(), LB.GetComponent<Image>(), RT.GetComponent<Image>(), RB.GetComponent<Image>() };
+        cornerImages = new Image[] { LT.GetComponent<Image>(), LB.GetComponent<Image>(), RT.GetComponent<Image>(), RB.GetComponent<Image>() };
         sightSpr = sight.GetComponent<Image>();
         sightSpr2 = sight2.GetComponent<Image>();
         // Runs for the object's whole life, once per physics step.
@@ -51,9 +51,9 @@ public class MapBounds : MonoBehaviour
                 // Starts inverted so the first bounds replace it through Min and Max.
                 Vector3 vMax = new Vector3(float.MinValue, float.MinValue, float.MinValue);
                 Vector3 vMin = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
-                Transform[] transforms_arr = mapRoot.GetComponentsInChildren<Transform>();
-                bool b = true;
-                foreach (Transform tr in transforms_arr)
+                Transform[] transforms = mapRoot.GetComponentsInChildren<Transform>();
+                bool allInFront = true;
+                foreach (Transform tr in transforms)
                 {
                     if (tr.GetComponent<Renderer>() != null)
                     {
@@ -62,7 +62,7 @@ public class MapBounds : MonoBehaviour
                         // left in place and drawn as not selected.
                         if (cam.WorldToScreenPoint(bd.center).z < 0)
                         {
-                            b = false;
+                            allInFront = false;
                         }
                         else
                         {
@@ -86,29 +86,29 @@ public class MapBounds : MonoBehaviour
                             vMin = Vector3.Min(vMin, min);
                             vMax = Vector3.Max(vMax, max);
                             // Has no effect while arn stays true.
-                            b &= arn;
+                            allInFront &= arn;
                         }
                     }
                 }
                 // If no renderer was found, vMin and vMax stay at their extremes and clamping
                 // pushes the frame to the screen edges.
-                if (b)
+                if (allInFront)
                 {
                     // For example w 1080 with viewport x 0.25 gives -270 minus the margin; the
                     // clamp limit w/2.1 is about 514, just inside half the width.
-                    float l = ClampBound((w) * (vMin.x - 0.5f) - margin, w / 2.1f);
-                    float r = ClampBound((w) * (vMax.x - 0.5f) + margin, w / 2.1f);
-                    float t = ClampBound((h) * (vMin.y - 0.5f) - margin, h / 2.1f);
-                    float y = ClampBound((h) * (vMax.y - 0.5f) + margin, h / 2.1f);
-                    LTpos = new Vector3(l, y, 0f);
-                    LBpos = new Vector3(l, t, 0f);
-                    RTpos = new Vector3(r, y, 0f);
-                    RBpos = new Vector3(r, t, 0f);
-                    SetColors(LR, true);
+                    float left = ClampBound((w) * (vMin.x - 0.5f) - margin, w / 2.1f);
+                    float right = ClampBound((w) * (vMax.x - 0.5f) + margin, w / 2.1f);
+                    float bottom = ClampBound((h) * (vMin.y - 0.5f) - margin, h / 2.1f);
+                    float top = ClampBound((h) * (vMax.y - 0.5f) + margin, h / 2.1f);
+                    LTpos = new Vector3(left, top, 0f);
+                    LBpos = new Vector3(left, bottom, 0f);
+                    RTpos = new Vector3(right, top, 0f);
+                    RBpos = new Vector3(right, bottom, 0f);
+                    SetColors(cornerImages, true);
                 }
                 else
                 {
-                    SetColors(LR, false);
+                    SetColors(cornerImages, false);
                 }
             }
             else
@@ -118,7 +118,7 @@ public class MapBounds : MonoBehaviour
                 LBpos = new Vector3(-board, -board, 0f);
                 RTpos = new Vector3(board, board, 0f);
                 RBpos = new Vector3(board, -board, 0f);
-                SetColors(LR, false);
+                SetColors(cornerImages, false);
             }
             // Each corner eases toward its target rather than jumping.
             LT.anchoredPosition = Vector3.Lerp(LT.anchoredPosition, LTpos, speed * Time.deltaTime);

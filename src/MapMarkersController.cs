@@ -72,7 +72,7 @@ public class MapMarkersController : MonoBehaviour
         List<MapMarker> mapMarkers = new List<MapMarker>(missionsRoot.GetComponentsInChildren<MapMarker>());
         List<MapPart> availablePartsForMarkers = new List<MapPart>();
 
-        List<Transform> disabledParts = new List<Transform>();
+        List<Transform> unlockedParts = new List<Transform>();
 
         foreach (MapPart mapPart in mapParts)
         {
@@ -80,13 +80,13 @@ public class MapMarkersController : MonoBehaviour
             {
                 SetPartMaterial(mapPart.transform, enabledPartMaterial);
                 availablePartsForMarkers.Add(mapPart);
-                disabledParts.Add(mapPart.transform);
+                unlockedParts.Add(mapPart.transform);
             }
             else
             {
                 // Stops a transform shared by an unlocked part from being drawn locked; this only
                 // works when the unlocked part comes first in the list.
-                if(!disabledParts.Contains(mapPart.transform))
+                if(!unlockedParts.Contains(mapPart.transform))
                 {
                     SetPartMaterial(mapPart.transform, disabledPartMaterial);
                 }

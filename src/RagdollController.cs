@@ -96,7 +96,7 @@ public class RagdollController : MonoBehaviour
             // Without a parent, the bone map and the body and collider lists stay empty.
             return;
         }
-        Transform[] ragdollObjTransforms = GetComponentsInChildren<Transform>();
+        Transform[] skinBones = GetComponentsInChildren<Transform>();
         _rigidbodyList = new List<Rigidbody>(_ragdollObj.GetComponentsInChildren<Rigidbody>());
         _colliderList = new List<Collider>(_ragdollObj.GetComponentsInChildren<Collider>());
 
@@ -104,10 +104,10 @@ public class RagdollController : MonoBehaviour
         {
             // Bones are matched by name, and the first match wins. A body with no match is never
             // posed.
-            Transform ragdollObjTransform = ragdollObjTransforms.FirstOrDefault(x => x.name == rb.name);
-            if (ragdollObjTransform != null)
+            Transform skinBone = skinBones.FirstOrDefault(x => x.name == rb.name);
+            if (skinBone != null)
             {
-                _transformsDict.Add(rb.transform,  ragdollObjTransform);
+                _transformsDict.Add(rb.transform,  skinBone);
             }
         }
 

@@ -11,8 +11,8 @@ public class RewardedParamViewController : AbstractParamViewController
     {
         if (_missionCard != null)
         {
-            var progressParam = _missionCard.missionRewards.rewardedParam;
-            _targetParam = progressParam == _missionCard.progressParam.param ? ParameterType.None : progressParam;
+            var rewardedParam = _missionCard.missionRewards.rewardedParam;
+            _targetParam = rewardedParam == _missionCard.progressParam.param ? ParameterType.None : rewardedParam;
             // Always 0 here, so these counts show no "/target" part.
             _targetCount = 0;
 
