@@ -181,11 +181,9 @@ public class ActionCamera : MonoBehaviour
 
     private Vector3 GetRandomPosAround(float minDist, float maxDist)
     {
-        var pos = new Vector3();
         // Integer Range(0,2) gives 0 or 1, so each axis gets an independent sign.
         var x = Random.Range(minDist, maxDist) * (Random.Range(0,2) == 0 ? -1 : 1);
         var z = Random.Range(minDist, maxDist) * (Random.Range(0, 2) == 0 ? -1 : 1);
-        pos = new Vector3(x, 0, z);
-        return pos;
+        return new Vector3(x, 0, z);
     }
 }

@@ -25,7 +25,7 @@ public class CameraClickKiller : MonoBehaviour
                 if (hiter != null)
                 {
                     // Force points along the click ray, scaled by killForce.
-                    hiter.GetComponentInParent<CharacterDamage>().ApplyDamage((int)999, ray.direction * killForce, hit.transform.position, 1);
+                    hiter.GetComponentInParent<CharacterDamage>().ApplyDamage(999, ray.direction * killForce, hit.transform.position, 1);
                 }
             }
         }

@@ -70,7 +70,7 @@ public class DLCControllerExample : DLC.DLCController
         {
             // Spawned objects scatter by up to 0.3 units along x around the origin.
             var pos = Vector3.right * UnityEngine.Random.Range(-0.3f, 0.3f);
-            var spawnObj = Instantiate(box, pos, Quaternion.Euler(new Vector3(0, 0, 0)));
+            Instantiate(box, pos, Quaternion.Euler(new Vector3(0, 0, 0)));
         }
     }
 }

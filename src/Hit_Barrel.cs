@@ -10,7 +10,6 @@ public class Hit_Barrel : AS_BulletHiter
 	
 	public override void OnHit(RaycastHit hit, AS_Bullet bullet, out bool killShot)
 	{
-		float dist = Vector3.Distance(bullet.pointShoot, hit.point);
 		if(explosion) {
             explosion.Explode ();
         }

@@ -20,8 +20,6 @@ public class Hit_Head : AS_BulletHiter
 	
 	public override void OnHit(RaycastHit hit, AS_Bullet bullet, out bool killShot)
 	{
-		float dist = Vector3.Distance(bullet.pointShoot, hit.point);
-
 		killShot = false;
 
 		if (damageManager) 

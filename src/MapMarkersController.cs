@@ -163,7 +163,6 @@ public class MapMarkersController : MonoBehaviour
     /// </summary>
     public MapMarker GetUsedMarker()
     {
-        MapMarker result = _usedMarkers[UnityEngine.Random.Range(0, _usedMarkers.Count)];
-        return result;
+        return _usedMarkers[UnityEngine.Random.Range(0, _usedMarkers.Count)];
     }
 }

@@ -34,12 +34,10 @@ public class MenuObjectRandomMoving : MonoBehaviour
 
     private Vector3 GetRandomPoint()
     {
-        Vector3 pos;
         float x = Random.Range(-1f, 1f);
         float y = Random.Range(-1f, 1f);
         float z = Random.Range(-1f, 1f);
-        pos = new Vector3(x, y, z) / 10f;
-        return pos;
+        return new Vector3(x, y, z) / 10f;
     }
 
     private float GetRandomTime()
