@@ -29,7 +29,7 @@ public abstract class AbstractParamViewController : MonoBehaviour
         image.sprite = timeIcon;
         // Shows 0 as a count-up timer, so no countdown warnings or sounds fire before the real
         // ticks arrive.
-        SetTime(0, 10, TimerType.CountUp);
+        SetTime(0, Timer.frequency, TimerType.CountUp);
     }
     protected void SetShotsView()
     {

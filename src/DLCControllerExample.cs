@@ -35,7 +35,7 @@ public class DLCControllerExample : DLC.DLCController
             var posY = 800;
             // Buttons sit 620 units apart on one row: i = 0, 1, 2 gives x = 310, 930, 1550.
             var newObj = Instantiate(donor.gameObject, new Vector3((2 * i + 1) * stepX, posY, 0),
-                    Quaternion.Euler(new Vector3(0, 00, 0)), spawnRoot);
+                    Quaternion.Euler(new Vector3(0, 0, 0)), spawnRoot);
             DLCLoaderViewController viewController = newObj.GetComponent<DLCLoaderViewController>();
             viewController.SetCurrentLoader(loaders[i]);
             viewController.loadComplete += OnLoadComplete;
