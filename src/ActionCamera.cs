@@ -78,9 +78,9 @@ public class ActionCamera : MonoBehaviour
             return;
 
         // Candidate spot 1 to 3 units off the target on x and z, with random signs, raised 1 unit.
-        var dir = target.position + GetRandomPosAround(1f, 3f) + Vector3.up;
+        var spot = target.position + GetRandomPosAround(1f, 3f) + Vector3.up;
 
-        var pos = CheckPosition(target.position, dir);
+        var pos = CheckPosition(target.position, spot);
 
         transform.position = pos;
         transform.LookAt(target);
@@ -181,11 +181,9 @@ public class ActionCamera : MonoBehaviour
 
     private Vector3 GetRandomPosAround(float minDist, float maxDist)
     {
-        var pos = new Vector3();
         // Integer Range(0,2) gives 0 or 1, so each axis gets an independent sign.
         var x = Random.Range(minDist, maxDist) * (Random.Range(0,2) == 0 ? -1 : 1);
         var z = Random.Range(minDist, maxDist) * (Random.Range(0, 2) == 0 ? -1 : 1);
-        pos = new Vector3(x, 0, z);
-        return pos;
+        return new Vector3(x, 0, z);
     }
 }
