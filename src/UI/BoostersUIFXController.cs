@@ -85,12 +85,12 @@ namespace UI
             xRay.SetActive(false);
             if (forced)
             {
-                var color1 = rage.color;
-                color1.a = 0;
-                rage.color = color1;
-                var color2 = doublex2.color;
-                color2.a = 0;
-                doublex2.color = color2;
+                var rageColor = rage.color;
+                rageColor.a = 0;
+                rage.color = rageColor;
+                var doublex2Color = doublex2.color;
+                doublex2Color.a = 0;
+                doublex2.color = doublex2Color;
             }
             else
             {
