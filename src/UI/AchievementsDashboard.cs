@@ -18,7 +18,7 @@ namespace UI
 
         private void Start()
         {
-            var cardsTemp = Resources.LoadAll<AchievementCard>("Achievements");
+            var cards = Resources.LoadAll<AchievementCard>("Achievements");
 
             // The tile count follows the enum, so a type with no card still gets an empty tile.
             int achievementsCount = System.Enum.GetNames(typeof(AchievementType)).Length;
@@ -47,7 +47,7 @@ namespace UI
 
                 // A tile gets a card only where the enum index equals the card type's integer
                 // value.
-                foreach (var card in cardsTemp)
+                foreach (var card in cards)
                 {
                     if(i == (int)card.type)
                     {
