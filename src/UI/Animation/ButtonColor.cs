@@ -22,14 +22,14 @@ namespace UI.Animation
             // while pressed.
             pressedColor = Color.white;
         }
-        public void Init(RectTransform _rectTransform)
+        public void Init(RectTransform rectTransform)
         {
             // An Image takes precedence over a Text on the same object; if neither is present,
             // _graphic stays null and both state methods do nothing.
-            if (_rectTransform.GetComponent<Image>() != null)
-                _graphic = (_rectTransform.GetComponent<Image>());
-            else if (_rectTransform.GetComponent<Text>() != null)
-                _graphic = (_rectTransform.GetComponent<Text>());
+            if (rectTransform.GetComponent<Image>() != null)
+                _graphic = (rectTransform.GetComponent<Image>());
+            else if (rectTransform.GetComponent<Text>() != null)
+                _graphic = (rectTransform.GetComponent<Text>());
             else
                 return;       
 

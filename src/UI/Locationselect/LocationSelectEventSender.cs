@@ -7,9 +7,9 @@ namespace UI.Locationselect
     /// </summary>
     public class LocationSelectEventSender : ScrollRectEventSender
     {
-        public override void SendEvent(int gamemodeId)
+        public override void SendEvent(int index)
         {
-            EventManager.SendMenuLocationselectSelect(gamemodeId + 1);
+            EventManager.SendMenuLocationselectSelect(index + 1);
         }
     }
 }
