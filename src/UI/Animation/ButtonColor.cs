@@ -27,15 +27,15 @@ namespace UI.Animation
             // An Image takes precedence over a Text on the same object; if neither is present,
             // _graphic stays null and both state methods do nothing.
             if (rectTransform.GetComponent<Image>() != null)
-                _graphic = (rectTransform.GetComponent<Image>());
+                _graphic = rectTransform.GetComponent<Image>();
             else if (rectTransform.GetComponent<Text>() != null)
-                _graphic = (rectTransform.GetComponent<Text>());
+                _graphic = rectTransform.GetComponent<Text>();
             else
                 return;       
 
             // The colour at Init is what release restores, so colour changes made later by other
             // code are overwritten on release.
-            _defaultColor = (_graphic).color;
+            _defaultColor = _graphic.color;
         }
         public void SetPressedState()
         {

@@ -56,13 +56,13 @@ namespace UI.Menu
             {
                 AppData.SetSavedPlayerLevel(playerLevel);
                 EventManager.SendShowNewLevelWindow();
-                global::Game.EventManager.SendAchievementProgress(AchievementTargetParam.PlayerLevel, playerLevel);
+                Game.EventManager.SendAchievementProgress(AchievementTargetParam.PlayerLevel, playerLevel);
             }
 
             playerLevelText.text = AppData.GetCurrentPlayerLevel(out currentXP, out xpToLevelUp).ToString();
             // For example 30 XP of 120 fills a quarter of the bar; an xpToLevelUp of zero gives a
             // non-finite fill.
-            playerLevelLine.fillAmount = (float)currentXP / (float)xpToLevelUp;
+            playerLevelLine.fillAmount = (float)currentXP / xpToLevelUp;
 
             zombieKills.name.text = Words.zombies_killed;
             zombieKills.value.text = AppData.GetTotalZombieKillsCount().ToString();

@@ -134,7 +134,7 @@ namespace UI.Menu
                 return;
             }
 
-            CallZoom((Input.mouseScrollDelta.y) * _zoomSpeed, _zoomSpeed);
+            CallZoom(Input.mouseScrollDelta.y * _zoomSpeed, _zoomSpeed);
         }
 
         private void CallDrag()
