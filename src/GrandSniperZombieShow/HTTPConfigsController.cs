@@ -96,10 +96,10 @@ namespace GrandSniperZombieShow
                 else
                 {
                     var needUpdateSemaphore = new SemaphoreSlim(0);
-                    var callback = await AbstractUIManager.OneButtonDialog(new DialogLocalization("NeedUpdate"),
+                    var dialog = await AbstractUIManager.OneButtonDialog(new DialogLocalization("NeedUpdate"),
                         UpdateApp);
-                    callback.ShowCloseButton = true;
-                    callback.CloseButtonCallback = () => { needUpdateSemaphore.Release(); };
+                    dialog.ShowCloseButton = true;
+                    dialog.CloseButtonCallback = () => { needUpdateSemaphore.Release(); };
                     await needUpdateSemaphore.WaitAsync();
                 }
             }

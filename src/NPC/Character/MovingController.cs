@@ -109,8 +109,8 @@ namespace NPC.Character
                 else
                 {
                     // Example: a desired speed of 2, walk speed 1 and multiplier 1.1 give 2.2.
-                    float cuspeed = _agent.desiredVelocity.magnitude * _currentSpeed * _speedMultiplier;
-                    _curSpeed = Mathf.Lerp(_curSpeed, cuspeed, 3f * Time.deltaTime);
+                    float scaledSpeed = _agent.desiredVelocity.magnitude * _currentSpeed * _speedMultiplier;
+                    _curSpeed = Mathf.Lerp(_curSpeed, scaledSpeed, 3f * Time.deltaTime);
                     Vector3 localDesiredVelocity = Quaternion.Inverse(transform.rotation) * _agent.desiredVelocity;
                     // Turn angle in degrees relative to facing: 0 is straight ahead, 90 is right
                     // and ±180 is behind.
