@@ -111,15 +111,11 @@ namespace GrandSniperZombieShow
 
         private async Task UpdateLanguage()
         {
-            Localization loc = Localization.Instanse;
-            loc.Rewrite(await LoadConfig($"Languages/{SystemLanguage.English}.txt"));
-            loc = null;
+            Localization.Instanse.Rewrite(await LoadConfig($"Languages/{SystemLanguage.English}.txt"));
 
             if (Localization.Instanse.CurrenLanguage != SystemLanguage.English)
             {
-                loc = Localization.Instanse;
-                loc.Rewrite(await LoadConfig($"Languages/{Localization.Instanse.CurrenLanguage}.txt"));
-                loc = null;
+                Localization.Instanse.Rewrite(await LoadConfig($"Languages/{Localization.Instanse.CurrenLanguage}.txt"));
             }
 
             Localization.Instanse.OnChangeLanguageRequest.AddListener(OnChangeLanguageRequest);
@@ -127,9 +123,7 @@ namespace GrandSniperZombieShow
         
         private async void OnChangeLanguageRequest()
         {
-            Localization loc = Localization.Instanse;
-            loc.Rewrite(await LoadConfig($"Languages/{Localization.Instanse.CurrenLanguage}.txt"));
-            loc = null;
+            Localization.Instanse.Rewrite(await LoadConfig($"Languages/{Localization.Instanse.CurrenLanguage}.txt"));
         }
 
         private void UpdateApp()

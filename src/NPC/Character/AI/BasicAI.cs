@@ -106,8 +106,7 @@ namespace NPC.Character.AI
 
 		protected GameObject[] SearchMagnetObjects ()
 		{
-			GameObject[] objects = GameObject.FindGameObjectsWithTag (magnetObjectTag);
-            return objects;
+			return GameObject.FindGameObjectsWithTag (magnetObjectTag);
 		}
         
 		/// <summary>
