@@ -165,7 +165,7 @@ namespace NPC.Character
             {
                 // Points toward the next path corner on the flat plane. When the agent is done,
                 // disabled or has no offset, the facing direction is used instead.
-                Vector3 targetDir = _agent.steeringTarget - _agent.nextPosition;;
+                Vector3 targetDir = _agent.steeringTarget - _agent.nextPosition;
                 if (targetDir != Vector3.zero)
                 {
                     direction = targetDir;
