@@ -22,8 +22,6 @@ namespace NPC.Character
 		
 		public override void OnHit(RaycastHit hit, AS_Bullet bullet, out bool killShot)
 		{
-			float dist = Vector3.Distance(bullet.pointShoot, hit.point);
-
 			killShot = false;
 
 			if (damageManager) 
